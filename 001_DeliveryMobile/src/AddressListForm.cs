@@ -23,7 +23,7 @@ using Application = Android.App.Application;
 using Android.Provider;
 using Android.Locations;
 using Android.Net;
-using Com.Yandex.Mapkit.UserLocation;
+using Com.Yandex.Mapkit.User_location;
 using Com.Yandex.Mapkit.Layers;
 using Com.Yandex.Mapkit.Map;
 using Com.Yandex.Mapkit.Traffic;
@@ -1203,7 +1203,7 @@ namespace DeliveryMobile
             }
             else if (_configExternal.OrderTypeRequired)
             {
-                if (AppSettings.OrderTypeActive != OrderTypeEnum.NoSelected && AppSettings.OrderTypeActive != OrderTypeEnum.Delivery && AppSettings.BasketCount > 0)
+                if (AppSettings.OrderTypeActive != OrderTypeEnum.None && AppSettings.OrderTypeActive != OrderTypeEnum.Delivery && AppSettings.BasketCount > 0)
                 {
                     ShowOrderTypeChangePopup(async () =>
                     {
@@ -1238,7 +1238,7 @@ namespace DeliveryMobile
                     return (await DatabaseHelper.GetTerminalListAsync()).Where(t => terminalIdList.Contains(t.Id)).SelectMany(t => t.RegionList).Distinct().ToList();
 
                 var result = await ApiDeliveryWorker.CheckAddressAsync(address);
-                if (result != null && result.ErrorCode == ApiDeliveryWorker.ErrorCode.Ok)
+                if (result != null && result.ErrorCode == ApiDeliveryWorker.ErrorCode.Success)
                     if (result.AllowedItems?.Count > 0)
                     {
                         terminalIdList = result.AllowedItems.Select(t => t.TerminalId).ToList();

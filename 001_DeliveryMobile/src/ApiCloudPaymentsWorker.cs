@@ -16,7 +16,7 @@ namespace DeliveryMobile {
     public static class ApiCloudPaymentsWorker {
         private const string ClassName = "ApiCloudPaymentsWorker";
 
-        private const string ApiUrl = "https://api.shop.example";
+        private static string ApiUrl => ApiDeliveryWorker.BaseUrl;
         private const string ApiVersion = "1";
         private const string ApiLogin = "ixtatro";
         private const string ApiPublicKey = "YOUR_API_PUBLIC_KEY";

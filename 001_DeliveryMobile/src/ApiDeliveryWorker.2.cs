@@ -26,7 +26,7 @@ namespace DeliveryMobile
                 {
                     GetOrganizationInfoResponse? response = JsonConvert.DeserializeObject<GetOrganizationInfoResponse>(content);
 
-                    if (response!.ErrorCode == ErrorCode.Ok)
+                    if (response!.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -86,7 +86,7 @@ namespace DeliveryMobile
                 {
                     GetStopListResponse? response = JsonConvert.DeserializeObject<GetStopListResponse>(content);
 
-                    if (response!.ErrorCode == ErrorCode.Ok)
+                    if (response!.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -149,7 +149,7 @@ namespace DeliveryMobile
                 {
                     GetPaymentTypeListResponse? response = JsonConvert.DeserializeObject<GetPaymentTypeListResponse>(content);
 
-                    if (response!.ErrorCode == ErrorCode.Ok)
+                    if (response!.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -226,7 +226,7 @@ namespace DeliveryMobile
                 {
                     GetWorkBreakListResponse response = JsonConvert.DeserializeObject<GetWorkBreakListResponse>(content)!;
 
-                    if (response.ErrorCode == ErrorCode.Ok)
+                    if (response.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -283,7 +283,7 @@ namespace DeliveryMobile
                 {
                     GetDeliveryIntervalListListResponse response = JsonConvert.DeserializeObject<GetDeliveryIntervalListListResponse>(content)!;
 
-                    if (response.ErrorCode == ErrorCode.Ok)
+                    if (response.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -323,7 +323,7 @@ namespace DeliveryMobile
                 {
                     CheckAddressResponse response = JsonConvert.DeserializeObject<CheckAddressResponse>(content)!;
 
-                    if (response.ErrorCode == ErrorCode.Ok)
+                    if (response.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -373,7 +373,7 @@ namespace DeliveryMobile
                 {
                     CreateOrderResponse response = JsonConvert.DeserializeObject<CreateOrderResponse>(content)!;
 
-                    if (response.ErrorCode == ErrorCode.Ok)
+                    if (response.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -411,7 +411,7 @@ namespace DeliveryMobile
                 {
                     CheckCreateOrderResponse response = JsonConvert.DeserializeObject<CheckCreateOrderResponse>(content)!;
 
-                    if (response.ErrorCode == ErrorCode.Ok)
+                    if (response.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -494,7 +494,7 @@ namespace DeliveryMobile
                 {
                     GetOrderInfoResponse response = JsonConvert.DeserializeObject<GetOrderInfoResponse>(content)!;
 
-                    if (response.ErrorCode == ErrorCode.Ok)
+                    if (response.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -541,7 +541,7 @@ namespace DeliveryMobile
                 {
                     GetOrderListResponse response = JsonConvert.DeserializeObject<GetOrderListResponse>(content)!;
 
-                    if (response.ErrorCode == ErrorCode.Ok)
+                    if (response.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -579,7 +579,7 @@ namespace DeliveryMobile
                 {
                     GetReviewListResponse response = JsonConvert.DeserializeObject<GetReviewListResponse>(content)!;
 
-                    if (response.ErrorCode == ErrorCode.Ok)
+                    if (response.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();
@@ -619,7 +619,7 @@ namespace DeliveryMobile
                 {
                     GetAddressByLocationResponse response = JsonConvert.DeserializeObject<GetAddressByLocationResponse>(content)!;
 
-                    if (response.ErrorCode == ErrorCode.Ok)
+                    if (response.ErrorCode == ErrorCode.Success)
                     {
                         //Проверим подпись
                         string? signature = headers.GetValues("Signature").FirstOrDefault();

@@ -14,12 +14,280 @@ namespace DeliveryMobile
 {
     public static partial class ApiDeliveryWorker
     {
+        public const string SignatureVersion = "2";
+        private const string ClassName = nameof(ApiDeliveryWorker);
+
+        /// <summary>
+        /// Адрес сервера: переменная окружения DELIVERY_API_URL, иначе DeliveryAccount.ApiUrlDefault
+        /// </summary>
+        public static string BaseUrl => (Environment.GetEnvironmentVariable("DELIVERY_API_URL") is { Length: > 0 } url ? url : DeliveryAccount.ApiUrlDefault).TrimEnd('/');
+
+        /// <summary>
+        /// Токен доступа. true - можно взять из кэша, пока не истёк срок его жизни; false - всегда запросить новый
+        /// (после AuthError). Null, если токен получить не удалось.
+        /// </summary>
+        public static async Task<string> GetTokenAsync(bool isForceUpdate = true)
+        {
+            var sender = AppDelegate.Sender;
+            if (isForceUpdate && sender != null && sender.AccessToken.IsNotNull() && sender.AccessTokenExpired > DateTime.Now && sender.AccessTokenVersion == AppSettings.VersionCode)
+                return sender.AccessToken;
+
+            var url = $"{BaseUrl}/api/1/getToken?login={AppConfig.Login}";
+            var headers = $"POST\n{url.Replace("http://", "").Replace("https://", "")}\n{SignatureVersion}";
+            AccessTokenResponse response;
+            try
+            {
+                var data = new AccessTokenRequest
+                {
+                    Login = DeliveryAccount.Login,
+                    Password = DeliveryAccount.Pass,
+                    RefreshToken = AppSettings.Delivery.RefreshToken,
+                    Version = AppSettings.VersionCode,
+                    Platform = AppConstant.PlatformName,
+                    UtStamp = UtilShared.GetUnixTimeStamp()
+                }.Serialized();
+                using var client = new HttpClientCustom(AppSettings.Delivery.RequestTimeout);
+                client.DefaultRequestHeaders.Add("SignatureVersion", SignatureVersion);
+                client.DefaultRequestHeaders.Add("Signature", UtilShared.SignRequest(headers, data));
+                var httpResponse = await client.PostAsync(url, new StringContent(data, Encoding.UTF8, "application/json"));
+                response = AccessTokenResponse.Create(await httpResponse.Content.ReadAsStringAsync(), headers, httpResponse.Headers);
+            }
+            catch
+            {
+                return null;
+            }
+            if (response is not {ErrorCode: ErrorCode.Success} || response.AccessToken.IsNull()) return null;
+
+            if (response.RequestTimeout > 0) AppSettings.Delivery.RequestTimeout = response.RequestTimeout;
+            AppSettings.Delivery.UpdateCashAccessToken(response.AccessToken, response.RefreshToken.IsNotNull() ? response.RefreshToken : AppSettings.Delivery.RefreshToken, AccessTokenResponse.GetLife(response.AccessToken));
+            return response.AccessToken;
+        }
+
+        /// <summary>
+        /// Общий порядок запроса к API: токен, тело с utstamp, подпись, разбор ответа (create проверяет подпись).
+        /// Один повтор (новый utstamp и подпись) после ошибки связи, нечитаемого/неподписанного ответа или
+        /// AuthError (с новым токеном). Ответ с любым другим кодом возвращается как есть; таймаут - null.
+        /// </summary>
+        private static async Task<T> PostAsync<T>(string method, Request post, Func<string, string, HttpResponseHeaders, Task<T>> create, CancellationToken timeoutOuter = default, int timeout = 0, string idempotenceKey = null) where T : class
+        {
+            var token = await GetTokenAsync(true);
+            if (token.IsNull()) return null;
+
+            var url = $"{BaseUrl}/api/1/{method}?login={AppConfig.Login}";
+            var headers = $"POST\n{url.Replace("http://", "").Replace("https://", "")}\n{SignatureVersion}";
+            if (timeout <= 0) timeout = AppSettings.Delivery.RequestTimeout;
+            using var client = new HttpClientCustom(timeout);
+            client.DefaultRequestHeaders.Add("SignatureVersion", SignatureVersion);
+            if (idempotenceKey != null) client.DefaultRequestHeaders.Add("Idempotence-Key", idempotenceKey);
+            for (var attempt = 1; attempt <= 2; attempt++)
+            {
+                post.UtStamp = UtilShared.GetUnixTimeStamp();
+                var data = post.Serialized();
+                using var request = new HttpRequestMessage(HttpMethod.Post, url);
+                request.Content = new StringContent(data, Encoding.UTF8, "application/json");
+                request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
+                request.Headers.Add("Signature", UtilShared.SignRequest(headers, data));
+                using var timeoutCts = CancellationTokenSource.CreateLinkedTokenSource(timeoutOuter);
+                timeoutCts.CancelAfter(timeout);
+                T result;
+                bool isAuthError;
+                try
+                {
+                    var httpResponse = await client.SendAsync(request, timeoutCts.Token);
+                    var content = await httpResponse.Content.ReadAsStringAsync(timeoutCts.Token);
+                    result = await create(content, headers, httpResponse.Headers);
+                    isAuthError = result != null && DeliveryEncryptResponse.Create(content).ErrorCode == ErrorCode.AuthError;
+                }
+                catch (Exception ex)
+                {
+                    var isTimeout = timeoutCts.IsCancellationRequested;
+                    if (attempt == 2 && (!isTimeout || AppConfig.External?.LoggingFullEnable == true))
+                        SendError($"Ошибка при запросе {method}", $"{ClassName}.{nameof(PostAsync)}", url, $"ex: {ex.Message}");
+                    if (isTimeout) return null;
+                    continue;
+                }
+                if (result != null && !isAuthError) return result;
+                // Повтор с новым токеном только после AuthError
+                if (isAuthError && (token = await GetTokenAsync(false)).IsNull()) return null;
+            }
+            return null;
+        }
+
+        public static async Task<ConfigExternal> GetConfigAsync()
+        {
+            var response = await PostAsync("getConfig", new GetConfigRequest {RevisionClient = AppSettings.RevisionClient}, (c, h, r) => Task.FromResult(GetConfigResponse.Create(c, h, r)));
+            return response is {ErrorCode: ErrorCode.Success} ? response.Config : null;
+        }
+
+        // Списки: только успешный ответ, иначе null
+        public static async Task<GetCityListResponse> GetCityListAsync()
+        {
+            var response = await PostAsync("getCityList", new Request(), GetCityListResponse.CreateAsync);
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        public static async Task<GetStreetListResponse> GetStreetListAsync()
+        {
+            var response = await PostAsync("getStreetList", new Request(), GetStreetListResponse.CreateAsync);
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        public static async Task<GetOrganizationInfoResponse> GetOrganizationInfoAsync()
+        {
+            var response = await PostAsync("getOrganizationInfo", new Request(), GetOrganizationInfoResponse.CreateAsync);
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        public static async Task<GetTerminalListResponse> GetTerminalListAsync()
+        {
+            var response = await PostAsync("getTerminalList", new Request(), GetTerminalListResponse.CreateAsync);
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        public static async Task<GetNomenclatureResponse> GetNomenclatureAsync()
+        {
+            var response = await PostAsync("getNomenclature", new Request(), GetNomenclatureResponse.CreateAsync);
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        public static async Task<GetPaymentTypeListResponse> GetPaymentTypeListAsync()
+        {
+            var response = await PostAsync("getPaymentTypeList", new Request(), GetPaymentTypeListResponse.CreateAsync);
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        public static async Task<GetActionListResponse> GetActionListAsync()
+        {
+            var response = await PostAsync("getActionList", new Request(), GetActionListResponse.CreateAsync);
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        public static async Task<GetStopListResponse> GetStopListAsync()
+        {
+            var response = await PostAsync("getStopList", new Request(), GetStopListResponse.CreateAsync);
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        public static async Task<GetWorkBreakListResponse> GetWorkBreakListAsync()
+        {
+            var response = await PostAsync("getWorkBreakList", new Request(), (c, h, r) => Task.FromResult(GetWorkBreakListResponse.Create(c, h, r)));
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        /// <summary>
+        /// Проверка адреса доставки; ответ с ошибкой возвращается вызывающему (DisplayMessage)
+        /// </summary>
+        public static Task<CheckAddressResponse> CheckAddressAsync(Address address)
+        {
+            return PostAsync("checkAddress", address, (c, h, r) => Task.FromResult(CheckAddressResponse.Create(c, h, r)));
+        }
+
+        /// <summary>
+        /// Проверка заказа перед созданием; результат проверки только из успешного ответа
+        /// </summary>
+        public static async Task<CheckCreateOrderResult> CheckCreateOrderAsync(OrderRequest orderRequest, CancellationToken timeoutOuter = default)
+        {
+            var response = await PostAsync("checkCreateOrder", orderRequest, (c, h, r) => Task.FromResult(CheckCreateOrderResponse.Create(c, h, r)), timeoutOuter);
+            return response is {ErrorCode: ErrorCode.Success} ? response.CheckResult : null;
+        }
+
+        public static Task<CreateOrderResponse> CreateOrderAsync(OrderRequest orderRequest)
+        {
+            return PostAsync("createOrder", orderRequest, (c, h, r) => Task.FromResult(CreateOrderResponse.Create(c, h, r)));
+        }
+
+        /// <summary>
+        /// Постановка заказа в очередь создания; ответ без подписи
+        /// </summary>
+        public static Task<CreateOrder2Response> CreateOrder2Async(OrderRequest orderRequest)
+        {
+            return PostAsync("createOrder2", orderRequest, (c, h, r) => Task.FromResult(CreateOrder2Response.Create(c)));
+        }
+
+        /// <summary>
+        /// Состояние заказа в процессе создания (timeoutSec - таймаут запроса из конфигурации процесса)
+        /// </summary>
+        public static Task<GetOrderInfoResponse> GetOrderInfo2Async(Guid orderId, int timeoutSec, CancellationToken timeoutOuter)
+        {
+            return PostAsync("getOrderInfo2", new OrderIdRequest {OrderId = orderId}, (c, h, r) => Task.FromResult(GetOrderInfoResponse.Create(c, h, r)), timeoutOuter, timeoutSec * 1000);
+        }
+
+        public static async Task<GetOrderInfoResponse> GetOrderInfoAsync(Guid orderId)
+        {
+            var response = await PostAsync("getOrderInfo", new OrderIdRequest {OrderId = orderId}, (c, h, r) => Task.FromResult(GetOrderInfoResponse.Create(c, h, r)));
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        public static async Task<GetOrderListResponse> GetOrderListAsync(Guid customerId, string phone)
+        {
+            var response = await PostAsync("getOrderList", new GetOrderListRequest {CustomerId = customerId, Phone = phone}, (c, h, r) => Task.FromResult(GetOrderListResponse.Create(c, h, r)));
+            return response is {ErrorCode: ErrorCode.Success} ? response : null;
+        }
+
+        public static async Task<List<ReviewQuestionItem>> GetReviewQuestionListAsync()
+        {
+            var response = await PostAsync("getReviewQuestionList", new Request(), (c, h, r) => Task.FromResult(GetReviewListResponse.Create(c, h, r)));
+            return response is {ErrorCode: ErrorCode.Success} ? response.ReviewQuestionList : null;
+        }
+
+        public static async Task<bool> SendReviewOrderAsync(ReviewOrderOpinion opinion)
+        {
+            var response = await PostAsync("sendReviewOrder", opinion, (c, h, r) => Task.FromResult(DeliveryResponse.Create(c, h, r)));
+            return response is {ErrorCode: ErrorCode.Success};
+        }
+
+        public static async Task<bool> SendReviewAsync(string phone, string name, int rate, string text, List<string> imageList)
+        {
+            var post = new SendReviewRequest {Phone = phone, Name = name, Rate = rate, Text = text, Image64List = imageList};
+            var response = await PostAsync("sendReview", post, (c, h, r) => Task.FromResult(DeliveryResponse.Create(c, h, r)));
+            return response is {ErrorCode: ErrorCode.Success};
+        }
+
+        public static async Task<bool> UpdatePushTokenAsync(string phone, string addToken, string removeToken)
+        {
+            var post = new UpdatePushTokenRequest {Phone = phone, AddToken = addToken, RemoveToken = removeToken};
+            var response = await PostAsync("updatePushToken", post, (c, h, r) => Task.FromResult(DeliveryResponse.Create(c, h, r)));
+            return response is {ErrorCode: ErrorCode.Success};
+        }
+
+        /// <summary>
+        /// Сообщение об ошибке на сервер (без ожидания результата)
+        /// </summary>
+        public static void SendError(string message, params string[] details)
+        {
+            SendErrorNoThrowEmail(message, details);
+        }
+
+        /// <summary>
+        /// Сообщение об ошибке на сервер без письма: один запрос, ошибки отправки не выбрасываются
+        /// </summary>
+        public static async void SendErrorNoThrowEmail(string message, params string[] details)
+        {
+            try
+            {
+                var token = await GetTokenAsync(true);
+                if (token.IsNull()) return;
+                var url = $"{BaseUrl}/api/1/sendError?login={AppConfig.Login}";
+                var headers = $"POST\n{url.Replace("http://", "").Replace("https://", "")}\n{SignatureVersion}";
+                var data = new SendErrorRequest {Message = message, Details = details?.ToList(), UtStamp = UtilShared.GetUnixTimeStamp()}.Serialized();
+                using var client = new HttpClientCustom(AppSettings.Delivery.RequestTimeout);
+                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+                client.DefaultRequestHeaders.Add("SignatureVersion", SignatureVersion);
+                client.DefaultRequestHeaders.Add("Signature", UtilShared.SignRequest(headers, data));
+                await client.PostAsync(url, new StringContent(data, Encoding.UTF8, "application/json"));
+            }
+            catch
+            {
+                // сообщение об ошибке не должно порождать новых ошибок
+            }
+        }
+
         public static async Task<DeliveryResponse> BookTableAsync(string name, string phone, Guid terminalId, DateTime bookDateTime, int person, string table, string comment, CancellationToken timeoutOuter)
         {
             var token = await GetTokenAsync(true);
             if (token.IsNull()) return null;
 
-            var url = "https://api.delivery.example/api/1/bookTable?login=ixtatro";
+            var url = $"{BaseUrl}/api/1/bookTable?login=ixtatro";
             var post = new BookTableRequest
             {
                 Phone = phone,
@@ -65,7 +333,7 @@ namespace DeliveryMobile
             // A server-side error is final and is returned to the caller as is, so its message can
             // be shown; only an auth error or an unreadable response leads to a retry.
             if (deliveryResponse is {ErrorCode: ErrorCode.Error}) return deliveryResponse;
-            if (deliveryResponse is {ErrorCode: ErrorCode.None}) return deliveryResponse;
+            if (deliveryResponse is {ErrorCode: ErrorCode.Success}) return deliveryResponse;
 
             var isAuthError = deliveryResponse is {ErrorCode: ErrorCode.AuthError};
             // On an auth error the token is fetched again with the cache bypassed; if that yields
@@ -109,7 +377,7 @@ namespace DeliveryMobile
             }
             // After the retry only a successful response is returned; an error or auth error on
             // the second attempt gives null.
-            if (deliveryResponse is {ErrorCode: ErrorCode.None}) return deliveryResponse;
+            if (deliveryResponse is {ErrorCode: ErrorCode.Success}) return deliveryResponse;
             return null;
         }
 
@@ -118,7 +386,7 @@ namespace DeliveryMobile
             var token = await GetTokenAsync(true);
             if (token.IsNull()) return null;
 
-            var url = "https://api.delivery.example/api/1/getAddressByLocation?login=ixtatro";
+            var url = $"{BaseUrl}/api/1/getAddressByLocation?login=ixtatro";
             var post = new GetAddressByLocationRequest
             {
                 Longitude = longitude,
@@ -156,7 +424,7 @@ namespace DeliveryMobile
             // Unlike BookTableAsync, a server error here gives null to the caller rather than the
             // error response.
             if (getAddressByLocationResponse is {ErrorCode: ErrorCode.Error}) return null;
-            if (getAddressByLocationResponse is {ErrorCode: ErrorCode.None}) return getAddressByLocationResponse;
+            if (getAddressByLocationResponse is {ErrorCode: ErrorCode.Success}) return getAddressByLocationResponse;
 
             var isAuthError = getAddressByLocationResponse is {ErrorCode: ErrorCode.AuthError};
             // Same renewal rule as BookTableAsync: a fresh token is fetched only on an auth error,
@@ -193,7 +461,7 @@ namespace DeliveryMobile
                 }
             }
             // Only a successful second attempt is returned; any error code gives null.
-            return getAddressByLocationResponse is {ErrorCode: ErrorCode.None} ? getAddressByLocationResponse : null;
+            return getAddressByLocationResponse is {ErrorCode: ErrorCode.Success} ? getAddressByLocationResponse : null;
         }
 
         /// <summary>
@@ -248,7 +516,7 @@ namespace DeliveryMobile
                     var getResult = JsonConvert.DeserializeObject<DeliveryResponse>(content);
                     // The signature is checked only on successful replies; error replies are
                     // returned unverified so their codes and messages still reach the caller.
-                    if (getResult.ErrorCode == ErrorCode.None)
+                    if (getResult.ErrorCode == ErrorCode.Success)
                     {
                         // GetValues throws when the Signature header is absent; the catch below
                         // turns that into a null result.
@@ -287,6 +555,30 @@ namespace DeliveryMobile
         {
             [JsonProperty("utstamp", Required = Required.Default)]
             public double UtStamp { get; set; }
+        }
+
+        public class OrderIdRequest : Request
+        {
+            [JsonProperty("orderId")]
+            public Guid OrderId { get; set; }
+        }
+
+        public class GetOrderListRequest : Request
+        {
+            [JsonProperty("customerId")]
+            public Guid CustomerId { get; set; }
+
+            [JsonProperty("phone")]
+            public string Phone { get; set; }
+        }
+
+        public class SendErrorRequest : Request
+        {
+            [JsonProperty("message")]
+            public string Message { get; set; }
+
+            [JsonProperty("details")]
+            public List<string> Details { get; set; }
         }
 
         public class AccessTokenRequest : Request
@@ -333,7 +625,7 @@ namespace DeliveryMobile
                 try
                 {
                     var getResult = JsonConvert.DeserializeObject<AccessTokenResponse>(content);
-                    if (getResult.ErrorCode == ErrorCode.None)
+                    if (getResult.ErrorCode == ErrorCode.Success)
                     {
                         var signature = headers.GetValues("Signature").FirstOrDefault();
                         if (!UtilShared.CheckSignature(requestHeaders, content, signature)) return null;
@@ -428,7 +720,7 @@ namespace DeliveryMobile
                 try
                 {
                     var getResult = JsonConvert.DeserializeObject<GetConfigResponse>(content);
-                    if (getResult.ErrorCode == ErrorCode.None)
+                    if (getResult.ErrorCode == ErrorCode.Success)
                     {
                         var signature = headers.GetValues("Signature").FirstOrDefault();
                         if (!UtilShared.CheckSignature(requestHeaders, content, signature)) return null;
@@ -469,7 +761,7 @@ namespace DeliveryMobile
                 try
                 {
                     var result = JsonConvert.DeserializeObject<GetCityListResponse>(content);
-                    if (result.ErrorCode == ErrorCode.None)
+                    if (result.ErrorCode == ErrorCode.Success)
                     {
                         var signature = headers.GetValues("Signature").FirstOrDefault();
                         if (!UtilShared.CheckSignature(requestHeaders, content, signature)) return null;
@@ -533,7 +825,7 @@ namespace DeliveryMobile
                 try
                 {
                     var result = JsonConvert.DeserializeObject<GetStreetListResponse>(content);
-                    if (result.ErrorCode == ErrorCode.None)
+                    if (result.ErrorCode == ErrorCode.Success)
                     {
                         var signature = headers.GetValues("Signature").FirstOrDefault();
                         if (!UtilShared.CheckSignature(requestHeaders, content, signature)) return null;
@@ -590,7 +882,7 @@ namespace DeliveryMobile
                 try
                 {
                     var result = JsonConvert.DeserializeObject<GetNomenclatureResponse>(content);
-                    if (result.ErrorCode == ErrorCode.None)
+                    if (result.ErrorCode == ErrorCode.Success)
                     {
                         var signature = headers.GetValues("Signature").FirstOrDefault();
                         if (!UtilShared.CheckSignature(requestHeaders, content, signature)) return null;
@@ -646,7 +938,7 @@ namespace DeliveryMobile
                 try
                 {
                     var result = JsonConvert.DeserializeObject<GetTerminalListResponse>(content);
-                    if (result.ErrorCode == ErrorCode.None)
+                    if (result.ErrorCode == ErrorCode.Success)
                     {
                         var signature = headers.GetValues("Signature").FirstOrDefault();
                         if (!UtilShared.CheckSignature(requestHeaders, content, signature)) return null;
@@ -702,7 +994,7 @@ namespace DeliveryMobile
                 try
                 {
                     var result = JsonConvert.DeserializeObject<GetActionListResponse>(content);
-                    if (result.ErrorCode == ErrorCode.None)
+                    if (result.ErrorCode == ErrorCode.Success)
                     {
                         var signature = headers.GetValues("Signature").FirstOrDefault();
                         if (!UtilShared.CheckSignature(requestHeaders, content, signature)) return null;

@@ -129,7 +129,7 @@ namespace DeliveryMobile
 				return null;
 			}
 
-			string url = "https://api.orders.example/api/1/onlinepay/register?login=ixtatro";
+			string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/onlinepay/register?login=ixtatro";
 
 			var post = new RegisterRequest
 			{
@@ -483,7 +483,7 @@ namespace DeliveryMobile
 				return null;
 			}
 
-			var url = $"https://api.orders.example/api/1/onlinepay/getPaymentInfo?login=ixtatro&orderId={orderId.ToString()}";
+			var url = $"{ApiDeliveryWorker.BaseUrl}/api/1/onlinepay/getPaymentInfo?login=ixtatro&orderId={orderId.ToString()}";
 
 			var headers = $"{HttpMethod.Get}\n" +
 						$"{url.Replace("http://", "").Replace("https://", "")}\n" +
@@ -636,7 +636,7 @@ namespace DeliveryMobile
 				return null;
 			}
 
-			string url = "https://api.orders.example/api/1/onlinepay/cancel?login=ixtatro";
+			string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/onlinepay/cancel?login=ixtatro";
 
 			// The cancel body carries the order id and a time stamp. The stamp is renewed and
 			// re-signed on retry, as in registration.

@@ -21,7 +21,7 @@ namespace DeliveryMobile
             if (token.IsNull())
                 return null;
 
-            string url = "https://api.payments.example/api/1/tinkoff/register?login=ixtatro";
+            string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/tinkoff/register?login=ixtatro";
 
             var json = new
             {
@@ -106,7 +106,7 @@ namespace DeliveryMobile
             if (token.IsNull())
                 return null;
 
-            string url = "https://api.payments.example/api/1/tinkoff/finishAuthorize?login=ixtatro";
+            string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/tinkoff/finishAuthorize?login=ixtatro";
 
             var json = new
             {
@@ -192,7 +192,7 @@ namespace DeliveryMobile
             if (token.IsNull())
                 return null;
 
-            string url = "https://api.payments.example/api/1/tinkoff/orderStatus?login=ixtatro";
+            string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/tinkoff/orderStatus?login=ixtatro";
 
             var json = new
             {

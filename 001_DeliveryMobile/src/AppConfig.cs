@@ -1,4 +1,3 @@
-using DeliveryMobile.Data;
 
 namespace DeliveryMobile
 {
@@ -12,6 +11,7 @@ namespace DeliveryMobile
 		/// </summary>
 		public const string ApplicationName = "GARAGE";
 		public const string PackageName = "com.melvanor.dm.ixtatro";
+		public const string Login = "ixtatro";						//логин аккаунта в адресах API
 		/// <summary>
 		/// This is a property, not a field, so AppSettings.GetConfigExternal() runs again on every
 		/// read of External. A caller that needs one consistent set of values should read it once

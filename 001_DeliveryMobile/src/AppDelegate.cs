@@ -19,7 +19,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Collections.Concurrent;
 using Android.Graphics;
-using static DeliveryMobile.App;
 
 #endregion
 
@@ -33,7 +32,7 @@ namespace DeliveryMobile
         private OrderSpace _order;
         
         public static AppDelegate Sender { get; private set; }
-        public static FirebaseAnalytics FirebaseInstance { get; set; }
+        public static global::Firebase.Analytics.FirebaseAnalytics FirebaseInstance { get; set; }
          
         public string AccessToken;
         public int AccessTokenVersion;         // для определения новый credentials (after re-registration)
@@ -344,7 +343,7 @@ namespace DeliveryMobile
                     _state = response.State;
                     // Only a successful state is written to history and clears the basket; Fail
                     // and None are reported but saved nowhere.
-                    if (response.State != ApiDeliveryWorker.State.Fail && response.State != ApiDeliveryWorker.State.None)
+                    if (response.State != ApiDeliveryWorker.State.Fail && response.State != ApiDeliveryWorker.State.Processing)
                     {
                         await SaveOrderToHistoryAsync(response.OrderInfo, response.State, response.Status);
                     }
@@ -353,7 +352,7 @@ namespace DeliveryMobile
                 }
 
                 // Пока статус = wait, считаю что не корректно и опять иду ждать
-                if (response.State == ApiDeliveryWorker.State.None)
+                if (response.State == ApiDeliveryWorker.State.Processing)
                 {
                     RunTimerGetOrderInfoDelay();
                 }
@@ -1208,7 +1207,7 @@ namespace DeliveryMobile
 
                 // WebView, like None, is still in progress, because the customer is confirming
                 // inside the page; polling goes on.
-                if (response.State == ApiOnlinePayWorker.State.None || response.State == ApiOnlinePayWorker.State.WebView)
+                if (response.State == ApiOnlinePayWorker.State.Processing || response.State == ApiOnlinePayWorker.State.WebView)
                 {
                     RunTimerGetPaymentInfoDelay();
                 }
@@ -1579,9 +1578,9 @@ namespace DeliveryMobile
             RequestSourceEnum requestSource = RequestSourceEnum.Basket, 
             List<Basket> basketList = null, 
             OrderTypeEnum orderType = OrderTypeEnum.None, 
-            Address address = null, 
-            Guid? terminalId = null, 
-            DateTime? orderTime = null, 
+            Address deliveryAddress = null, 
+            Guid? deliveryTerminalId = null, 
+            DateTime? deliveryDateTime = null, 
             string deliveryGroupName = null)
         {
             ////////////////////
@@ -1621,7 +1620,7 @@ namespace DeliveryMobile
             ApiDeliveryWorker.CheckinAndCheckCreateOrderResult r;
             try
             {
-                r = await CalculateOrderLoyaltyAsync(requestSource, basketList, _tokenOrderLoyalty.Token, orderType, address, terminalId, orderTime, deliveryGroupName);
+                r = await CalculateOrderLoyaltyAsync(requestSource, basketList, _tokenOrderLoyalty.Token, orderType, deliveryAddress, deliveryTerminalId, deliveryDateTime, deliveryGroupName);
             }
             catch (Exception)
             {

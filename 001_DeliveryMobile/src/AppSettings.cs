@@ -848,7 +848,7 @@ namespace DeliveryMobile
             {
                 // Without a recorded bank for the last card, the saved card details are treated as
                 // absent.
-                if (CardOnlineBankLast == OnlinePayType.NONE)
+                if (CardOnlineBankLast == OnlinePayType.None)
                     return null;
 
                 var hash = Util.GetSharedString("cardOnlinePanHashLast", string.Empty);
@@ -872,7 +872,7 @@ namespace DeliveryMobile
         {
             get
             {
-                if (CardOnlineBankLast == OnlinePayType.NONE)
+                if (CardOnlineBankLast == OnlinePayType.None)
                     return null;
 
                 var hash = Util.GetSharedString("cardOnlineRebillIdHashLast", string.Empty);
@@ -894,7 +894,7 @@ namespace DeliveryMobile
 
         public static OnlinePayType CardOnlineBankLast
         {
-            get => (OnlinePayType)Util.GetSharedInt("cardOnlineBankLast", (int)OnlinePayType.NONE);
+            get => (OnlinePayType)Util.GetSharedInt("cardOnlineBankLast", (int)OnlinePayType.None);
             set => Util.SetSharedValue("cardOnlineBankLast", (int)value);
         }
 
@@ -1195,6 +1195,11 @@ namespace DeliveryMobile
 
         public static class BonusSystem
         {
+            /// <summary>
+            /// Токен авторизованного клиента; null, пока клиент не подтвердил телефон.
+            /// </summary>
+            public static string AccessToken => IsActive ? AppSettings.Delivery.AccessTokenCash : null;
+
             public static bool IsBonusWalletAvailable
             {
                 // Availability needs both the stored flag and BonusAvailable in the external

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Android.App;
+using DeliveryMobile.Extensions;
 using Com.Appsflyer;
 using Java.Lang;
+using Object = Java.Lang.Object;
 
 namespace DeliveryMobile
 {

@@ -1,3 +1,5 @@
+using DeliveryMobile.Extensions;
+
 namespace DeliveryMobile;
 
 public class BankCard

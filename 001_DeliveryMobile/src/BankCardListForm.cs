@@ -391,7 +391,7 @@ namespace DeliveryMobile
 
     private async void ShowOnlinePayFormCall(OrderRequest orderRequest)
     {
-      OnlinePayForm.Show(_context, RequestCodeOnlinePay, orderRequest, true, null, OnlinePaySubtypeEnum.BankCard);
+      OnlinePayForm.Show(_context, RequestCodeOnlinePay, orderRequest, true, null, OnlinePaySubtypeEnum.BankCard, null, null, false);
 
       // The button is enabled again 300 ms after the payment form opens.
       await Task.Delay(300);

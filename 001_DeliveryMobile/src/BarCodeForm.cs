@@ -309,7 +309,7 @@ namespace DeliveryMobile
                     imageView.SetVisible(true, true);
                     imageView.SetIdentity(track);
 
-                    if (AppConfig.External.BarCodeType == BarCodeTypeEnum.Сode128)
+                    if (AppConfig.External.BarCodeType == BarCodeTypeEnum.Code128)
                         UpdateBarcodeSize(imageView);
                     return true;
                 }
@@ -318,7 +318,7 @@ namespace DeliveryMobile
                     // Clears any stored identity so the next call with the same track tries to
                     // encode it again instead of returning early.
                     imageView.SetHidden(false);
-                    imageView.SetIdentity();
+                    imageView.SetIdentity(string.Empty);
                 }
             }
             return false;
@@ -349,7 +349,7 @@ namespace DeliveryMobile
         {
             switch (barCodeType)
             {
-                case BarCodeTypeEnum.Сode128: return Code128Init(text, width);
+                case BarCodeTypeEnum.Code128: return Code128Init(text, width);
                 case BarCodeTypeEnum.Qr: return QrInit(text, width);
             }
             return null;

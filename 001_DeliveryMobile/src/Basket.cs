@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using ApiDeliveryWorker.Bonus;
+using static DeliveryMobile.ApiDeliveryWorker.Bonus;
 using Newtonsoft.Json;
 
 namespace DeliveryMobile

@@ -1,12 +1,5 @@
-using Android.Locations;
 using Android.Widget;
 using Barcoder.Renderer.Image;
-using DeliveryMobile.Droid.Activity;
-using DeliveryMobile.Droid.Activity.FirstMenu;
-using DeliveryMobile.Droid.Activity.Order_history;
-using DeliveryMobile.Droid.Activity.ProfileActivity;
-using DeliveryMobile.Droid.Fragment.FirstMenu.Payment;
-using DeliveryMobile.Droid.Fragment.Loyalty;
 using DeliveryMobile.Extensions;
 using Java.Util;
 using Newtonsoft.Json;
@@ -140,7 +133,7 @@ namespace DeliveryMobile
                     {
                         switch (res.ErrorCode)
                         {
-                            case ErrorCode.Successfully:
+                            case ErrorCode.Success:
                                 var data = res.Data?.Decrypt();
                                 return CustomersUpdateResponse.Create(data);
                             case ErrorCode.Error:
@@ -197,7 +190,7 @@ namespace DeliveryMobile
                     {
                         return new CustomersUpdateResponse { ErrorCode = res.ErrorCode, ErrorMessage = res.ErrorMessage, DisplayMessage = res.DisplayMessage };
                     }
-                    if (res?.ErrorCode == ErrorCode.Successfully)
+                    if (res?.ErrorCode == ErrorCode.Success)
                     {
                         var data = res.Data?.Decrypt();
                         return CustomersUpdateResponse.Create(data);
@@ -434,7 +427,7 @@ namespace DeliveryMobile
                     {
                         return null;
                     }
-                    if (res?.ErrorCode == ErrorCode.Successfully)
+                    if (res?.ErrorCode == ErrorCode.Success)
                     {
                         var data = res.Data?.Decrypt();
                         return CheckinResultResponse.Create(data);
@@ -479,7 +472,7 @@ namespace DeliveryMobile
                         timeout?.Dispose();
                     }
                     // After the retry, anything other than Successfully falls to the final null.
-                    if (res?.ErrorCode == ErrorCode.Successfully)
+                    if (res?.ErrorCode == ErrorCode.Success)
                     {
                         var data = res.Data?.Decrypt();
                         return CheckinResultResponse.Create(data);
@@ -554,7 +547,7 @@ namespace DeliveryMobile
                     {
                         return null;
                     }
-                    if (res?.ErrorCode == ErrorCode.Successfully)
+                    if (res?.ErrorCode == ErrorCode.Success)
                     {
                         return res;
                     }
@@ -595,7 +588,7 @@ namespace DeliveryMobile
                     {
                         timeout?.Dispose();
                     }
-                    if (res?.ErrorCode == ErrorCode.Successfully)
+                    if (res?.ErrorCode == ErrorCode.Success)
                     {
                         return res;
                     }
@@ -661,7 +654,7 @@ namespace DeliveryMobile
                     {
                         return null;
                     }
-                    if (res?.ErrorCode == ErrorCode.Successfully)
+                    if (res?.ErrorCode == ErrorCode.Success)
                     {
                         var data = res.Data?.Decrypt();
                         return GetBonusTransactionResponse.Create(data)?.BonusTransactionList;
@@ -699,13 +692,71 @@ namespace DeliveryMobile
                     {
                         return null;
                     }
-                    if (res?.ErrorCode == ErrorCode.Successfully)
+                    if (res?.ErrorCode == ErrorCode.Success)
                     {
                         var data = res.Data?.Decrypt();
                         return GetBonusTransactionResponse.Create(data)?.BonusTransactionList;
                     }
                 }
                 return null;
+            }
+
+            /// <summary>
+            /// Запрос активации (входа) по телефону. Сервер отвечает, каким способом придёт код.
+            /// </summary>
+            public static Task<ActivationResponse> Activation(string phone, ActivationType type)
+            {
+                var post = new ActivationRequest { Phone = phone };
+                post.SetType(type);
+                return PostAsync("bonus/activation", post, (c, h, r) => Task.FromResult(ActivationResponse.Create(c, h, r)));
+            }
+
+            /// <summary>
+            /// Проверка кода активации. При успехе токены гостя сохраняются.
+            /// </summary>
+            public static async Task<CheckCodeResponse> CheckCode(string phone, Guid? customerId, string code, ActivationType type, CancellationToken timeoutOuter = default)
+            {
+                var post = new CheckCodeRequest { Phone = phone, CustomerId = customerId, Password = code, IsCall = type is ActivationType.IncomingCall or ActivationType.OutgoingCall };
+                post.SetType(type);
+                var res = await PostAsync("bonus/checkCode", post, (c, h, r) => Task.FromResult(CheckCodeEncryptResponse.Create(c, h, r)), timeoutOuter);
+                if (res == null)
+                {
+                    return null;
+                }
+                var response = res.Data.IsNotNull()
+                    ? CheckCodeResponse.Create(res.Data.Decrypt())
+                    : new CheckCodeResponse { ErrorCode = res.ErrorCode, ErrorMessage = res.ErrorMessage, DisplayMessage = res.DisplayMessage, IsAbort = res.IsAbort };
+                if (response is { ErrorCode: ErrorCode.Success, IsWaitCall: false } && response.AccessToken.IsNotNull())
+                {
+                    AppSettings.Delivery.UpdateCashAccessToken(response.AccessToken, response.RefreshToken, AccessTokenResponse.GetLife(response.AccessToken));
+                }
+                return response;
+            }
+
+            /// <summary>
+            /// Данные гостя. Ответ без данных (например, NotAuthorization) возвращается с кодом ошибки.
+            /// </summary>
+            public static async Task<GetCustomerResponse> GetCustomer(string phone, Guid? customerId, string cardNumber = null)
+            {
+                var res = await PostAsync("bonus/getCustomer", new GetCustomerRequest { Phone = phone, CustomerId = customerId, CardNumber = cardNumber }, (c, h, r) => Task.FromResult(GetCustomerEncryptResponse.Create(c, h, r)));
+                if (res == null)
+                {
+                    return null;
+                }
+                return res.Data.IsNotNull() ? GetCustomerResponse.Create(res.Data.Decrypt()) : new GetCustomerResponse { ErrorCode = res.ErrorCode, ErrorMessage = res.ErrorMessage };
+            }
+
+            /// <summary>
+            /// Выпуск карты гостя.
+            /// </summary>
+            public static async Task<AddCustomerCardNewResponse> AddCustomerCard(Guid customerId, string phone, Guid idempotenceKey)
+            {
+                var res = await PostAsync("bonus/addCustomerCard", new AddCustomerCardRequest { CustomerId = customerId, Phone = phone }, (c, h, r) => Task.FromResult(AddCustomerCardNewEncryptResponse.Create(c, h, r)), idempotenceKey: idempotenceKey.ToString());
+                if (res == null)
+                {
+                    return null;
+                }
+                return res.Data.IsNotNull() ? AddCustomerCardNewResponse.Create(res.Data.Decrypt()) : new AddCustomerCardNewResponse { ErrorCode = res.ErrorCode, ErrorMessage = res.ErrorMessage };
             }
 
             /// <summary>

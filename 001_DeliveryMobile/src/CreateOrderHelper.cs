@@ -1,4 +1,5 @@
-using ApiDeliveryWorker.Bonus;
+using static DeliveryMobile.ApiDeliveryWorker.Bonus;
+using DeliveryMobile.Extensions;
 
 namespace DeliveryMobile;
 

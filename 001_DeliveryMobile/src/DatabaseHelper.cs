@@ -1111,7 +1111,7 @@ namespace DeliveryMobile
 			return (productList != null && productList.Count > 0) ? productList.Select(x => new ProductEx(x)).ToList() : new List<ProductEx>();
 		}
 
-		public static async Task<List<Product>> GetProductListByDepartmentAsync(string region, Guid departmentId, OrderTypeEnum orderType, bool isOnlyPublicMenu = false)
+		public static async Task<List<Product>> GetProductListByDepartmentAsync(string region, Guid departmentId, OrderTypeEnum orderType = OrderTypeEnum.None, bool isOnlyPublicMenu = false)
 		{
 			// Null region, empty department and no order type together mean a request for
 			// everything. In that case all groups plus the Guid.Empty key are read, and products
@@ -1245,7 +1245,7 @@ namespace DeliveryMobile
 			try
 			{
 				// удаление накопленных бонусов для использования в оплате
-				basketList.RemoveAll(x => x.ItemType != BasketItemTypeEnum.Default);
+				basketList.RemoveAll(x => x.ItemType != BasketItemType.Product);
 
 				await DeleteJsonAsync("basket", "");
 
@@ -1809,7 +1809,7 @@ namespace DeliveryMobile
 			return true;
 		}
 
-		public static async Task<List<StopListItem>> GetStopListByTerminalAsync(List<Guid> terminalIdList)
+		public static async Task<List<StopListItem>> GetStopListByTerminalAsync(List<Guid> terminalIdList = null)
 		{
 			var stopList = new List<StopListItem>();
 			// A null terminalIdList means all stored terminals.
@@ -2119,7 +2119,7 @@ namespace DeliveryMobile
 			await AddImageAsync(subDir, imageId.ToString(), imageUrl, dataImage, isDeletePrior);
 		}
 
-		[return: NotNull]
+		[return: System.Diagnostics.CodeAnalysis.NotNull]
 		private static string GetPhotoPath(string subDir = null)
 		{
 			var dir = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
@@ -2131,7 +2131,7 @@ namespace DeliveryMobile
 			return url;
 		}
 
-		[return: NotNull]
+		[return: System.Diagnostics.CodeAnalysis.NotNull]
 		private static string GetPhotoFileName(string subDir, string imageId, int size = 0)
 		{
 			var filePath = GetPhotoPath(subDir);
@@ -2139,13 +2139,13 @@ namespace DeliveryMobile
 			// full-size "<id>.png" file.
 			return Path.Combine(filePath, imageId + (size == AppSettings.ImageSizeSmall ? "_small.png" : ".png"));
 		}
-		[return: NotNull]
+		[return: System.Diagnostics.CodeAnalysis.NotNull]
 		public static string GetPhotoFileName(string subDir, Guid imageId, int size = 0)
 		{
 			return GetPhotoFileName(subDir, imageId.ToString(), size);
 		}
 
-		[return: NotNull]
+		[return: System.Diagnostics.CodeAnalysis.NotNull]
 		public static string GetPhotoFileName(Guid itemId, Guid imageId, int size = 0)
 		{
 			return GetPhotoFileName(itemId.ToString(), imageId.ToString(), size);
@@ -2205,7 +2205,7 @@ namespace DeliveryMobile
 			return result;
 		}
 
-		public static void DeletePhoto(string subDir, List<string> excludeIdList)
+		public static void DeletePhoto(string subDir, List<string> excludeIdList = null)
 		{
 			var dir = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 			// SpecialFolder.Personal возвращает /../Documents, устаревший .NET,
@@ -2243,7 +2243,7 @@ namespace DeliveryMobile
 			}
 		}
 
-		public static async Task DeletePhotoAsync(string subDir, List<string> excludeIdList)
+		public static async Task DeletePhotoAsync(string subDir, List<string> excludeIdList = null)
 		{
 			await Task.Run(() => DeletePhoto(subDir, excludeIdList));
 		}

@@ -7,11 +7,8 @@ using Android.Content;
 using Android.OS;
 using Android.Provider;
 using Android.Util;
-using AndroidX.Lifecycle;
-using Java.Security;
 using Newtonsoft.Json;
 using Com.Appsflyer;
-using Xamarin.InstallReferrer;
 
 namespace DeliveryMobile
 {

@@ -264,7 +264,7 @@ namespace DeliveryMobile
             try
             {
                 var r1 = await ApiDeliveryWorker.Bonus.EmailVerificationSend(_phone, _email, token);
-                if (r1 == null || r1.ErrorCode != ApiDeliveryWorker.ErrorCode.NoErrors)
+                if (r1 == null || r1.ErrorCode != ApiDeliveryWorker.ErrorCode.Success)
                 {
                     error = (r1?.ErrorCode == ApiDeliveryWorker.ErrorCode.RateLimit)
                         ? "Превышено количество попыток"
@@ -345,7 +345,7 @@ namespace DeliveryMobile
             try
             {
                 var r2 = await ApiDeliveryWorker.Bonus.EmailVerificationCheck(_phone, _email, code, token);
-                if (r2 == null || r2.ErrorCode != ApiDeliveryWorker.ErrorCode.NoErrors)
+                if (r2 == null || r2.ErrorCode != ApiDeliveryWorker.ErrorCode.Success)
                 {
                     // Fail maps to a wrong code, RateLimit to too many attempts; a null response
                     // or any other code gives the generic message.

@@ -269,4 +269,12 @@ namespace DeliveryMobile
         Hint = 4
     }
 
+    /// <summary>
+    /// Пункты всплывающего меню строки истории; значение - индекс пункта.
+    /// </summary>
+    public enum MenuCommand
+    {
+        Remove = 0
+    }
+
 }

@@ -5,9 +5,7 @@ using Android.Graphics;
 using Android.OS;
 using Android.Widget;
 using Android.Views;
-using DeliveryMobile.Entitys;
 using DeliveryMobile.Extensions;
-using DeliveryMobile.Worker;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -214,7 +212,7 @@ namespace DeliveryMobile
             // When the app-wide sender is already processing a change to this same order, the
             // screen opens in that state so the progress indicator shows at once. Any other order
             // falls back to None.
-            _historyStatus = AppDelegate.Sender?.ChangeOrderId == _history.LocalId ? AppDelegate.Sender.ChangeOrderStatus : AppProcessStatusType.None;
+            _historyStatus = AppDelegate.Sender?.ChangeOrderId == _history.LocalId ? AppDelegate.Sender.ChangeOrderStatus : AppProcessStatusType.Success;
             // This is posted so it runs after layout, when the tab widget has a measured height.
             // The bottom panel's margin grows by that height so the buttons are not hidden under
             // the tab bar. If the tab host is missing, the height is 0 and the margin is
@@ -404,7 +402,7 @@ namespace DeliveryMobile
             {
                 RunOnUiThread(StartUpdateStatusAnimation);
             }
-            if (_isFormVisible && _historyStatus == AppProcessStatusType.None)
+            if (_isFormVisible && _historyStatus == AppProcessStatusType.Success)
             {
                 RunOnUiThread(RefreshOrderInfo);
             }
@@ -770,7 +768,7 @@ namespace DeliveryMobile
 
 			int index = -1;
             // Excise products are never merged, so each one always becomes a new basket line.
-            if (!product.IsExcise)
+            if (!Product.IsExcise)
             {
                 if (orderItemModifierList == null)
                 {

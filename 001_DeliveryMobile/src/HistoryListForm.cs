@@ -492,7 +492,7 @@ namespace DeliveryMobile
             // sync is refused.
             if (pbStatus.IsVisible())
             {
-                Util.ToastShow("Нельзя удалить заказ пока выполняется синхронизация", 1, _context);
+                Util.ToastShow("Нельзя удалить заказ пока выполняется синхронизация", ToastLength.Long, _context);
                 return;
             }
 

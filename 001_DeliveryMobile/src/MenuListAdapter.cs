@@ -12,7 +12,6 @@ using AndroidX.Core.Content.PM;
 using AndroidX.Fragment.App;
 using Java.Lang;
 using DeliveryMobile.Extensions;
-using DeliveryMobile.ResourceHelpers;
 using DeliveryMobile.Listeners;
 
 namespace DeliveryMobile

@@ -185,9 +185,9 @@ namespace DeliveryMobile
         context: context,
         title: "Открыть ссылку?",
         message: message.Body,
-        button1: "Да",
-        button2: "Нет",
-        button3: "");
+        okText: "Да",
+        cancelText: "Нет",
+        otherText: "");
 
       // Opens the URL in the browser. If no activity can handle it or parsing fails, a toast is
       // shown instead.
@@ -696,7 +696,7 @@ namespace DeliveryMobile
 
       // The local flag is cleared only after the server returns OK, so a failed call leaves it on
       // and a later denial tries again.
-      if (customersUpdateResponse == null || customersUpdateResponse.ErrorCode != ErrorCode.OK)
+      if (customersUpdateResponse == null || customersUpdateResponse.ErrorCode != ApiDeliveryWorker.ErrorCode.Success)
         return;
 
       AppSettings.BonusSystem.ShouldReceivePromoActionsInfo = false;

@@ -104,7 +104,7 @@ namespace DeliveryMobile
                 Util.SetTextFont(viewHolder.lblName, viewHolder.lblDescription, viewHolder.lblCount, viewHolder.lblPriceModifier);
                 Util.SetTextFontBold(viewHolder.lblUnavailable);
 
-                viewHolder.lblName.SetVisible(autoHide: true);
+                viewHolder.lblName.SetVisible(isGone: true);
 
                 convertView.Tag = viewHolder;
             }

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DeliveryMobile.Db;
-using UtilMobileApp.Db;
 
 namespace DeliveryMobile
 {

@@ -9,8 +9,8 @@ using System.Globalization;
 using Android.Text;
 using Android.Graphics.Drawables;
 using Android.Runtime;
-using ApiDeliveryWorker;
-using ApiDeliveryWorker.Bonus;
+using static DeliveryMobile.ApiDeliveryWorker;
+using static DeliveryMobile.ApiDeliveryWorker.Bonus;
 using Android.App;
 using Android.OS;
 using Android.Graphics;
@@ -1087,7 +1087,7 @@ namespace DeliveryMobile
             // Only product lines that have order-time windows are kept. They are sorted by reject
             // message so that products sharing a message sit next to each other and can be grouped
             // under one heading below.
-            this._basketList = this._basketList?.Where(b => b.ItemType == BasketItemTypeEnum.Product && 
+            this._basketList = this._basketList?.Where(b => b.ItemType == BasketItemType.Product && 
                                                             (b.Product?.OrderTimeAvailable?.Count ?? 0) > 0)
                                                .OrderBy(b => b.Product.OrderTimeRejectMessage).ToList();
             if (this._basketList?.Count > 0)
@@ -1097,7 +1097,7 @@ namespace DeliveryMobile
 
                 foreach (Basket b in this._basketList)
                 {
-                    if (b.ItemType == BasketItemTypeEnum.Product)
+                    if (b.ItemType == BasketItemType.Product)
                     {
                         if (b.Product?.OrderTimeAvailable?.Count > 0 && !b.Product.IsOrderTimeAvailable(_customOrderTimeWithoutDeliveryDuration))
                         {
@@ -1137,7 +1137,7 @@ namespace DeliveryMobile
                     var checkAddressResponse = await ApiDeliveryWorker.CheckAddressAsync(_address);
                     if (checkAddressResponse != null)
                     {
-                        if (checkAddressResponse.ErrorCode != ErrorCodeEnum.Success || checkAddressResponse.AllowedItems == null || checkAddressResponse.AllowedItems.Count == 0)
+                        if (checkAddressResponse.ErrorCode != ErrorCode.Success || checkAddressResponse.AllowedItems == null || checkAddressResponse.AllowedItems.Count == 0)
                         {
                             OrderSendMessageShow(checkAddressResponse.DisplayMessage.IsNotNull() ? checkAddressResponse.DisplayMessage : "Заказ не может быть доставлен по указанному адресу");
                             return false;

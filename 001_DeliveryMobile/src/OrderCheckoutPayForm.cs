@@ -11,13 +11,11 @@ using Android.Text;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
-using ApiDeliveryWorker;
-using ApiDeliveryWorker.Bonus;
+using static DeliveryMobile.ApiDeliveryWorker;
+using static DeliveryMobile.ApiDeliveryWorker.Bonus;
 using DeliveryMobile.Dialogs;
 using DeliveryMobile.Dialogs.PopupWait;
-using DeliveryMobile.Enums;
 using DeliveryMobile.Extensions;
-using HelpersMobile;
 using Newtonsoft.Json;
 using Square.Picasso;
 

@@ -1,4 +1,4 @@
-using ApiDeliveryWorker;
+using static DeliveryMobile.ApiDeliveryWorker;
 
 namespace DeliveryMobile
 {

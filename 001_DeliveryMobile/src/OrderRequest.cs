@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ApiDeliveryWorker.Bonus;
+using static DeliveryMobile.ApiDeliveryWorker.Bonus;
 using Newtonsoft.Json;
 
 namespace DeliveryMobile

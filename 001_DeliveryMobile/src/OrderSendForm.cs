@@ -9,8 +9,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
 
-using static ApiDeliveryWorker;
-using static ApiDeliveryWorker.Bonus;
+using static DeliveryMobile.ApiDeliveryWorker;
+using static DeliveryMobile.ApiDeliveryWorker.Bonus;
 using System.ComponentModel;
 using Android.Text;
 using Android.Graphics;
@@ -1450,7 +1450,7 @@ namespace DeliveryMobile
 
             // An unconfirmed order shows the organization phone when one is set, using the {Phone}
             // placeholder.
-            if (history.State == State.NotConfirmed)
+            if (history.State == State.Register)
             {
                 string numberPhone = AppSettings.OrganizationPhone;
                 if (!string.IsNullOrEmpty(numberPhone))

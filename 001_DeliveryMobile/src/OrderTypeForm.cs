@@ -74,6 +74,12 @@ namespace DeliveryMobile
         
         private List<DeliveryTerminal> _terminalList;
         private Action _onClose;
+
+        public OrderTypeForm(Activity context) : base(context)
+        {
+            ave = context;
+            _configExternal = AppConfig.External;
+        }
         
         /// <summary>
         /// Must finish before UpdateView is called from outside, since the label and button fields

@@ -111,6 +111,12 @@ namespace DeliveryMobile
         [JsonProperty(PropertyName = "differentPricesOn")]
         public List<CustomTerminalPriceInfo>? DifferentPricesOn { get; init; }
 
+        /// <summary>
+        /// Цены товара по типам заказа
+        /// </summary>
+        [JsonProperty(PropertyName = "prices")]
+        public List<PriceListOrderType>? Prices { get; init; }
+
         [JsonProperty(PropertyName = "category")]
         public string? Category { get; init; }
 

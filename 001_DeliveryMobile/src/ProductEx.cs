@@ -35,7 +35,7 @@ namespace DeliveryMobile
         /// <summary>
         /// Kind keeps its default, Product, so footer rows must set Kind explicitly.
         /// </summary>
-        public ProductEx(Product product, Bitmap picture) : base()
+        public ProductEx(Product product, Bitmap picture = null) : base()
         {
             this.Product = product;
             this.Picture = picture;

@@ -31,6 +31,7 @@ using Orientation = Android.Widget.Orientation;
 using String = System.String;
 using Math = System.Math;
 using Object = Java.Lang.Object;
+using File = Java.IO.File;
 
 namespace DeliveryMobile
 {
@@ -605,7 +606,7 @@ namespace DeliveryMobile
                                       _product.WeightScale;
                             if (sum > 0)
                             {
-                                textOn += " + " + sum.ToCurrencyStr(boldIntegerPart: true);
+                                textOn += " + " + sum.ToCurrencyStr();
                             }
                         }
                         toggleButton.TextOn = textOn;
@@ -1378,7 +1379,7 @@ namespace DeliveryMobile
             tkalEnergyAmount = Math.Round(tkalEnergyAmount, 1);
 
             lblCount.SetText(_count.ToString("0"));
-            lblSum.SetText(_sum.ToCurrencyStr(boldIntegerPart: true));
+            lblSum.SetText(_sum.ToCurrencyStr());
 
             // The modifier part is the total minus the base. The detail line is hidden when the
             // base price is zero or no paid modifier is chosen.
@@ -1391,8 +1392,8 @@ namespace DeliveryMobile
             else
             {
                 lblSumDetail.SetVisible(true, true);
-                lblSumDetail.SetText(unitPrice.ToCurrencyStr(boldIntegerPart: false) + " + " +
-                                     modificatorSum.ToCurrencyStr(boldIntegerPart: false));
+                lblSumDetail.SetText(unitPrice.ToCurrencyStr() + " + " +
+                                     modificatorSum.ToCurrencyStr());
             }
 
             // The quantity is capped at 99. Minus stays enabled at 1 only when editing from the

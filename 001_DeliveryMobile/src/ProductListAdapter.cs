@@ -403,7 +403,7 @@ namespace DeliveryMobile
 
                 // A tag is shown only if some tag other than Cafe exists. When several apply, the
                 // precedence is Delivery, then SelfService, then SelfInside.
-                if (item.Product.OrderTypeTagList?.Any(x => x != OrderTypeEnum.Cafe) == true)
+                if (item.Product.OrderTypeTagList?.Any(x => x != OrderTypeEnum.None) == true)
                 {
                     if (item.Product.OrderTypeTagList?.Any(x => x == OrderTypeEnum.Delivery) == true)
                         holder.lblOrderTypeTag.SetText("С+ДОСТАВКОЙ".ToUpper());

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using ApiDeliveryWorker;
-using ApiDeliveryWorker.Bonus;
+using static DeliveryMobile.ApiDeliveryWorker;
+using static DeliveryMobile.ApiDeliveryWorker.Bonus;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -134,8 +134,8 @@ namespace DeliveryMobile
 			
 			// The lambda is read at click time, so _isCall set later by InitAuthorizationType
 			// decides between call and SMS.
-			btnNext.Click -= (_, _) => Activation(ePhone.Text, _isCall ? ActivationType.Call : ActivationType.Sms);
-			btnNext.Click += (_, _) => Activation(ePhone.Text, _isCall ? ActivationType.Call : ActivationType.Sms);
+			btnNext.Click -= (_, _) => Activation(ePhone.Text, _isCall ? ActivationType.IncomingCall : ActivationType.Sms);
+			btnNext.Click += (_, _) => Activation(ePhone.Text, _isCall ? ActivationType.IncomingCall : ActivationType.Sms);
 			
 			btnHaveCode.SetAlphaOnClick(HaveCodeClick);
 
@@ -185,7 +185,7 @@ namespace DeliveryMobile
                 }
                 catch
                 {
-                    Util.ToastShow("Не удается открыть ссылку");
+                    Util.ToastShow("Не удается открыть ссылку", context: this);
                 }
         }
 
@@ -287,7 +287,7 @@ namespace DeliveryMobile
 	        {
 		        _isCloseable = true;
 
-		        Util.ToastShow("Нажмите ещё раз для выхода");
+		        Util.ToastShow("Нажмите ещё раз для выхода", context: this);
 
 		        RunTimerCloseApp();
 
@@ -323,7 +323,7 @@ namespace DeliveryMobile
 	        // OnCreate.
 	        if (string.IsNullOrEmpty(phone) || (phone.Length < Convert.ToInt16("12")) || (phone.Length > Convert.ToInt16("16")))
 	        {
-		        Util.ToastShow("Неверный формат телефонного номера");
+		        Util.ToastShow("Неверный формат телефонного номера", context: this);
 		        
 		        ePhone.SetFocus();
 		        
@@ -350,14 +350,14 @@ namespace DeliveryMobile
             // limit.
             if (!CheckActivationAllow())
             {
-	            Util.ToastShow("Превышено количество запросов. Попробуйте повторить через {0} минут".ToFormat(5));
+	            Util.ToastShow("Превышено количество запросов. Попробуйте повторить через {0} минут".ToFormat(5), context: this);
 	            
 	            return;
             }
 
             if (!Util.IsOnline(this))
             {
-	            Util.ToastShow("Отсутствует подключение");	
+	            Util.ToastShow("Отсутствует подключение", context: this);	
 	            
 	            return;
             }
@@ -412,7 +412,7 @@ namespace DeliveryMobile
                 // finally guarantees the wait dialog is closed even when the API call throws.
                 try
                 {
-                    jsonResponse = await PublicB2BApi.Bonus.Activation(phone, activationType);
+                    jsonResponse = await ApiDeliveryWorker.Bonus.Activation(phone, activationType);
                 }
                 finally
                 {
@@ -421,12 +421,12 @@ namespace DeliveryMobile
 
                 // A null response or any non-success code shows the server message when present,
                 // otherwise a generic error, and does not open confirmation.
-                if ((jsonResponse == null) || (jsonResponse.ErrorCode != ApiDeliveryWorker.Bonus.ErrorCode.Success))
+                if ((jsonResponse == null) || (jsonResponse.ErrorCode != ApiDeliveryWorker.ErrorCode.Success))
                 {
                     if (jsonResponse != null && jsonResponse.DisplayMessage.IsNotNull())
-                        Util.ToastShow(jsonResponse.DisplayMessage);
+                        Util.ToastShow(jsonResponse.DisplayMessage, context: this);
                     else
-                        Util.ToastShow("Произошла ошибка на сервере");
+                        Util.ToastShow("Произошла ошибка на сервере", context: this);
 
                     return;
                 }

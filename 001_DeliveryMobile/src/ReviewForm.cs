@@ -1,3 +1,13 @@
+using Android.Content;
+using Android.Content.PM;
+using Android.Graphics;
+using Android.Provider;
+using Android.Util;
+using Android.Views;
+using DeliveryMobile.Dialogs.PopupWait;
+using DeliveryMobile.Extensions;
+using Newtonsoft.Json;
+
 namespace DeliveryMobile;
 
 [Activity(Label = "Оставить отзыв", ScreenOrientation = ScreenOrientation.Portrait)]
@@ -71,7 +81,7 @@ public class ReviewForm : Activity
             Window.DecorView.SystemUiVisibility = (StatusBarVisibility)flags;
         }
 
-        SetStatusBarColor(AppColor.StatusBarBG);
+        this.SetStatusBarColor(AppColor.StatusBarBG);
         Window.SetNavigationBarColor(AppColor.ListItemBottomPanelBG);
         this.ApplyInsetsWithStatusAndNavigationBar();
 
@@ -167,7 +177,7 @@ public class ReviewForm : Activity
         eText.Hint = "Текст...";
         Util.ShowKeyboard(this);
 
-        btnTerminal.SetScaleOnClick(BtnTerminal_Click, 95d);
+        btnTerminal.SetScaleOnClick(BtnTerminal_Click, 95);
         btnSend.SetButtonOnClick(BtnSend_Click);
 
         //-- ImageList

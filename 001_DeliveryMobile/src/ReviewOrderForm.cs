@@ -172,7 +172,7 @@ namespace DeliveryMobile
             imgRate4.SetScaleOnClick(delegate (object sender, EventArgs e) { _rate = _rate == 4 ? 3 : 4; SetRate(); });
             imgRate5.SetScaleOnClick(delegate (object sender, EventArgs e) { _rate = _rate == 5 ? 4 : 5; SetRate(); });
             btnClose.Click += delegate { CloseForm(false); };
-            btnSend.SetButtonOnClick(delegate { _ = SendReviewAsync(); });
+            btnSend.SetButtonOnClick(delegate () { _ = SendReviewAsync(); });
 
             vSurveyList.RequestFocus();
             // When the comment box gets focus, the view scrolls after a delay so the rating block

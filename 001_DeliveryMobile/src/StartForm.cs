@@ -562,7 +562,7 @@ namespace DeliveryMobile
             var appStore = Util.GetAppStore(sender);
             // Update checks run only for a recognised store. A required minimum build is checked
             // before the recommended one, so a forced update always wins over a dismissible one.
-            if (appStore != AppStoreType.None)
+            if (appStore != AppStoreType.Undefined)
             {
                 var buildMin = UtilShared.GetUpdateMinBuild(appStore);
                 if (buildMin > build)
@@ -729,7 +729,7 @@ namespace DeliveryMobile
                         catch
                         {
                             Util.ToastShow(
-                                "Не удается обновить приложение. Попробуйте удалить приложение и установить его заново");
+                                "Не удается обновить приложение. Попробуйте удалить приложение и установить его заново", context: this);
                             // If the store link cannot be opened, the same dialog is shown again,
                             // so the user cannot get past a required update.
                             ShowUpdateNotification(message, isRecommended);

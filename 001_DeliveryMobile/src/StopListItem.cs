@@ -1,5 +1,4 @@
 using System;
-using DeliveryMobile.Db;
 using DeliveryMobile.Extensions;
 using SQLite;
 

@@ -1545,7 +1545,7 @@ namespace DeliveryMobile
             if (result != null && result.ErrorCode == ApiDeliveryWorker.ErrorCode.AuthNeedUpdate && AppSettings.BonusSystem.IsActive)
             {
                 ApiDeliveryWorker.Bonus.ActivationResponse activationResponse = await ApiDeliveryWorker.Bonus.Activation(AppSettings.OwnerPhone, ApiDeliveryWorker.Bonus.ActivationType.Push);
-                if (activationResponse == null || activationResponse.ErrorCode != ApiDeliveryWorker.ErrorCode.Fine)
+                if (activationResponse == null || activationResponse.ErrorCode != ApiDeliveryWorker.ErrorCode.Success)
                 {
                     if (activationResponse != null && activationResponse.DisplayMessage.IsNotNull())
                     {
@@ -1558,7 +1558,7 @@ namespace DeliveryMobile
                 }
             }
 
-            if (result != null && result.ErrorCode == ApiDeliveryWorker.ErrorCode.Fine)
+            if (result != null && result.ErrorCode == ApiDeliveryWorker.ErrorCode.Success)
             {
                 SaveProfile(result);
                 // ChangeAuth is raised only when the bonus system reads as inactive after saving.
@@ -1633,7 +1633,7 @@ namespace DeliveryMobile
                 null, null, null, false, null, false, false
             );
             
-            if (response == null || response.ErrorCode != ApiDeliveryWorker.ErrorCode.Fine)
+            if (response == null || response.ErrorCode != ApiDeliveryWorker.ErrorCode.Success)
             {
                 return;
             }
@@ -1658,7 +1658,7 @@ namespace DeliveryMobile
             try
             {
                 ApiDeliveryWorker.Bonus.ActivationResponse activation = await ApiDeliveryWorker.Bonus.Activation(AppSettings.OwnerPhone, ApiDeliveryWorker.Bonus.ActivationType.Push);
-                if (activation != null && activation.ErrorCode == ApiDeliveryWorker.ErrorCode.Fine)
+                if (activation != null && activation.ErrorCode == ApiDeliveryWorker.ErrorCode.Success)
                 {
                     return true;
                 }

@@ -10,7 +10,6 @@ using Android.Widget;
 using AndroidX.Core.App;
 using DeliveryMobile.Dialogs;
 using DeliveryMobile.Extensions;
-using Generics;
 using Newtonsoft.Json;
 
 namespace DeliveryMobile
@@ -1263,7 +1262,7 @@ namespace DeliveryMobile
             }
             if (!terminal.AvailableByDistance)
             {
-                ShowMessage("Недоступно!", "Приносим свои извинения!\nЗаказ можно сделать в ближайшем кафе, не более {0} от Вашего местоположения.".ToFormat(_configExternal.DeliveryAvailableMaxDistance.GetValueOrDefault().ToDistanceStr()));
+                ShowMessage("Недоступно!", "Приносим свои извинения!\nЗаказ можно сделать в ближайшем кафе, не более {0} от Вашего местоположения.".ToFormat(((float)_configExternal.DeliveryAvailableMaxDistance.GetValueOrDefault()).ToDistanceStr()));
                 return false;
             }
             return true;

@@ -70,7 +70,7 @@ namespace DeliveryMobile
             else if (response == null || response.ErrorCode > ApiTinkoffWorker.ErrorCode.Success || response.PaymentUrl.IsNull() || response.Config == null)
             {
                 CancelTimerPaymentFlow();
-                OnError(response?.DisplayMessage ?? "Платеж банковской картой невозможен", isHided: false);
+                OnError(response?.DisplayMessage ?? "Платеж банковской картой невозможен", isCall: false);
                 return;
             }
 
@@ -98,7 +98,7 @@ namespace DeliveryMobile
 
             if (response != null && response.ErrorCode > ApiTinkoffWorker.ErrorCode.Success)
             {
-                OnError(response?.DisplayMessage ?? "Платеж отклонен", isHided: false);
+                OnError(response?.DisplayMessage ?? "Платеж отклонен", isCall: false);
                 return false;
             }
 
@@ -121,11 +121,11 @@ namespace DeliveryMobile
 
             if (response == null)
             {
-                OnComplete(paymentId, isPost: false);
+                OnComplete(paymentId, isConfirmed: false);
             }
             else if (response.ErrorCode > ApiTinkoffWorker.ErrorCode.Success)
             {
-                OnError(response?.DisplayMessage ?? "Платеж отклонен", isHided: false);
+                OnError(response?.DisplayMessage ?? "Платеж отклонен", isCall: false);
             }
             else
             {
@@ -136,12 +136,12 @@ namespace DeliveryMobile
                     AppSettings.CardOnlineBankLast = AppConfig.External.OnlinePayType;
                 }
 
-                if (rebillId.IsNotNull() && AppSettings.CardOnlineBankLast == EnumOnlinePayType.None)
+                if (rebillId.IsNotNull() && AppSettings.CardOnlineBankLast == OnlinePayType.None)
                 {
                     AppSettings.CardOnlineBankLast = AppConfig.External.OnlinePayType;
                 }
 
-                OnComplete(paymentId, isPost: true);
+                OnComplete(paymentId, isConfirmed: true);
             }
         }
 
@@ -288,7 +288,7 @@ namespace DeliveryMobile
             if (isCheckRequired == false)
             {
                 CancelTimerPaymentFlow();
-                OnError("Платеж отклонен", isHided: false);
+                OnError("Платеж отклонен", isCall: false);
             }
             else if (isPaymentEnd == false)
             {
@@ -333,7 +333,7 @@ namespace DeliveryMobile
             if (isCheckRequired == false)
             {
                 CancelTimerPaymentFlow();
-                OnError("Платеж отклонен", isHided: false);
+                OnError("Платеж отклонен", isCall: false);
             }
             else if (isPaymentEnd == false)
             {

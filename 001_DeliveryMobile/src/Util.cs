@@ -32,6 +32,15 @@ namespace DeliveryMobile
 {
     public static class Util
     {
+        /// <summary>
+        /// Коды запросов StartActivityForResult для форм выбора адреса и точки.
+        /// </summary>
+        public enum FormType
+        {
+            AddressList,
+            TerminalList
+        }
+
         public static int ResourceRadioButtonOn { get { return Resource.Drawable.radiobtn_on; } }
         public static int ResourceRadioButtonOff { get { return Resource.Drawable.radiobtn_off; } }
         public static int ResourceCheckButtonBonusOn { get { return Resource.Drawable.check_btn_bonus_on; } }
@@ -447,7 +456,7 @@ namespace DeliveryMobile
             listView.RequestLayout();
         }
 
-        public static string GetSharedString(string key, string value)
+        public static string GetSharedString(string key, string value = null)
         {
             // The null name resolves to the app's single default preferences file, shared by all
             // of these helpers.
@@ -455,7 +464,7 @@ namespace DeliveryMobile
             return preferences.GetString(key, value);
         }
 
-        public static string GetSharedStringDecrypt(string key, string value)
+        public static string GetSharedStringDecrypt(string key, string value = null)
         {
             var preferences = AppDelegate.Sender.ApplicationContext.GetSharedPreferences(null, FileCreationMode.Private);
             // Absent keys read as empty and are never decrypted; the default is returned when the
@@ -664,7 +673,7 @@ namespace DeliveryMobile
             editor.Commit();
         }
 
-        public static void ToastShow(string message, int length, object context)
+        public static void ToastShow(string message, ToastLength length = ToastLength.Short, object context = null)
         {
             // Only an Activity can post to its UI thread, so any other context shows nothing.
             if (context == null || !(context is Activity))
@@ -673,7 +682,7 @@ namespace DeliveryMobile
             activity.RunOnUiThread(() =>
             {
                 // Length 1 means long; every other value means short.
-                Toast toast = Toast.MakeText(activity, message, length == 1 ? ToastLength.Long : ToastLength.Short);
+                Toast toast = Toast.MakeText(activity, message, length == ToastLength.Long ? ToastLength.Long : ToastLength.Short);
                 // Pinned to the bottom centre, 400 px above the edge.
                 toast.SetGravity(Android.Views.GravityFlags.Bottom | Android.Views.GravityFlags.CenterHorizontal, 0, 400);
 
@@ -949,7 +958,7 @@ namespace DeliveryMobile
             public override int Opacity => (int)Format.Translucent;
         }
 
-        public static void ShowPopupDialog(Context context, string title, string message, bool isCall) 
+        public static void ShowPopupDialog(Context context, string title, string message, bool isCall = false) 
         {
             // The "Позвонить" button is wired to the cancel event, which dials the organisation's
             // phones; without isCall that button has empty text.
@@ -1011,7 +1020,7 @@ namespace DeliveryMobile
             try
             {
                 // Any failure in the lookup is treated as an unknown installer.
-                installer = GetInstallerPackageName((context as Context).PackageManager, BaseActivity.PackageName);
+                installer = GetInstallerPackageName((context as Context).PackageManager, AppConfig.PackageName);
             }
             catch
             {

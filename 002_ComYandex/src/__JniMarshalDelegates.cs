@@ -60,3 +60,14 @@ internal delegate IntPtr _JniMarshal_PPL_L (IntPtr jnienv, IntPtr klass, IntPtr 
 internal delegate void _JniMarshal_PPL_V (IntPtr jnienv, IntPtr klass, IntPtr p0);
 internal delegate bool _JniMarshal_PPL_Z (IntPtr jnienv, IntPtr klass, IntPtr p0);
 internal delegate void _JniMarshal_PPZLL_V (IntPtr jnienv, IntPtr klass, bool p0, IntPtr p1, IntPtr p2);
+internal delegate void _JniMarshal_PPZ_V (IntPtr jnienv, IntPtr klass, bool p0);
+/// <summary>
+/// No letters before the underscore: the callback takes only the env and receiver pointers.
+/// </summary>
+internal delegate double _JniMarshal_PP_D (IntPtr jnienv, IntPtr klass);
+internal delegate float _JniMarshal_PP_F (IntPtr jnienv, IntPtr klass);
+internal delegate int _JniMarshal_PP_I (IntPtr jnienv, IntPtr klass);
+internal delegate long _JniMarshal_PP_J (IntPtr jnienv, IntPtr klass);
+internal delegate IntPtr _JniMarshal_PP_L (IntPtr jnienv, IntPtr klass);
+internal delegate void _JniMarshal_PP_V (IntPtr jnienv, IntPtr klass);
+internal delegate bool _JniMarshal_PP_Z (IntPtr jnienv, IntPtr klass);

@@ -7,4 +7,12 @@ public static class ObjectExtensions
         // Null gives an empty string rather than the JSON "null".
         return obj is null ? string.Empty : Newtonsoft.Json.JsonConvert.SerializeObject(obj);
     }
+
+    /// <summary>
+    /// Null counts as false.
+    /// </summary>
+    public static bool IsTrue(this bool? value)
+    {
+        return value == true;
+    }
 }

@@ -1,5 +1,6 @@
 using Android.OS;
 using Android.Views;
+using DeliveryMobile.Extensions;
 
 namespace DeliveryMobile.Listeners;
 

@@ -11,7 +11,6 @@ using Android.Widget;
 using AndroidX.Core.View;
 using DeliveryMobile.Dialogs.BottomSheet.Abstractions;
 using DeliveryMobile.Extensions;
-using static DeliveryMobile.Main.Main;
 
 namespace DeliveryMobile.Dialogs.BottomSheet;
 
@@ -130,7 +129,7 @@ public class BottomSheetActivity : Activity
         {
             // Fallback for older versions
             var flags = AppWindow.DecorView.SystemUiVisibility;
-            flags |= SystemUiFlags.LayoutStable | SystemUiFlags.LayoutHideNavigation | SystemUiFlags.LayoutFullscreen;
+            flags |= (StatusBarVisibility)(SystemUiFlags.LayoutStable | SystemUiFlags.LayoutHideNavigation | SystemUiFlags.LayoutFullscreen);
             AppWindow.DecorView.SystemUiVisibility = flags;
         }
 

@@ -47,7 +47,7 @@ namespace Com.Yandex.Mapkit.Layers
 		/// is skipped then.
 		/// </summary>
 		[Register (".ctor", "()V", "")]
-		public LayerOptions () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe LayerOptions () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			if (Handle != IntPtr.Zero)
 				return;

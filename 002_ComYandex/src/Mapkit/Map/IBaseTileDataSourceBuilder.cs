@@ -8,6 +8,8 @@ using System.Collections;
 using Java.Interop;
 using System;
 using System.Collections.Generic;
+#nullable enable
+
 namespace Com.Yandex.Mapkit.Map
 {
 	/// <summary>
@@ -16,8 +18,9 @@ namespace Com.Yandex.Mapkit.Map
 	/// <remarks>
 	/// <para>Builder of <c>com.yandex.mapkit.map.BaseTileDataSource</c>. This instance of <c>IBaseTileDataSourceBuilder</c> is valid until the data source is created. </para>
 	/// <para tool="javadoc-to-mdoc">Builder of <c>com.yandex.mapkit.map.BaseTileDataSource</c>. This instance of <c>IBaseTileDataSourceBuilder</c> is valid until the data source is created. </para>
+	/// <para>Binds the Java BaseTileDataSourceBuilder; every setter returns void, so calls cannot be chained.</para>
 	/// </remarks>
-	[Register ("com/yandex/mapkit/map/BaseTileDataSourceBuilder", DoNotGenerateAcw=true)]
+	[global::Android.Runtime.Register ("com/yandex/mapkit/map/BaseTileDataSourceBuilder", "", "Com.Yandex.Mapkit.Map.IBaseTileDataSourceBuilderInvoker")]
 	public partial interface IBaseTileDataSourceBuilder : IJavaObject, IDisposable, IJavaPeerable
 	{
 		/// <summary>
@@ -31,8 +34,8 @@ namespace Com.Yandex.Mapkit.Map
 		/// <para>Check that builder is valid and can be used to create data source.</para>
 		/// <para tool="javadoc-to-mdoc">Check that builder is valid and can be used to create data source.</para>
 		/// </remarks>
-		[Register ("isValid", "()Z", "GetIsValidHandler")]
 		bool IsValid {
+			[Register ("isValid", "()Z", "GetIsValidHandler:Com.Yandex.Mapkit.Map.IBaseTileDataSourceBuilderInvoker, YandexMaps.AndroidBinding")]
 			get;
 		}
 
@@ -44,8 +47,11 @@ namespace Com.Yandex.Mapkit.Map
 		/// <remarks>
 		/// <para>Set <c>com.yandex.mapkit.images.ImageUrlProvider</c>  to load images by requests.</para>
 		/// <para tool="javadoc-to-mdoc">Set <c>com.yandex.mapkit.images.ImageUrlProvider</c>  to load images by requests.</para>
+		/// <para>The Java signatures take ImageUrlProvider, Projection, TileFormat, TileProvider and
+		/// UrlProvider from separate packages; each .NET type must match the one named in its
+		/// signature.</para>
 		/// </remarks>
-		[Register ("setImageUrlProvider", "(Lcom/yandex/mapkit/images/ImageUrlProvider;)V", "GetSetImageUrlProvider_Lcom_yandex_mapkit_images_ImageUrlProvider_Handler")]
+		[Register ("setImageUrlProvider", "(Lcom/yandex/mapkit/images/ImageUrlProvider;)V", "GetSetImageUrlProvider_Lcom_yandex_mapkit_images_ImageUrlProvider_Handler:Com.Yandex.Mapkit.Map.IBaseTileDataSourceBuilderInvoker, YandexMaps.AndroidBinding")]
 		void SetImageUrlProvider (IImageUrlProvider? imageUrlProvider);
 
 
@@ -57,7 +63,7 @@ namespace Com.Yandex.Mapkit.Map
 		/// <para>Set <c>com.yandex.mapkit.geometry.geo.Projection</c>  used in image uri template for request (for example 4326 for mapnik).</para>
 		/// <para tool="javadoc-to-mdoc">Set <c>com.yandex.mapkit.geometry.geo.Projection</c>  used in image uri template for request (for example 4326 for mapnik).</para>
 		/// </remarks>
-		[Register ("setProjection", "(Lcom/yandex/mapkit/geometry/geo/Projection;)V", "GetSetProjection_Lcom_yandex_mapkit_geometry_geo_Projection_Handler")]
+		[Register ("setProjection", "(Lcom/yandex/mapkit/geometry/geo/Projection;)V", "GetSetProjection_Lcom_yandex_mapkit_geometry_geo_Projection_Handler:Com.Yandex.Mapkit.Map.IBaseTileDataSourceBuilderInvoker, YandexMaps.AndroidBinding")]
 		void SetProjection (IProjection? projection);
 
 
@@ -69,7 +75,7 @@ namespace Com.Yandex.Mapkit.Map
 		/// <para>Set image <c>com.yandex.mapkit.layers.TileFormat</c>  for request.</para>
 		/// <para tool="javadoc-to-mdoc">Set image <c>com.yandex.mapkit.layers.TileFormat</c>  for request.</para>
 		/// </remarks>
-		[Register ("setTileFormat", "(Lcom/yandex/mapkit/layers/TileFormat;)V", "GetSetTileFormat_Lcom_yandex_mapkit_layers_TileFormat_Handler")]
+		[Register ("setTileFormat", "(Lcom/yandex/mapkit/layers/TileFormat;)V", "GetSetTileFormat_Lcom_yandex_mapkit_layers_TileFormat_Handler:Com.Yandex.Mapkit.Map.IBaseTileDataSourceBuilderInvoker, YandexMaps.AndroidBinding")]
 		void SetTileFormat (TileFormat? tileFormat);
 
 
@@ -81,7 +87,7 @@ namespace Com.Yandex.Mapkit.Map
 		/// <para>Set <c>com.yandex.mapkit.tiles.TileProvider</c>  to load tiles by requests.</para>
 		/// <para tool="javadoc-to-mdoc">Set <c>com.yandex.mapkit.tiles.TileProvider</c>  to load tiles by requests.</para>
 		/// </remarks>
-		[Register ("setTileProvider", "(Lcom/yandex/mapkit/tiles/TileProvider;)V", "GetSetTileProvider_Lcom_yandex_mapkit_tiles_TileProvider_Handler")]
+		[Register ("setTileProvider", "(Lcom/yandex/mapkit/tiles/TileProvider;)V", "GetSetTileProvider_Lcom_yandex_mapkit_tiles_TileProvider_Handler:Com.Yandex.Mapkit.Map.IBaseTileDataSourceBuilderInvoker, YandexMaps.AndroidBinding")]
 		void SetTileProvider (ITileProvider? tileProvider);
 
 
@@ -93,7 +99,7 @@ namespace Com.Yandex.Mapkit.Map
 		/// <para>Set <c>com.yandex.mapkit.tiles.UrlProvider</c>  to load image by requests.</para>
 		/// <para tool="javadoc-to-mdoc">Set <c>com.yandex.mapkit.tiles.UrlProvider</c>  to load image by requests.</para>
 		/// </remarks>
-		[Register ("setTileUrlProvider", "(Lcom/yandex/mapkit/tiles/UrlProvider;)V", "GetSetTileUrlProvider_Lcom_yandex_mapkit_tiles_UrlProvider_Handler")]
+		[Register ("setTileUrlProvider", "(Lcom/yandex/mapkit/tiles/UrlProvider;)V", "GetSetTileUrlProvider_Lcom_yandex_mapkit_tiles_UrlProvider_Handler:Com.Yandex.Mapkit.Map.IBaseTileDataSourceBuilderInvoker, YandexMaps.AndroidBinding")]
 		void SetTileUrlProvider (IUrlProvider? urlProvider);
 
 
@@ -106,8 +112,10 @@ namespace Com.Yandex.Mapkit.Map
 		/// <remarks>
 		/// <para>Set zoom ranges as <c>java.util.List&lt;com.yandex.mapkit.map.ZoomRange&gt;</c> </para>
 		/// <para tool="javadoc-to-mdoc">Set zoom ranges as <c>java.util.List&lt;com.yandex.mapkit.map.ZoomRange&gt;</c> </para>
+		/// <para>A .NET IList is marshalled to java.util.List, so the Java side works on a converted list and
+		/// not on the caller's instance.</para>
 		/// </remarks>
-		[Register ("setZoomRanges", "(Ljava/util/List;)V", "GetSetZoomRanges_Ljava_util_List_Handler")]
+		[Register ("setZoomRanges", "(Ljava/util/List;)V", "GetSetZoomRanges_Ljava_util_List_Handler:Com.Yandex.Mapkit.Map.IBaseTileDataSourceBuilderInvoker, YandexMaps.AndroidBinding")]
 		void SetZoomRanges (IList<ZoomRange> zoomRanges);
 
 	}

@@ -1,0 +1,35 @@
+using System;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Com.Yandex.Mapkit.Map
+{
+	// Metadata.xml XPath class reference: path="/api/package[@name='com.yandex.mapkit.map']/class[@name='PointOfView']"
+	[global::Android.Runtime.Register ("com/yandex/mapkit/map/PointOfView", DoNotGenerateAcw=true)]
+	public sealed class PointOfView : global::Java.Lang.Enum {
+
+		static readonly JniPeerMembers _members = new XAPeerMembers ("com/yandex/mapkit/map/PointOfView", typeof (PointOfView));
+
+		internal static IntPtr class_ref {
+			get {
+				return _members.JniPeerType.PeerReference.Handle;
+			}
+		}
+
+		public override global::Java.Interop.JniPeerMembers JniPeerMembers {
+			get { return _members; }
+		}
+
+		protected override IntPtr ThresholdClass {
+			get { return class_ref; }
+		}
+
+		protected override global::System.Type ThresholdType {
+			get { return typeof (PointOfView); }
+		}
+
+		internal PointOfView (IntPtr handle, JniHandleOwnership transfer) : base (handle, transfer)
+		{
+		}
+	}
+}
