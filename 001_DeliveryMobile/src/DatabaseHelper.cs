@@ -130,7 +130,7 @@ namespace DeliveryMobile
 			// Null or empty json is stored unencrypted as it is.
 			if (json.IsNotNull())
 			{
-				json = AesCrypt.EncryptString(json, UtilShared.ReverseString("AES_KEY_PLACEHOLDER"));
+				json = AesCrypt.EncryptString(json, UtilShared.ReverseString("=81Xf91Xf91Xf91Xf9lUFRETPhURDFETQ9VWFt0XTVUQ"));
 			}
 			await SaveJsonAsync(name, json, key);
 		}
@@ -259,7 +259,7 @@ namespace DeliveryMobile
 		{
 			string r = (await GetJsonAsync(name, key));
 			// An empty stored value decrypts to an empty string without calling AesCrypt.
-			return r.IsNotNull() ? AesCrypt.DecryptString(r, UtilShared.ReverseString("AES_KEY_PLACEHOLDER")) : string.Empty;
+			return r.IsNotNull() ? AesCrypt.DecryptString(r, UtilShared.ReverseString("=81Xf91Xf91Xf91Xf9lUFRETPhURDFETQ9VWFt0XTVUQ")) : string.Empty;
 		}
 		#endregion
 

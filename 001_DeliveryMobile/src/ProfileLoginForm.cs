@@ -534,7 +534,7 @@ namespace DeliveryMobile
                 return new List<DateTime>();
             }
 
-            val = AesCrypt.DecryptString(val, UtilShared.ReverseString("<ACTIVATION_LIST_KEY>"));
+            val = AesCrypt.DecryptString(val, UtilShared.ReverseString("=81Xf91Xf91Xf91Xf9VWFt0XUNVSM9lTPlEVBZVSUNUQ"));
 
             if (val.IsNull())
             {
@@ -555,7 +555,7 @@ namespace DeliveryMobile
         /// Written under the same key and with the same serialization that GetActivationList reads
         /// back.
         /// </summary>
-        private static void SetActivationList(List<DateTime> list) => Util.SetSharedValue("al", AesCrypt.EncryptString(Newtonsoft.Json.JsonConvert.SerializeObject(list), UtilShared.ReverseString("<ACTIVATION_LIST_KEY>")));
+        private static void SetActivationList(List<DateTime> list) => Util.SetSharedValue("al", AesCrypt.EncryptString(Newtonsoft.Json.JsonConvert.SerializeObject(list), UtilShared.ReverseString("=81Xf91Xf91Xf91Xf9VWFt0XUNVSM9lTPlEVBZVSUNUQ")));
         
         #endregion
 

@@ -471,7 +471,7 @@ namespace DeliveryMobile
             // stored text is empty or decrypts to empty.
             var cryptValue = preferences.GetString(key, string.Empty);
             if (cryptValue.IsNotNull())
-                cryptValue=AesCrypt.DecryptString(cryptValue, UtilShared.ReverseString("ENCRYPTION_KEY_PLACEHOLDER"));
+                cryptValue=AesCrypt.DecryptString(cryptValue, UtilShared.ReverseString("=81Xf91XfJVREx0TIV0QBxEUflVRL9lTPlEVQllUD5UR"));
             if (cryptValue.IsNotNull())
                 return cryptValue;
             return value;
@@ -493,7 +493,7 @@ namespace DeliveryMobile
                 // are skipped, as are entries that decrypt to empty.
                 if (!string.IsNullOrEmpty(cryptValue))
                 {
-                    cryptValue = AesCrypt.DecryptString(cryptValue, UtilShared.ReverseString("ENCRYPTION_KEY_PLACEHOLDER"));
+                    cryptValue = AesCrypt.DecryptString(cryptValue, UtilShared.ReverseString("=81Xf91XfJVREx0TIV0QBxEUflVRL9lTPlEVQllUD5UR"));
                     if (!string.IsNullOrEmpty(cryptValue))
                         list.Add(cryptValue);
                 }
@@ -545,7 +545,7 @@ namespace DeliveryMobile
             var preferences = AppDelegate.Sender.ApplicationContext.GetSharedPreferences(null, FileCreationMode.Private);
             string cryptValue = preferences.GetString(key, string.Empty);
             if (cryptValue.IsNotNull())
-                cryptValue = AesCrypt.DecryptString(cryptValue, UtilShared.ReverseString("ENCRYPTION_KEY_PLACEHOLDER"));
+                cryptValue = AesCrypt.DecryptString(cryptValue, UtilShared.ReverseString("=81Xf91XfJVREx0TIV0QBxEUflVRL9lTPlEVQllUD5UR"));
             if (cryptValue.IsNotNull())
                 return GetDecimal(cryptValue, value);
             return value;
@@ -601,7 +601,7 @@ namespace DeliveryMobile
             // A null or empty value is stored as an empty string rather than encrypted, which the
             // readers treat as absent.
             if (value.IsNotNull())
-                editor.PutString(key, AesCrypt.EncryptString(value, UtilShared.ReverseString("ENCRYPTION_KEY_PLACEHOLDER")));
+                editor.PutString(key, AesCrypt.EncryptString(value, UtilShared.ReverseString("=81Xf91XfJVREx0TIV0QBxEUflVRL9lTPlEVQllUD5UR")));
             else
                 editor.PutString(key, string.Empty);
             editor.Commit();
@@ -619,7 +619,7 @@ namespace DeliveryMobile
         {
             var preferences = AppDelegate.Sender.ApplicationContext.GetSharedPreferences(null, FileCreationMode.Private);
             var editor = preferences.Edit();
-            editor.PutString(key, AesCrypt.EncryptString(value.ToString(), UtilShared.ReverseString("ENCRYPTION_KEY_PLACEHOLDER")));
+            editor.PutString(key, AesCrypt.EncryptString(value.ToString(), UtilShared.ReverseString("=81Xf91XfJVREx0TIV0QBxEUflVRL9lTPlEVQllUD5UR")));
             editor.Commit();
         }
 

@@ -15,8 +15,8 @@ public static class Protocol
 
     public const string SignatureVersion = "2";
 
-    /// <summary>The key expression of the app's string.Decrypt(): UtilShared.ReverseString("ENCRYPTION_KEY_PLACEHOLDER").</summary>
-    public static readonly string DataKeyDefault = Reverse("ENCRYPTION_KEY_PLACEHOLDER");
+    /// <summary>The key expression of the app's string.Decrypt(): UtilShared.ReverseString("=81Xf91XfJVREx0TIV0QBxEUflVRL9lTPlEVQllUD5UR").</summary>
+    public static readonly string DataKeyDefault = Reverse("=81Xf91XfJVREx0TIV0QBxEUflVRL9lTPlEVQllUD5UR");
 
     public static string Reverse(string s)
     {

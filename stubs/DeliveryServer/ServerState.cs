@@ -53,9 +53,8 @@ public class ServerState
 
     /// <summary>
     /// Key of the bonus replies' "data", as the app's string.Encrypt() takes it:
-    /// UtilShared.ReverseString("ENCRYPTION_KEY_PLACEHOLDER"). That placeholder is not Base64, so
-    /// AesCrypt cannot use it; encrypted replies answer errorCode 1 until a Base64 AES key is set
-    /// here and in the app.
+    /// UtilShared.ReverseString("=81Xf91XfJVREx0TIV0QBxEUflVRL9lTPlEVQllUD5UR"), the placeholder key
+    /// the app's source holds (Base64 of its placeholder text).
     /// </summary>
     public string DataKey { get; set; } = Protocol.DataKeyDefault;
 

@@ -50,12 +50,12 @@ namespace DeliveryMobile.Extensions
         /// </summary>
         public static string Encrypt(this string str)
         {
-            return !string.IsNullOrEmpty(str) ? AesCrypt.EncryptString(str, UtilShared.ReverseString("ENCRYPTION_KEY_PLACEHOLDER")) : string.Empty;
+            return !string.IsNullOrEmpty(str) ? AesCrypt.EncryptString(str, UtilShared.ReverseString("=81Xf91XfJVREx0TIV0QBxEUflVRL9lTPlEVQllUD5UR")) : string.Empty;
         }
 
         public static string Decrypt(this string str)
         {
-            return !string.IsNullOrEmpty(str) ? AesCrypt.DecryptString(str, UtilShared.ReverseString("ENCRYPTION_KEY_PLACEHOLDER")) : string.Empty;
+            return !string.IsNullOrEmpty(str) ? AesCrypt.DecryptString(str, UtilShared.ReverseString("=81Xf91XfJVREx0TIV0QBxEUflVRL9lTPlEVQllUD5UR")) : string.Empty;
         }
     }
 }
