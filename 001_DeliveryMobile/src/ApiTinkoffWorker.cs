@@ -14,14 +14,14 @@ namespace DeliveryMobile
     {
         const string ClassName = "ApiTinkoffWorker";
 
-        public static async Task<RegisterResponse> RegisterAsync(string phone, string email, string rebillId, bool isRecurrent, OrderRequest orderRequest)
+        public static async Task<RegisterResponse> RegisterAsync(string phone, string email, string rebillId, bool isRecurrent, OrderRequest orderRequest, string provider = "tinkoff")
         {
             string token = await ApiDeliveryWorker.GetTokenAsync();
 
             if (token.IsNull())
                 return null;
 
-            string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/tinkoff/register?login=ixtatro";
+            string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/{provider}/register?login=ixtatro";
 
             var json = new
             {
@@ -99,14 +99,14 @@ namespace DeliveryMobile
 
 
 
-        public static async Task<FinishAuthorizeResponse> FinishAuthorizeAsync(string encryptedPaymentData, decimal sum, OrderRequest orderRequest)
+        public static async Task<FinishAuthorizeResponse> FinishAuthorizeAsync(string encryptedPaymentData, decimal sum, OrderRequest orderRequest, string provider = "tinkoff")
         {
             string token = await ApiDeliveryWorker.GetTokenAsync();
 
             if (token.IsNull())
                 return null;
 
-            string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/tinkoff/finishAuthorize?login=ixtatro";
+            string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/{provider}/finishAuthorize?login=ixtatro";
 
             var json = new
             {
@@ -185,14 +185,14 @@ namespace DeliveryMobile
 
 
 
-        public static async Task<OrderStatusResponse> OrderStatusAsync(string orderId, string paymentId, bool? isComplete, Guid? terminalId, bool isRecurrent)
+        public static async Task<OrderStatusResponse> OrderStatusAsync(string orderId, string paymentId, bool? isComplete, Guid? terminalId, bool isRecurrent, string provider = "tinkoff")
         {
             string token = await ApiDeliveryWorker.GetTokenAsync();
 
             if (token.IsNull())
                 return null;
 
-            string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/tinkoff/orderStatus?login=ixtatro";
+            string url = $"{ApiDeliveryWorker.BaseUrl}/api/1/{provider}/orderStatus?login=ixtatro";
 
             var json = new
             {

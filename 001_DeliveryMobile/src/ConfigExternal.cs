@@ -1456,7 +1456,7 @@ namespace DeliveryMobile {
                 // The stored value goes through two layers before it is JSON. It is first
                 // AES-decrypted to a Base64 string, then decoded below to UTF-8 text. An empty
                 // decrypt result stops here with null.
-                string emailOrderFromJson = AesCrypt.DecryptString(EmailOrderFromEncrypt, UtilShared.ReverseString(@"EMAIL_ORDER_DECRYPT_KEY_PLACEHOLDER"));
+                string emailOrderFromJson = AesCrypt.DecryptString(EmailOrderFromEncrypt, UtilShared.ReverseString(@"=w0TIV0QBxEUflVRL9FVQllUDVERfJVREJ1TfxUSB1UR"));
 
                 if(emailOrderFromJson.IsNull()) {
                     return null;

@@ -246,7 +246,7 @@ namespace DeliveryMobile
 
             // Every row except the last shows the card; the last shows only the footer with the
             // logout and delete buttons.
-            holder.vCard.SetVisible(position < _items.Count - 1, true);
+            holder.vCard.SetVisible(position < _items.Count - 1 || !AppSettings.BonusSystem.IsActive, true);
             holder.vCardFooter.SetVisible(!holder.vCard.IsVisible(), true);
 
             // The first and last rows never show a separator, even when separators are enabled.

@@ -40,8 +40,9 @@ namespace DeliveryMobile
         readonly decimal sum;
         OrderRequest orderRequest;
         ApiTinkoffWorker.Config config;
+        readonly string provider;
 
-        public TinkoffHelper(string orderNum, decimal sum, string rebillId, bool isRecurrent, OrderRequest orderRequest)
+        public TinkoffHelper(string orderNum, decimal sum, string rebillId, bool isRecurrent, OrderRequest orderRequest, string provider = "tinkoff")
         {
             if (orderNum.Length > 32)
                 orderNum = orderNum.Substring(0, 32);
@@ -50,6 +51,7 @@ namespace DeliveryMobile
             this.rebillId = rebillId;
             this.isRecurrent = isRecurrent;
             this.orderRequest = orderRequest;
+            this.provider = provider;
         }
 
         public async void Register(string cardHash = null)
@@ -59,7 +61,7 @@ namespace DeliveryMobile
             this.isPaymentEnd = false;
             this.isCheckRequired = false;
 
-            ApiTinkoffWorker.RegisterResponse response = await ApiTinkoffWorker.RegisterAsync(AppSettings.OwnerPhone, AppSettings.BonusSystem.Email, rebillId, isRecurrent, orderRequest);
+            ApiTinkoffWorker.RegisterResponse response = await ApiTinkoffWorker.RegisterAsync(AppSettings.OwnerPhone, AppSettings.BonusSystem.Email, rebillId, isRecurrent, orderRequest, provider);
 
             if (response == null && rebillId.IsNotNull())
             {
@@ -93,7 +95,7 @@ namespace DeliveryMobile
 
             ForceStateToProcess();
 
-            ApiTinkoffWorker.FinishAuthorizeResponse response = await ApiTinkoffWorker.FinishAuthorizeAsync(encryptedPaymentData, sum, orderRequest);
+            ApiTinkoffWorker.FinishAuthorizeResponse response = await ApiTinkoffWorker.FinishAuthorizeAsync(encryptedPaymentData, sum, orderRequest, provider);
             this.paymentId = response?.PaymentId;
 
             if (response != null && response.ErrorCode > ApiTinkoffWorker.ErrorCode.Success)
@@ -115,7 +117,7 @@ namespace DeliveryMobile
             ForceStateToProcess();
             CancelTimerPaymentFlow();
 
-            ApiTinkoffWorker.OrderStatusResponse response = await ApiTinkoffWorker.OrderStatusAsync(orderExId, paymentId, isComletePayment, orderRequest.DeliveryTerminalId, isRecurrent);
+            ApiTinkoffWorker.OrderStatusResponse response = await ApiTinkoffWorker.OrderStatusAsync(orderExId, paymentId, isComletePayment, orderRequest.DeliveryTerminalId, isRecurrent, provider);
             if (paymentId.IsNull())
                 paymentId = response?.PaymentId;
 

@@ -1,5 +1,5 @@
 // Replacement of the app's back end (no real server can be had): the payment endpoints
-// (onlinepay, CloudPayments and Tinkoff proxies). Payment is billing: they register a payment and
+// (onlinepay, CloudPayments proxy, Tinkoff and the Tinkoff-shaped proxies). Payment is billing: they register a payment and
 // report its state, and never pay by themselves; only ServerState.MarkPaid (a test) pays one.
 using Newtonsoft.Json.Linq;
 
@@ -74,7 +74,7 @@ public static partial class Api
         return Ok();
     }
 
-    /// <summary>CloudPayments/Tinkoff register: an invoice and the provider's page for it.</summary>
+    /// <summary>CloudPayments/Tinkoff(-shaped) register: an invoice and the provider's page for it.</summary>
     static JObject ProxyRegister(ServerState st, Call c, string provider)
     {
         var orderRequest = c.Get("orderRequest") as JObject;
@@ -96,7 +96,7 @@ public static partial class Api
             ["failUrlDM"] = "{server}/pay/" + key + "/fail",
             ["timeoutPaymentFlow"] = 300,
         };
-        return provider == "tinkoff"
+        return provider != "cloudpayments"
             ? Ok(new JObject { ["paymentId"] = key, ["paymentUrl"] = "{server}/pay/" + key, ["config"] = config })
             : Ok(new JObject { ["invoiceId"] = key, ["formUrl"] = "{server}/pay/" + key, ["postData"] = null, ["config"] = config });
     }

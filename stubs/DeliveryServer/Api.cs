@@ -59,6 +59,21 @@ public static partial class Api
         ["tinkoff/register"] = (st, c) => ProxyRegister(st, c, "tinkoff"),
         ["tinkoff/finishAuthorize"] = ProxyFinishAuthorize,
         ["tinkoff/orderStatus"] = ProxyOrderStatus,
+        ["bepaid/register"] = (st, c) => ProxyRegister(st, c, "bepaid"),
+        ["bepaid/finishAuthorize"] = ProxyFinishAuthorize,
+        ["bepaid/orderStatus"] = ProxyOrderStatus,
+        ["sberbank/register"] = (st, c) => ProxyRegister(st, c, "sberbank"),
+        ["sberbank/finishAuthorize"] = ProxyFinishAuthorize,
+        ["sberbank/orderStatus"] = ProxyOrderStatus,
+        ["paysera/register"] = (st, c) => ProxyRegister(st, c, "paysera"),
+        ["paysera/finishAuthorize"] = ProxyFinishAuthorize,
+        ["paysera/orderStatus"] = ProxyOrderStatus,
+        ["yandexkassa/register"] = (st, c) => ProxyRegister(st, c, "yandexkassa"),
+        ["yandexkassa/finishAuthorize"] = ProxyFinishAuthorize,
+        ["yandexkassa/orderStatus"] = ProxyOrderStatus,
+        ["ecommpay/register"] = (st, c) => ProxyRegister(st, c, "ecommpay"),
+        ["ecommpay/finishAuthorize"] = ProxyFinishAuthorize,
+        ["ecommpay/orderStatus"] = ProxyOrderStatus,
     };
 
     public static JObject Ok(JObject fields = null)
@@ -80,6 +95,7 @@ public static partial class Api
     {
         var config = (JObject)st.Config.DeepClone();
         config["revisionServer"] = JObject.FromObject(st.Revisions);
+        if (st.Smtp != null) config["emailOrderFromEncrypt"] = st.Smtp.ConfigValue();
         return config;
     }
 

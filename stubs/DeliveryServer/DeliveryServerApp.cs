@@ -20,7 +20,8 @@ public static class DeliveryServerApp
     /// <summary>
     /// Builds the server. Arguments as for any ASP.NET Core app: --urls (127.0.0.1 only; default
     /// http://127.0.0.1:5080), --data (folder of the data/*.json; default data/ beside the assembly),
-    /// --dataKey (Base64 AES key of the bonus replies' data; default the app's placeholder expression).
+    /// --dataKey (Base64 AES key of the bonus replies' data; default the app's placeholder expression),
+    /// --smtp (port of the order e-mail's SMTP receiver on 127.0.0.1, 0 for a free one; none by default).
     /// </summary>
     public static WebApplication Create(string[] args)
     {
@@ -35,9 +36,12 @@ public static class DeliveryServerApp
 
         var state = new ServerState(builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "data"));
         if (builder.Configuration["dataKey"] is { Length: > 0 } dataKey) state.DataKey = dataKey;
+        if (builder.Configuration["smtp"] is { Length: > 0 } smtp) SmtpReceiver.Start(state, int.Parse(smtp));
+        Setup?.Invoke(state);
         builder.Services.AddSingleton(state);
 
         var app = builder.Build();
+        app.Lifetime.ApplicationStopped.Register(() => state.Smtp?.Dispose());
         app.MapMethods("/api/1/{**method}", new[] { "GET", "POST" }, (HttpContext ctx, string method) => HandleApiAsync(ctx, state, method));
         app.MapGet("/img/{name}", () => Results.Bytes(Pixel, "image/png"));
         app.MapGet("/pay/{id}", (string id) => PayPage(state, id));
@@ -53,6 +57,9 @@ public static class DeliveryServerApp
         });
         return app;
     }
+
+    /// <summary>Test hook: runs on each new server's state before it serves (e.g. config, SmtpReceiver.Start).</summary>
+    public static Action<ServerState> Setup { get; set; }
 
     /// <summary>Creates and starts the server (e.g. "http://127.0.0.1:0" for a free port; app.Urls gives the bound one).</summary>
     public static WebApplication Start(string url)
@@ -72,10 +79,16 @@ public static class DeliveryServerApp
     /// <summary>Data URLs are written "{server}/..." and point back at the address the app used.</summary>
     static string WithServer(string json, HttpContext ctx) => json.Replace("{server}", BaseUrl(ctx));
 
-    /// <summary>Payment proxies sign the body alone with their own key (ApiTinkoffWorker, ApiCloudPaymentsWorker).</summary>
+    /// <summary>Payment proxies sign the body alone with their own key (ApiTinkoffWorker, ApiCloudPaymentsWorker); the
+    /// Tinkoff-shaped proxies (Bepaid, Sberbank, Paysera, YandexKassa, Ecommpay) go through ApiTinkoffWorker.</summary>
     static readonly Dictionary<string, string> ProxyKeys = new()
     {
         ["tinkoff/"] = Protocol.Reverse("YOUR_TINKOFF_API_KEY"),
+        ["bepaid/"] = Protocol.Reverse("YOUR_TINKOFF_API_KEY"),
+        ["sberbank/"] = Protocol.Reverse("YOUR_TINKOFF_API_KEY"),
+        ["paysera/"] = Protocol.Reverse("YOUR_TINKOFF_API_KEY"),
+        ["yandexkassa/"] = Protocol.Reverse("YOUR_TINKOFF_API_KEY"),
+        ["ecommpay/"] = Protocol.Reverse("YOUR_TINKOFF_API_KEY"),
         ["cloudpayments/"] = Protocol.Reverse("YOUR_API_PUBLIC_KEY"),
     };
 

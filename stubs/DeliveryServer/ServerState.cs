@@ -78,6 +78,8 @@ public class ServerState
     public List<string> Outbox { get; } = new();
     public List<Order> Orders { get; } = new();
     public List<Payment> Payments { get; } = new();
+    /// <summary>The order e-mail's mail server, when one was started (SmtpReceiver.Start); the config then names it.</summary>
+    public SmtpReceiver Smtp { get; set; }
     public List<JObject> Bookings { get; } = new();
     public List<JObject> Reviews { get; } = new();
     public List<string> Errors { get; } = new();

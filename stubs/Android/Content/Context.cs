@@ -15,6 +15,7 @@ namespace Android.Content
 		public const string ConnectivityService = "connectivity";
 		public const string InputMethodService = "input_method";
 		public const string LayoutInflaterService = "layout_inflater";
+		public const string LocationService = "location";
 		public const string NotificationService = "notification";
 		public const string VibratorService = "vibrator";
 		public const string VibratorManagerService = "vibrator_manager";

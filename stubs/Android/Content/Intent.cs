@@ -13,8 +13,10 @@ namespace Android.Content
 		public const string ActionChooser = "android.intent.action.CHOOSER";
 		public const string ActionGetContent = "android.intent.action.GET_CONTENT";
 		public const string ActionPick = "android.intent.action.PICK";
+		public const string ActionSend = "android.intent.action.SEND";
 		public const string ActionView = "android.intent.action.VIEW";
 		public const string CategoryDefault = "android.intent.category.DEFAULT";
+		public const string ExtraText = "android.intent.extra.TEXT";
 		internal const string ExtraIntent = "android.intent.extra.INTENT";
 		internal const string ExtraTitle = "android.intent.extra.TITLE";
 

@@ -1,6 +1,6 @@
 // Stand-in of Google Maps (Android.Gms.Maps, .Model; no Android runs here): a map object holding
 // its camera, markers and listeners and raising their callbacks on the UI loop; no tiles are drawn.
-// Stand-in hooks for a device or test: GoogleMap.Markers, PerformMarkerClick, PerformMapClick,
+// Stand-in hooks for a device or test: MapView.Map, GoogleMap.Markers, PerformMarkerClick, PerformMapClick,
 // MoveCameraByUser (a user's drag: CameraMoveStarted with ReasonGesture, then CameraIdle).
 using System;
 using System.Collections.Generic;
@@ -25,6 +25,9 @@ namespace Android.Gms.Maps
         public MapView(Android.Content.Context context) : base(context) { }
 
         public void OnCreate(Android.OS.Bundle savedInstanceState) => _map ??= new GoogleMap();
+
+        // Stand-in hook: the map this view shows (null before OnCreate/GetMapAsync).
+        public GoogleMap Map => _map;
         public void OnResume() { }
         public void OnPause() { }
         public void OnDestroy() { }

@@ -488,6 +488,7 @@ namespace Android.StandIn
 				case Context.LayoutInflaterService: return LayoutInflater.From(context);
 				case Context.ActivityService: return Cached(name, () => new ActivityManager());
 				case Context.ClipboardService: return Cached(name, () => new ClipboardManager());
+				case Context.LocationService: return Cached(name, () => new Android.Locations.LocationManager());
 				case Context.NotificationService: return Cached(name, () => new NotificationManager());
 				case Context.VibratorService: return Cached(name, () => new Vibrator());
 				case Context.VibratorManagerService: return Cached(name, () => new VibratorManager((Vibrator)GetSystemService(context, Context.VibratorService)));

@@ -37,6 +37,10 @@ namespace Android.StandIn
 			}
 		}
 
+		// Whether the view puts anything on the screen text (itself or a shown descendant).
+		internal static bool ShowsAnything(View v) =>
+			v.Visibility == ViewStates.Visible && (Line(v) != null || (v is ViewGroup g && g.ShownChildren.Any(ShowsAnything)));
+
 		static string Line(View v)
 		{
 			var name = v.Id != View.NoId ? ResourceTable.GetName(v.Id) : null;
@@ -109,7 +113,8 @@ namespace Android.StandIn
 		}
 
 		// A tap on position n of a list (a clickable row takes it itself), a pager (swipes to page n) or any
-		// other group (its n-th shown child, e.g. a tab indicator).
+		// other group (its n-th child among those the screen text shows, e.g. a tab indicator; blank
+		// dividers don't count).
 		public static bool TapItem(View v, int position)
 		{
 			if (v == null || !IsShown(v)) return false;
@@ -125,7 +130,7 @@ namespace Android.StandIn
 					pager.SetCurrentItem(position, true);
 					return true;
 				case ViewGroup g:
-					return Tap(g.ShownChildren.Where(c => c.Visibility == ViewStates.Visible).ElementAtOrDefault(position));
+					return Tap(g.ShownChildren.Where(ViewDump.ShowsAnything).ElementAtOrDefault(position));
 			}
 			return false;
 		}

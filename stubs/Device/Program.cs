@@ -1,0 +1,130 @@
+// Stand-in device (no Android runs here): the host's part of starting the app and no more. It loads the
+// app assembly, starts the Android stand-in's device with it (the [Application] class, then the
+// [Activity(MainLauncher = true)] activity), runs the UI loop and prints the screen as text after each
+// command read from stdin:
+//   tap <id> | tap <listId> <position> | type <id> <text> | back | wait <seconds>
+//   push key=value... (a push message: to the app's FirebaseMessagingService and its receiver) | screen | quit
+// Usage: dotnet run --project stubs/Device -- [--data <dir>]   (default $HOME/.deliverymobile-device)
+// The app finds its server through DELIVERY_API_URL, which it reads from this process's environment.
+using System.Reflection;
+using Android.App;
+using Android.Content;
+using Android.StandIn;
+using Firebase.Messaging;
+
+namespace DeliveryDevice;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string dataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".deliverymobile-device");
+		for (int i = 0; i < args.Length; i++)
+			if (args[i] == "--data" && i + 1 < args.Length)
+				dataDir = args[++i];
+
+		var app = Assembly.Load("DeliveryMobile");
+		Device.Start(app, dataDir);
+		Console.WriteLine($"[device] data folder {Device.DataDir}; server {Environment.GetEnvironmentVariable("DELIVERY_API_URL") ?? "(the app's default)"}");
+		Device.Launch();
+		Settle();
+		Console.Write(Device.ScreenText());
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0)
+				continue;
+			if (line == "quit")
+				break;
+			try
+			{
+				string error = Run(line);
+				if (error != null)
+					Console.WriteLine("[device] " + error);
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("[device] " + e.GetBaseException().Message);
+			}
+			Settle();
+			Console.Write(Device.ScreenText());
+		}
+		Device.Stop();
+		return 0;
+	}
+
+	// Lets the UI thread finish what the last command started.
+	static void Settle() => Device.RunUntilIdle(TimeSpan.FromSeconds(60));
+
+	// Runs one command; returns what went wrong, or null.
+	static string Run(string line)
+	{
+		var parts = line.Split(' ', 2);
+		string rest = parts.Length > 1 ? parts[1].Trim() : "";
+		var words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		switch (parts[0])
+		{
+			case "tap" when words.Length == 1:
+				return Device.Invoke(() => ViewActions.Tap(Device.FindView(words[0]))) ? null : $"no view {words[0]} to tap";
+			case "tap" when words.Length == 2 && int.TryParse(words[1], out int position):
+				return Device.Invoke(() => ViewActions.TapItem(Device.FindView(words[0]), position)) ? null : $"no item {position} in {words[0]}";
+			case "type" when words.Length >= 1:
+				string text = rest.Substring(rest.IndexOf(words[0]) + words[0].Length).TrimStart();
+				return Device.Invoke(() => ViewActions.Type(Device.FindView(words[0]), text)) ? null : $"no field {words[0]} to type in";
+			case "back":
+				Device.Back();
+				return null;
+			case "wait" when double.TryParse(rest, System.Globalization.CultureInfo.InvariantCulture, out double seconds):
+				Device.Wait(TimeSpan.FromSeconds(seconds));
+				return null;
+			case "push":
+				return Push(words);
+			case "screen":
+				return null;
+			default:
+				return "commands: tap <id> | tap <listId> <position> | type <id> <text> | back | wait <seconds> | push key=value... | screen | quit";
+		}
+	}
+
+	// A push message as Firebase delivers it: to the app's messaging service (data keys plus a
+	// notification part from title/body) and, as the C2DM broadcast, to the app's receiver (data keys as
+	// extras). Values may not hold spaces.
+	static string Push(string[] pairs)
+	{
+		var data = new Dictionary<string, string>();
+		foreach (var pair in pairs)
+		{
+			int eq = pair.IndexOf('=');
+			if (eq <= 0)
+				return "push takes key=value pairs";
+			data[pair.Substring(0, eq)] = pair.Substring(eq + 1);
+		}
+		var types = AppTypes();
+		var serviceType = types.FirstOrDefault(t => typeof(FirebaseMessagingService).IsAssignableFrom(t) && !t.IsAbstract);
+		if (serviceType != null)
+		{
+			var service = (FirebaseMessagingService)Device.GetService(serviceType);
+			var notification = new RemoteMessage.Notification(data.GetValueOrDefault("title"), data.GetValueOrDefault("body"));
+			// Firebase calls the service on a worker thread.
+			Task.Run(() => service.OnMessageReceived(new RemoteMessage(data, notification))).Wait();
+		}
+		var action = types.Where(t => typeof(BroadcastReceiver).IsAssignableFrom(t) && t.GetCustomAttribute<BroadcastReceiverAttribute>() != null)
+			.SelectMany(t => t.GetCustomAttributes<IntentFilterAttribute>()).SelectMany(f => f.Actions).FirstOrDefault();
+		if (action != null)
+		{
+			var intent = new Intent(action);
+			foreach (var kv in data)
+				intent.PutExtra(kv.Key, kv.Value);
+			Device.SendBroadcast(intent);
+		}
+		return serviceType == null && action == null ? "the app takes no push messages" : null;
+	}
+
+	static IEnumerable<Type> AppTypes()
+	{
+		try { return Device.AppAssembly.GetTypes(); }
+		catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
+	}
+}

@@ -1,0 +1,61 @@
+using Android.Widget;
+using Newtonsoft.Json.Linq;
+
+namespace DeliveryMobile.Tests;
+
+// The start: StartForm loads the server's data into the app's storage, asks for the region, then shows
+// TabHostForm with the tabs the config names.
+public class StartTests
+{
+	static string Tabs(AppSession s)
+	{
+		var screen = s.Screen;
+		return screen.Substring(screen.IndexOf("TabWidget tabs"));
+	}
+
+	[Fact]
+	public async Task Start_LoadsData_AsksRegion_ShowsTabs()
+	{
+		using var s = AppSession.Start(pickRegion: false);
+		s.WaitFor(() => s.Find<LinearLayout>("vContent") != null, 30);
+		Assert.Contains("Выберите регион", s.Screen);
+		Assert.Contains("\"Брест\"", s.Screen);
+
+		s.TapItem("vContent", 1);
+		s.WaitFor(() => s.Top is GroupListForm, 30);
+		Assert.Equal("Брест", AppSettings.Region);
+		var tabs = Tabs(s);
+		foreach (var title in new[] { "Меню", "Профиль", "Корзина", "Контакты" })
+			Assert.Contains($"\"{title}\"", tabs);
+
+		var menu = s.Server.Nomenclature;
+		var groups = await DatabaseHelper.GetGroupListAsync();
+		Assert.Equal(menu["groupList"].Select(g => (string)g["name"]).OrderBy(n => n), groups.Select(g => g.Name).OrderBy(n => n));
+		foreach (var p in menu["productList"])
+			Assert.Equal((string)p["name"], (await DatabaseHelper.GetProductAsync((Guid)p["id"]))?.Name);
+		Assert.Equal(s.Server.Cities.Count, (await DatabaseHelper.GetCityListAsync()).Count);
+		Assert.Equal(s.Server.PaymentTypes.Count, (await DatabaseHelper.GetPaymentTypeListAsync()).Count);
+		Assert.True(AppSettings.DbIsInit);
+	}
+
+	[Fact]
+	public void ServerDown_ShowsRetry_RetryAfterServerUp_ReachesConfiguredTabs()
+	{
+		using var s = AppSession.Start(pickRegion: false, serverUp: false);
+		s.WaitFor(() => s.Find<Button>("btnOk") != null, 30);
+		Assert.Contains("Запуск приложения", s.Screen);
+		Assert.IsType<StartForm>(s.Top);
+
+		s.StartServer();
+		s.Server.Config["tabList"] = new JArray("menu", "basket");
+		s.Tap("btnOk");
+		s.WaitFor(() => s.Find<LinearLayout>("vContent") != null, 30);
+		s.TapItem("vContent", 0);
+		s.WaitFor(() => s.Top is GroupListForm, 30);
+
+		var tabs = Tabs(s);
+		Assert.Contains("\"Меню\"", tabs);
+		Assert.Contains("\"Корзина\"", tabs);
+		Assert.DoesNotContain("\"Профиль\"", tabs);
+	}
+}
