@@ -12,8 +12,14 @@ if curl -s -o /dev/null "$url/pages/start"; then
 	exit 1
 fi
 
+# Builds quietly; shows the build's output only when it fails.
+build() { out=$(dotnet build "$1" -nologo -v q 2>&1) || { echo "$out" >&2; exit 1; }; }
+echo "start.sh: building the server and the device..." >&2
+build stubs/DeliveryServer
+build stubs/Device
+
 set -m
-dotnet run --project stubs/DeliveryServer -- --urls "$url" &
+dotnet run --project stubs/DeliveryServer --no-build -- --urls "$url" --smtp 2525 &
 server=$!
 set +m
 trap 'kill -- -$server 2>/dev/null || true; wait $server 2>/dev/null || true' EXIT
@@ -24,4 +30,4 @@ for i in $(seq 1 120); do
 	sleep 1
 done
 
-DELIVERY_API_URL=$url dotnet run --project stubs/Device -- "$@"
+DELIVERY_API_URL=$url dotnet run --project stubs/Device --no-build -- "$@"

@@ -9,7 +9,7 @@ namespace DeliveryMobile
 {
 	public static class AesCrypt
 	{
-		private const string KeyDefault = "<BASE64_AES_KEY>";
+		private const string KeyDefault = "PEJBU0U2NF9BRVNfS0VZPl9fX19fX19fX19fX19fX18=";
 
 		private const string IvDefault = "<BASE64_AES_IV>";
 

@@ -510,12 +510,11 @@ namespace DeliveryMobile
 
             _isFormVisible = true;
             this.TabHostActivity()?.SetStatusBarColor(AppColor.StatusBarBG);
-            if (_isUpdateList)
-            {
-                _isUpdateList = false;
-                UpdateOrderTypeButton();
+            // Данные меню и акций обновляются в фоне (TabHostForm), поэтому при возврате список перечитывается
+            _isUpdateList = false;
+            UpdateOrderTypeButton();
+            if (!_isSearch)
                 await UpdateListAsync();
-            }
         }
         #endregion
 

@@ -692,7 +692,7 @@ namespace DeliveryMobile
         return;
 
       // Выключение получение новостей об акциях.
-      var customersUpdateResponse = await ApiDeliveryWorker.Bonus.CustomersUpdate(Guid.NewGuid(), AppSettings.BonusSystem.CustomerId, AppSettings.OwnerPhone, AppSettings.OwnerName);
+      var customersUpdateResponse = await ApiDeliveryWorker.Bonus.CustomersUpdate(Guid.NewGuid(), AppSettings.BonusSystem.CustomerId, AppSettings.OwnerPhone, AppSettings.OwnerName, null, null, null, false);
 
       // The local flag is cleared only after the server returns OK, so a failed call leaves it on
       // and a later denial tries again.

@@ -224,7 +224,7 @@ namespace DeliveryMobile
             message.Body = extras.GetString("body");
             // GetInt returns 0 when the key is absent or not stored as an int, which maps to the
             // enum value 0.
-            message.OrderState = (ApiDeliveryWorker.State)extras.GetInt("orderState");
+            message.OrderState = Enum.TryParse(extras.GetString("orderState"), out ApiDeliveryWorker.State orderState) ? orderState : (ApiDeliveryWorker.State)extras.GetInt("orderState");
             message.OrderStatus = extras.GetString("orderStatus");
             message.Url = extras.GetString("url");
 

@@ -212,7 +212,7 @@ namespace DeliveryMobile
                                 if (view != null)
                                 {
                                     string? imagePath = DatabaseHelper.GetPhotoFileName("news", newsList[i].ImageId!.Value, AppSettings.ImageSizeFull);
-                                    ProductListAdapter.LoadImage(view.FindViewById<ImageView>(Resource.Id.ImageList)!, imagePath, -1, -1);
+                                    ProductListAdapter.LoadImage(view.FindViewById<ImageView>(Resource.Id.imgPhoto)!, imagePath, -1, -1);
                                 }
                             }
                         }

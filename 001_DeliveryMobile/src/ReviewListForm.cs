@@ -62,6 +62,9 @@ namespace DeliveryMobile
             btnRefresh.Click -= btnRefresh_Click;
             btnRefresh.Click += btnRefresh_Click;
 
+            //открывает форму нового отзыва
+            btnCreateReview.Click += delegate { StartActivity(new Intent(this, typeof(ReviewForm))); };
+
             await DownloadReview();
             self = this;
 

@@ -246,6 +246,9 @@ public static partial class Api
         var maxPayment = Math.Min(customer.Balance, sum);
         var bonusPaid = (c.Get("bonusPaymentList") as JArray)?.Sum(b => (decimal?)b["sum"] ?? 0) ?? 0;
         var wallet = (JObject)Wallets(customer)[0];
+        // The wallet offers what this order can take: the balance, but no more than the order's sum.
+        wallet["sum"] = maxPayment;
+        wallet["walletList"][0]["sum"] = maxPayment;
         return Encrypted(st, new JObject
         {
             ["availablePaymentList"] = new JArray { wallet },

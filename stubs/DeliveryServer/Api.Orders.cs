@@ -333,8 +333,8 @@ public static partial class Api
                 ["createdTime"] = Iso(order.Created),
                 ["deliveryDate"] = Iso(DeliveryDate(order, orderJson)),
                 ["durationInMinutes"] = order.DurationMinutes,
-                ["isSelfInside"] = Value(request, "isSelfInside"),
-                ["noCall"] = Value(request, "noCall"),
+                ["isSelfInside"] = Value(request, "isSelfInside") ?? false,
+                ["noCall"] = Value(request, "noCall") ?? false,
                 ["shortCode"] = order.ShortCode,
             },
         });

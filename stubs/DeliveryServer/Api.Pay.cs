@@ -16,7 +16,11 @@ public static partial class Api
     static decimal PaymentSum(ServerState st, JObject orderRequest)
     {
         var items = (Value(Field(orderRequest, "order"), "paymentItems") as JArray)?.OfType<JObject>().ToList();
-        return items is { Count: > 0 } ? items.Sum(p => (decimal?)Value(p, "sum") ?? 0) : OrderSum(st, orderRequest, out _);
+        if (items is { Count: > 0 }) return items.Sum(p => (decimal?)Value(p, "sum") ?? 0);
+        // Binding a card charges the binding amount: the app's one line of the "order".
+        if ((string)Value(orderRequest, "requestSource") == "AddBankCard")
+            return (Value(Field(orderRequest, "order"), "items") as JArray)?.Sum(i => (decimal?)Value((JObject)i, "sum") ?? 0) ?? 0;
+        return OrderSum(st, orderRequest, out _);
     }
 
     static JObject OnlinePayRegister(ServerState st, Call c)
@@ -31,6 +35,7 @@ public static partial class Api
         if (subtype is not ("bankcard" or "googlepay" or "sbp")) return Err(1, "Способ оплаты недоступен");
         if (payment == null) st.Payments.Add(payment = new Payment { Key = orderId, OrderId = orderId, Provider = "onlinepay" });
         payment.SaveCard = (bool?)c.Get("isSaveCard") == true;
+        payment.OrderRequest = (JObject)orderRequest.DeepClone();
         payment.Sum = PaymentSum(st, orderRequest);
         // A saved card or a Google Pay token is charged by the bank in the background; a new card
         // is entered on the provider's page.
@@ -45,6 +50,7 @@ public static partial class Api
         var orderId = c.Str("orderId");
         var payment = st.Payments.LastOrDefault(p => p.Provider == "onlinepay" && p.Key == orderId);
         if (payment == null) return Err(1, "Платёж не найден");
+        CreatePaidOrder(st, c, payment);
         var info = new JObject();
         if (payment.State == "payment.webview") info["url"] = "{server}/pay/" + orderId;
         if (payment.Paid && payment.SaveCard)
@@ -57,11 +63,29 @@ public static partial class Api
         return Ok(new JObject
         {
             ["state"] = payment.State,
+            ["displayMessage"] = payment.Message,
             ["utstamp"] = payment.Utstamp,
             ["paymentId"] = payment.PaymentId,
             ["info"] = info,
             ["config"] = PayConfig(),
         });
+    }
+
+    /// <summary>
+    /// The server-side flow: once paid, the order registered with the payment is created here (the
+    /// app then follows it by getOrderInfo2); if it can't be, the payment is refunded.
+    /// </summary>
+    static void CreatePaidOrder(ServerState st, Call c, Payment payment)
+    {
+        if (!payment.Paid || payment.OrderRequest == null || (string)Value(payment.OrderRequest, "requestSource") == "AddBankCard") return;
+        if (!Guid.TryParse(payment.OrderId, out var externalId) || st.Orders.Any(o => o.ExternalId == externalId) || payment.State != "payment.succeeded") return;
+        var request = (JObject)payment.OrderRequest.DeepClone();
+        request["onlinePayOrderId"] = payment.PaymentId;
+        var created = CreateOrder(st, new Call { Name = "createOrder2", Body = request, Query = c.Query, Headers = c.Headers, Token = c.Token }, true);
+        if ((int?)created["errorCode"] == 0) return;
+        payment.State = "refund.succeeded";
+        payment.Message = $"{created["displayMessage"]}. Оплата возвращена на карту";
+        payment.Utstamp = st.UnixNow();
     }
 
     static JObject OnlinePayCancel(ServerState st, Call c)

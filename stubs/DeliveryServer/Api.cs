@@ -221,7 +221,9 @@ public static partial class Api
             return Err(1, "Не указаны дата и время брони");
         var gapMin = (int?)terminal["bookTableGapMinInMinute"] ?? 0;
         var gapMax = (int?)terminal["bookTableGapMaxInMinute"] ?? 0;
-        if (date < st.Now.AddMinutes(gapMin)) return Err(1, $"Стол можно забронировать не раньше чем через {gapMin} мин.");
+        // The app books in whole minutes: the earliest minute counts as in time.
+        var earliest = st.Now.AddMinutes(gapMin);
+        if (date < earliest.Date.AddHours(earliest.Hour).AddMinutes(earliest.Minute)) return Err(1, $"Стол можно забронировать не раньше чем через {gapMin} мин.");
         if (gapMax > 0 && date > st.Now.AddMinutes(gapMax)) return Err(1, $"Стол можно забронировать не позже чем за {gapMax / 1440} дн.");
         if (!IsOpen(terminal, date, out var hours)) return Err(1, $"В это время ресторан не работает ({hours})");
         var booking = (JObject)c.Body.DeepClone();
@@ -233,7 +235,8 @@ public static partial class Api
     static JObject SaveReview(ServerState st, Call c)
     {
         var rate = (int?)c.Get("rate") ?? 0;
-        if (rate < 1 || rate > 5) return Err(1, "Поставьте оценку от 1 до 5");
+        // 0: no stars chosen (the app sends that and reads it back as "no rating")
+        if (rate < 0 || rate > 5) return Err(1, "Оценка должна быть от 0 до 5");
         var review = (JObject)c.Body.DeepClone();
         review["date"] = st.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         st.Reviews.Add(review);

@@ -250,4 +250,7 @@ public class Payment
     public string PaymentId;
     public bool SaveCard;
     public decimal Sum;
+    public string Message;
+    /// <summary>onlinepay: the order registered with the payment; the server creates it once paid.</summary>
+    public Newtonsoft.Json.Linq.JObject OrderRequest;
 }

@@ -3,9 +3,11 @@
 // [Activity(MainLauncher = true)] activity), runs the UI loop and prints the screen as text after each
 // command read from stdin:
 //   tap <id> | tap <listId> <position> | type <id> <text> | back | wait <seconds>
+//   home | open (the home key, then the app's task brought back) | notification (taps the last one)
 //   push key=value... (a push message: to the app's FirebaseMessagingService and its receiver) | screen | quit
 // Usage: dotnet run --project stubs/Device -- [--data <dir>]   (default $HOME/.deliverymobile-device)
 // The app finds its server through DELIVERY_API_URL, which it reads from this process's environment.
+// The screen goes to stdout; the app's own console output (Android's log) to stderr.
 using System.Reflection;
 using Android.App;
 using Android.Content;
@@ -16,8 +18,13 @@ namespace DeliveryDevice;
 
 public static class Program
 {
+	// The screen goes to stdout; what the app writes to the console goes to stderr (Android's log).
+	static TextWriter screen;
+
 	public static int Main(string[] args)
 	{
+		screen = Console.Out;
+		Console.SetOut(Console.Error);
 		string dataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".deliverymobile-device");
 		for (int i = 0; i < args.Length; i++)
 			if (args[i] == "--data" && i + 1 < args.Length)
@@ -25,10 +32,10 @@ public static class Program
 
 		var app = Assembly.Load("DeliveryMobile");
 		Device.Start(app, dataDir);
-		Console.WriteLine($"[device] data folder {Device.DataDir}; server {Environment.GetEnvironmentVariable("DELIVERY_API_URL") ?? "(the app's default)"}");
+		screen.WriteLine($"[device] data folder {Device.DataDir}; server {Environment.GetEnvironmentVariable("DELIVERY_API_URL") ?? "(the app's default)"}");
 		Device.Launch();
 		Settle();
-		Console.Write(Device.ScreenText());
+		screen.Write(Device.ScreenText());
 
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -42,14 +49,14 @@ public static class Program
 			{
 				string error = Run(line);
 				if (error != null)
-					Console.WriteLine("[device] " + error);
+					screen.WriteLine("[device] " + error);
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine("[device] " + e.GetBaseException().Message);
+				screen.WriteLine("[device] " + e.GetBaseException().Message);
 			}
 			Settle();
-			Console.Write(Device.ScreenText());
+			screen.Write(Device.ScreenText());
 		}
 		Device.Stop();
 		return 0;
@@ -76,6 +83,17 @@ public static class Program
 			case "back":
 				Device.Back();
 				return null;
+			case "home":
+				Device.Home();
+				return null;
+			case "open":
+				Device.Reopen();
+				return null;
+			case "notification":
+				if (Device.Notifications.LastOrDefault() is not { } notification)
+					return "no notification to tap";
+				notification.ContentIntent?.Send();
+				return null;
 			case "wait" when double.TryParse(rest, System.Globalization.CultureInfo.InvariantCulture, out double seconds):
 				Device.Wait(TimeSpan.FromSeconds(seconds));
 				return null;
@@ -84,7 +102,7 @@ public static class Program
 			case "screen":
 				return null;
 			default:
-				return "commands: tap <id> | tap <listId> <position> | type <id> <text> | back | wait <seconds> | push key=value... | screen | quit";
+				return "commands: tap <id> | tap <listId> <position> | type <id> <text> | back | home | open | wait <seconds> | push key=value... | notification | screen | quit";
 		}
 	}
 
@@ -101,6 +119,7 @@ public static class Program
 				return "push takes key=value pairs";
 			data[pair.Substring(0, eq)] = pair.Substring(eq + 1);
 		}
+		int shown = Device.Notifications.Count;
 		var types = AppTypes();
 		var serviceType = types.FirstOrDefault(t => typeof(FirebaseMessagingService).IsAssignableFrom(t) && !t.IsAbstract);
 		if (serviceType != null)
@@ -119,6 +138,9 @@ public static class Program
 				intent.PutExtra(kv.Key, kv.Value);
 			Device.SendBroadcast(intent);
 		}
+		Settle();
+		foreach (var n in Device.Notifications.Skip(shown))
+			screen.WriteLine($"[notification] {n.Extras.GetString("android.title")}: {n.Extras.GetString("android.text")}");
 		return serviceType == null && action == null ? "the app takes no push messages" : null;
 	}
 

@@ -21,6 +21,7 @@ public sealed class AppSession : IDisposable
 {
 	readonly string _dataDir = Path.Combine(Path.GetTempPath(), "dm-test-" + Guid.NewGuid().ToString("N"));
 	readonly string _url;
+	readonly string _home = Environment.GetEnvironmentVariable("HOME");
 	WebApplication _server;
 
 	public ServerState Server => _server?.State();
@@ -29,13 +30,16 @@ public sealed class AppSession : IDisposable
 
 	/// <param name="pickRegion">false: stop at the region dialog (or wherever the start got to).</param>
 	/// <param name="serverUp">false: the server is down until StartServer().</param>
-	public static AppSession Start(bool pickRegion = true, bool serverUp = true)
+	/// <param name="setup">changes the server's data before the app starts.</param>
+	public static AppSession Start(bool pickRegion = true, bool serverUp = true, Action<ServerState> setup = null)
 	{
 		var s = new AppSession("http://127.0.0.1:" + FreePort());
 		try
 		{
 			if (serverUp)
 				s.StartServer();
+			if (setup != null)
+				setup(s.Server);
 			Environment.SetEnvironmentVariable("DELIVERY_API_URL", s._url);
 			NewAppProcess();
 			Device.Start(typeof(StartForm).Assembly, s._dataDir);
@@ -43,10 +47,10 @@ public sealed class AppSession : IDisposable
 			Device.RunUntilIdle();
 			if (pickRegion)
 			{
-				s.WaitFor(() => s.Top is TabHostForm || Device.FindView("vContent") != null, 30);
-				if (!(s.Top is TabHostForm))
+				s.WaitFor(() => Device.TopActivity is TabHostForm || Device.FindView("vContent") != null, 30);
+				if (!(Device.TopActivity is TabHostForm))
 					s.TapItem("vContent", 0);
-				s.WaitFor(() => s.Top is TabHostForm, 30);
+				s.WaitFor(() => Device.TopActivity is TabHostForm, 30);
 			}
 			return s;
 		}
@@ -68,9 +72,26 @@ public sealed class AppSession : IDisposable
 
 	public void Back() => Act(() => { Device.Back(); return true; }, null);
 
+	// A push message as the device's `push key=value...` command delivers it: to the app's messaging
+	// service (data keys plus a notification part from title/body), then as the C2DM broadcast (data
+	// keys as extras) to its receiver.
+	public void Push(params string[] pairs)
+	{
+		var data = pairs.Select(p => p.Split('=', 2)).ToDictionary(p => p[0], p => p[1]);
+		var service = (Firebase.Messaging.FirebaseMessagingService)Device.GetService(typeof(MyFirebaseMessagingService));
+		var notification = new Firebase.Messaging.RemoteMessage.Notification(data.GetValueOrDefault("title"), data.GetValueOrDefault("body"));
+		Task.Run(() => service.OnMessageReceived(new Firebase.Messaging.RemoteMessage(data, notification))).Wait();
+		var intent = new Android.Content.Intent("com.google.android.c2dm.intent.RECEIVE");
+		foreach (var kv in data)
+			intent.PutExtra(kv.Key, kv.Value);
+		Device.SendBroadcast(intent);
+		Device.RunUntilIdle();
+	}
+
 	void Act(Func<bool> action, string failure)
 	{
-		Assert.True(Device.Invoke(action), failure + "\n" + Screen);
+		if (!Device.Invoke(action))
+			Assert.Fail(failure + "\n" + Screen);
 		Device.RunUntilIdle();
 	}
 
@@ -82,7 +103,8 @@ public sealed class AppSession : IDisposable
 		var end = DateTime.UtcNow.AddSeconds(seconds);
 		while (!condition())
 		{
-			Assert.True(DateTime.UtcNow < end, $"not there after {seconds} s\n{Screen}");
+			if (DateTime.UtcNow >= end)
+				Assert.Fail($"not there after {seconds} s\n{Screen}");
 			Device.Wait(TimeSpan.FromMilliseconds(100));
 		}
 	}
@@ -101,6 +123,7 @@ public sealed class AppSession : IDisposable
 		_server?.StopAsync().GetAwaiter().GetResult();
 		_server?.DisposeAsync().AsTask().GetAwaiter().GetResult();
 		Environment.SetEnvironmentVariable("DELIVERY_API_URL", null);
+		Environment.SetEnvironmentVariable("HOME", _home);
 		try { Directory.Delete(_dataDir, true); } catch (IOException) { }
 	}
 

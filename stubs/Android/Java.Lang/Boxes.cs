@@ -7,7 +7,7 @@ using Android.Runtime;
 namespace Java.Lang
 {
 	[Register ("java/lang/Integer", DoNotGenerateAcw = true)]
-	public sealed class Integer : Object
+	public sealed class Integer : Object, IConvertible
 	{
 		readonly int value;
 
@@ -29,6 +29,26 @@ namespace Java.Lang
 		public override bool Equals (object obj) => obj is Integer other && other.value == value;
 
 		public override int GetHashCode () => value;
+
+		// As in Mono.Android, a boxed Integer (e.g. a view's Tag holding a position) converts with Convert.ToX.
+		IConvertible Value => value;
+		public TypeCode GetTypeCode () => TypeCode.Int32;
+		public bool ToBoolean (IFormatProvider provider) => Value.ToBoolean (provider);
+		public byte ToByte (IFormatProvider provider) => Value.ToByte (provider);
+		public char ToChar (IFormatProvider provider) => Value.ToChar (provider);
+		public DateTime ToDateTime (IFormatProvider provider) => Value.ToDateTime (provider);
+		public decimal ToDecimal (IFormatProvider provider) => Value.ToDecimal (provider);
+		public double ToDouble (IFormatProvider provider) => Value.ToDouble (provider);
+		public short ToInt16 (IFormatProvider provider) => Value.ToInt16 (provider);
+		public int ToInt32 (IFormatProvider provider) => value;
+		public long ToInt64 (IFormatProvider provider) => value;
+		public sbyte ToSByte (IFormatProvider provider) => Value.ToSByte (provider);
+		public float ToSingle (IFormatProvider provider) => value;
+		public string ToString (IFormatProvider provider) => ToString ();
+		public object ToType (Type conversionType, IFormatProvider provider) => Value.ToType (conversionType, provider);
+		public ushort ToUInt16 (IFormatProvider provider) => Value.ToUInt16 (provider);
+		public uint ToUInt32 (IFormatProvider provider) => Value.ToUInt32 (provider);
+		public ulong ToUInt64 (IFormatProvider provider) => Value.ToUInt64 (provider);
 	}
 
 	[Register ("java/lang/Long", DoNotGenerateAcw = true)]

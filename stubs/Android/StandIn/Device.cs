@@ -1,7 +1,7 @@
 // Stand-in device (no Android runs here): the one app installed on it (its Application, its package
 // from AndroidManifest.xml), the activity stack with Android's lifecycle order, dialogs and toasts on
 // the screen, notifications, services, broadcasts and runtime permissions. A console program or a
-// test drives it: Start, Launch, RunUntilIdle / Wait / AdvanceClock, FindView, Back, ScreenText.
+// test drives it: Start, Launch, RunUntilIdle / Wait / AdvanceClock, FindView, Back, Home / Reopen, ScreenText.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -182,6 +182,20 @@ namespace Android.StandIn
 				a.DispatchKeyEvent(down);
 				a.DispatchKeyEvent(up);
 			}
+		});
+
+		// The home key: the app goes to the background (its top activity pauses, then stops).
+		public static void Home() => Invoke(() =>
+		{
+			foreach (var a in stack.AsEnumerable().Reverse().ToArray())
+				a.MoveTo(Activity.Created);
+		});
+
+		// The app's task brought back from the launcher or recents: its top activity restarts and resumes.
+		public static void Reopen() => Invoke(() =>
+		{
+			if (Top != null && Top.LifeState < Activity.Resumed)
+				ResumeTop(Top);
 		});
 
 		// The screen as text: the top activity (and the activities its groups show), its visible

@@ -1,6 +1,7 @@
 // Stand-in of Android.Widget.TabHost and TabWidget (no Android runs here): tab specs with their indicator
 // and content; an intent content is started as an embedded activity through the LocalActivityManager
-// and its window's decor view shown in the tab content frame; CurrentTab switches and raises TabChanged.
+// and its window's decor view shown in the tab content frame; CurrentTab switches, gives the shown content
+// the focus (so keys go to that tab's activity) and raises TabChanged.
 using System;
 using System.Collections.Generic;
 using Android.App;
@@ -109,11 +110,15 @@ namespace Android.Widget
 						(decor.Parent as ViewGroup)?.RemoveView(decor);
 						TabContentView.AddView(decor, new LayoutParams(LayoutParams.MatchParent, LayoutParams.MatchParent));
 					}
+					// The embedded window's decor can take the focus, so keys reach that activity.
+					if (decor != null) decor.Focusable = decor.FocusableInTouchMode = true;
 					spec.Shown = decor;
 				}
 				else if (spec.ContentViewId != 0)
 					spec.Shown = FindViewById(spec.ContentViewId);
 				if (spec.Shown != null) spec.Shown.Visibility = ViewStates.Visible;
+				// The shown content takes the focus unless the tab widget holds it.
+				if (spec.Shown != null && !TabWidget.HasFocus) spec.Shown.RequestFocus();
 				TabChanged?.Invoke(this, new TabChangeEventArgs(spec.Tag));
 			}
 		}

@@ -2,6 +2,7 @@
 // resource table (Android.StandIn.ResourceTable) reads them from Resources/, on the stand-in's one
 // fixed screen (Android.Util.DisplayMetrics).
 using System;
+using System.Linq;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.StandIn;
@@ -19,7 +20,9 @@ namespace Android.Content.Res
 		public Drawable GetDrawable(int id, Theme theme) => ResourceTable.GetDrawable(id);
 		public float GetDimension(int id) => ResourceTable.GetDimension(id);
 		public int GetDimensionPixelSize(int id) => ResourceTable.GetDimensionPixelSize(id);
-		public ColorStateList GetColorStateList(int id) => ColorStateList.ValueOf(ResourceTable.GetColor(id));
+		// A colour, or a colour <selector> file: its last item (the one without states) is the default.
+		public ColorStateList GetColorStateList(int id) => ColorStateList.ValueOf(ResourceTable.GetKind(id) == "color" ? ResourceTable.GetColor(id)
+			: ResourceTable.ParseColorValue((string)System.Xml.Linq.XDocument.Load(ResourceTable.GetFilePath(id)).Root.Elements().Last().Attribute(System.Xml.Linq.XName.Get("color", "http://schemas.android.com/apk/res/android"))));
 
 		// Resource ids by name; of the framework's own ("android" package) the stand-in has only ids.
 		public int GetIdentifier(string name, string defType, string defPackage) =>

@@ -1,0 +1,160 @@
+using Android.StandIn;
+using Android.Webkit;
+using Android.Widget;
+using DeliveryServer;
+
+namespace DeliveryMobile.Tests;
+
+/// <summary>
+/// Job 17: online payment. Billing stays with the provider: the server answers unpaid until a
+/// test pays the order itself (ServerState.MarkPaid).
+/// </summary>
+public class PaymentTests
+{
+	/// <summary>The session, with the server set up (config, SMTP receiver) before the app loads its config.</summary>
+	internal static AppSession Start(Action<ServerState> setup = null)
+	{
+		DeliveryServerApp.Setup = setup;
+		try { return AppSession.Start(); }
+		finally { DeliveryServerApp.Setup = null; }
+	}
+
+	/// <summary>A salad from the menu into the basket, then logged in (the customer of the order).</summary>
+	internal static void FillBasketAndLogIn(AppSession s)
+	{
+		s.WaitFor(() => s.Find<ListView>("lvGroup")?.Adapter?.Count > 1, 30);
+		s.TapItem("lvGroup", 1);
+		s.WaitFor(() => s.Top is ProductListForm && s.Find<ListView>("iProductLv")?.Adapter?.Count > 0);
+		s.Tap("btnPrice");
+		s.WaitFor(() => s.Find<TextView>("text_view_badge")?.Text == "1");
+		ProfileTests.LogIn(s, "Анна");
+	}
+
+	/// <summary>The basket, checkout for pickup, up to the payment screen.</summary>
+	internal static void ToPaymentScreen(AppSession s)
+	{
+		s.TapItem("tabs", 2);
+		s.WaitFor(() => s.Find<Button>("btnOrder") != null);
+		s.Tap("btnOrder");
+		s.WaitFor(() => s.Top is OrderCheckoutForm);
+		s.Tap("btnSelfService");
+		s.Tap("btnTerminal");
+		s.WaitFor(() => s.Top is TerminalListForm && s.Find<ListView>("lvTerminal")?.Adapter?.Count > 0);
+		s.TapItem("lvTerminal", 0);
+		TapShown(s, "btnOk");
+		s.WaitFor(() => s.Top is OrderCheckoutForm && s.Find<Button>("btnSendOrder").Enabled, 20);
+		s.Tap("btnSendOrder");
+		s.WaitFor(() => s.Top is OrderCheckoutPayForm, 20);
+	}
+
+	/// <summary>Online card payment sent: the provider's page in OnlinePayForm's WebView.</summary>
+	internal static Payment PayOnline(AppSession s)
+	{
+		s.Tap("vCard");
+		s.Tap("btnSendOrder");
+		s.WaitFor(() => s.Top is OnlinePayForm, 20);
+		s.WaitFor(() => s.Find<WebView>("wvPay")?.Url != null, 20);
+		var payment = s.Server.Payments.Single();
+		Assert.Equal(s.Find<WebView>("wvPay").Url, DeliveryServerUrl(s) + "/pay/" + payment.OrderId);
+		return payment;
+	}
+
+	/// <summary>Taps a view that an earlier tap brings up (a dialog, a button shown after a choice).</summary>
+	internal static void TapShown(AppSession s, string id)
+	{
+		s.WaitFor(() => s.Find<Android.Views.View>(id) != null);
+		s.Tap(id);
+	}
+
+	static string DeliveryServerUrl(AppSession s) => Environment.GetEnvironmentVariable("DELIVERY_API_URL");
+
+	[Fact]
+	public void UnpaidOrderIsNotCreated()
+	{
+		using var s = Start();
+		FillBasketAndLogIn(s);
+		ToPaymentScreen(s);
+		// Google Pay answers "not ready" on this device: its choice stays hidden.
+		Assert.DoesNotContain("vGooglePay", s.Screen);
+		var payment = PayOnline(s);
+		Assert.Equal("payment.webview", payment.State);
+
+		s.Wait(6);
+		Assert.Equal("payment.webview", payment.State);
+		s.Tap("btnCancel");
+		s.WaitFor(() => s.Top is OrderCheckoutPayForm && s.Screen.Contains("Платеж отклонен"), 20);
+		Assert.Equal("payment.canceled", payment.State);
+		Assert.Empty(s.Server.Orders);
+	}
+
+	[Fact]
+	public void PaidOrderGoesOnToTheOrder()
+	{
+		using var s = Start();
+		FillBasketAndLogIn(s);
+		ToPaymentScreen(s);
+		var payment = PayOnline(s);
+
+		Assert.True(s.Server.MarkPaid(payment.OrderId));
+		s.WaitFor(() => s.Server.Orders.Count == 1, 30);
+		var order = s.Server.Orders[0];
+		Assert.Equal(payment.OrderId, order.ExternalId.ToString());
+		s.WaitFor(() => s.Top is OrderSendNewForm && s.Screen.Contains(order.Number.ToString()), 30);
+	}
+
+	[Fact]
+	public void EmailIsVerifiedBeforeOnlinePayment()
+	{
+		using var s = Start(st => st.Config["userEmailByOnlinePayNeedConfirm"] = true);
+		FillBasketAndLogIn(s);
+		ToPaymentScreen(s);
+		s.Tap("vCard");
+		s.Tap("btnSendOrder");
+		s.WaitFor(() => s.Find<EditText>("email_edit_view") != null, 20);
+		Assert.Empty(s.Server.Payments);
+		s.Type("email_edit_view", "anna@delivery.test");
+		s.Tap("btn_confirm_email");
+		string code = null;
+		s.WaitFor(() => (code = s.Server.LastEmailCode("anna@delivery.test")) != null, 20);
+		s.Type("code_edit_text_view", code);
+		s.WaitFor(() => s.Top is OnlinePayForm, 20);
+		Assert.True(ProfileTests.Customer(s).IsEmailConfirmed);
+		s.WaitFor(() => s.Server.Payments.Count == 1, 20);
+	}
+
+	/// <summary>The in-app flow (OrderSendForm + PayseraHelper): the page's return URL, then the provider's order status.</summary>
+	[Fact]
+	public void LegacyPayseraPaymentPaidGoesOnToTheOrder()
+	{
+		using var s = Start(st => { st.Config["onlinePayType"] = "paysera"; st.Config["sendOrderAsync"] = false; });
+		FillBasketAndLogIn(s);
+		ToPaymentScreen(s);
+		s.Tap("vCard");
+		s.Tap("btnSendOrder");
+		s.WaitFor(() => s.Top is OrderSendForm, 20);
+		s.WaitFor(() => s.Find<WebView>("wvPay")?.Url?.Contains("/pay/") == true, 20);
+		var payment = s.Server.Payments.Single();
+		Assert.Equal("paysera", payment.Provider);
+
+		// Unpaid, the return URL alone does not pay: the provider's status says so.
+		Assert.True(s.Server.MarkPaid(payment.Key));
+		Device.Invoke(() => ViewActions.Navigate(Device.FindView("wvPay"), DeliveryServerUrl(s) + "/pay/" + payment.Key + "/success"));
+		s.WaitFor(() => s.Server.Orders.Count == 1, 30);
+		Assert.Contains("Онлайн-платеж", (string)s.Server.Orders[0].Request["order"]["comment"]);
+	}
+
+	[Fact]
+	public void LegacyPayseraPaymentUnpaidIsRefused()
+	{
+		using var s = Start(st => { st.Config["onlinePayType"] = "paysera"; st.Config["sendOrderAsync"] = false; });
+		FillBasketAndLogIn(s);
+		ToPaymentScreen(s);
+		s.Tap("vCard");
+		s.Tap("btnSendOrder");
+		s.WaitFor(() => s.Find<WebView>("wvPay")?.Url?.Contains("/pay/") == true, 20);
+		var payment = s.Server.Payments.Single();
+		Device.Invoke(() => ViewActions.Navigate(Device.FindView("wvPay"), DeliveryServerUrl(s) + "/pay/" + payment.Key + "/success"));
+		s.WaitFor(() => s.Screen.Contains("Оплата не поступила"), 30);
+		Assert.Empty(s.Server.Orders);
+	}
+}
