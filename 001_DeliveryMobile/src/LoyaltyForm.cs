@@ -158,7 +158,7 @@ namespace DeliveryMobile
 
             var organization = AppSettings.OrganizationInfo;
             var fileName = organization != null ? DatabaseHelper.GetPhotoFileName("loyaltyLogo", organization.Id) : null;
-            if (fileName != null && Util.GetPhoto(fileName, 0) is Bitmap logo)
+            if (fileName != null && Util.GetPhoto(fileName, AppSettings.ImageSizeFull) is Bitmap logo)
                 ivLogo.SetImage(logo);
             ivLogo.SetVisible(ivLogo.Drawable != null);
 

@@ -245,6 +245,21 @@ public static partial class Api
         var sum = OrderSum(st, c.Body, out _);
         var maxPayment = Math.Min(customer.Balance, sum);
         var bonusPaid = (c.Get("bonusPaymentList") as JArray)?.Sum(b => (decimal?)b["sum"] ?? 0) ?? 0;
+        // A known promo code takes its percent off each line of the order; an unknown one comes back as no code.
+        var promoCode = c.Str("promoCode")?.Trim();
+        var promoItems = new JArray();
+        if (promoCode != null && st.PromoCodes.TryGetValue(promoCode, out var percent))
+            foreach (var item in (Value(Field(c.Body, "order"), "items") as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+            {
+                var line = OrderSum(st, new JObject { ["order"] = new JObject { ["items"] = new JArray { item } } }, out _);
+                var itemDiscount = Math.Round(line * percent / 100m, 2, MidpointRounding.ToZero);
+                if (itemDiscount <= 0) continue;
+                var discounted = (JObject)item.DeepClone();
+                discounted["discount"] = itemDiscount;
+                promoItems.Add(discounted);
+            }
+        var promoDiscount = promoItems.Sum(i => (decimal)i["discount"]);
+        if (promoDiscount == 0) promoCode = null;
         var wallet = (JObject)Wallets(customer)[0];
         // The wallet offers what this order can take: the balance, but no more than the order's sum.
         wallet["sum"] = maxPayment;
@@ -262,14 +277,19 @@ public static partial class Api
                         ["name"] = $"Кешбэк {st.CashbackPercent:0.##}%",
                         ["discounts"] = new JArray(), ["upsales"] = new JArray(), ["freeProducts"] = new JArray(),
                     },
+                    new JObject
+                    {
+                        ["name"] = "Промокод " + promoCode,
+                        ["discounts"] = new JArray(promoItems.Select(i => new JObject { ["orderItemId"] = Value((JObject)i, "orderItemId"), ["productName"] = Value((JObject)i, "name"), ["discountSum"] = i["discount"] })),
+                    },
                 },
             },
             ["maxPaymentSum"] = maxPayment,
-            ["discountSum"] = 0m,
-            ["discountSumByPromoCode"] = 0m,
-            ["orderItemList"] = new JArray(),
-            ["promoCode"] = null,
-            ["hintList"] = new JArray { $"За заказ будет начислено {Money(Cashback(st, sum - bonusPaid))} бонусов" },
+            ["discountSum"] = promoDiscount,
+            ["discountSumByPromoCode"] = promoDiscount,
+            ["orderItemList"] = promoItems,
+            ["promoCode"] = promoCode,
+            ["hintList"] = new JArray { $"За заказ будет начислено {Money(Cashback(st, sum - promoDiscount - bonusPaid))} бонусов" },
         });
     }
 

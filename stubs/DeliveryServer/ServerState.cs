@@ -65,6 +65,8 @@ public class ServerState
     public int CodeTriesMax { get; set; } = 5;
     public decimal WelcomeBonus { get; set; } = 100m;
     public decimal CashbackPercent { get; set; } = 5m;
+    /// <summary>Promo codes the loyalty calculation knows: code → percent off the order.</summary>
+    public Dictionary<string, decimal> PromoCodes { get; } = new(StringComparer.OrdinalIgnoreCase) { ["START10"] = 10m };
 
     public Dictionary<string, TokenInfo> Tokens { get; } = new();
     public Dictionary<string, TokenInfo> RefreshTokens { get; } = new();
