@@ -88,10 +88,16 @@ public sealed class AppSession : IDisposable
 		Device.RunUntilIdle();
 	}
 
+	// As a user would, it waits a little for the view to be on the screen (a load may still be running).
 	void Act(Func<bool> action, string failure)
 	{
-		if (!Device.Invoke(action))
-			Assert.Fail(failure + "\n" + Screen);
+		var end = DateTime.UtcNow.AddSeconds(10);
+		while (!Device.Invoke(action))
+		{
+			if (DateTime.UtcNow >= end)
+				Assert.Fail(failure + "\n" + Screen);
+			Device.Wait(TimeSpan.FromMilliseconds(100));
+		}
 		Device.RunUntilIdle();
 	}
 
