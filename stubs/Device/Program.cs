@@ -2,7 +2,9 @@
 // app assembly, starts the Android stand-in's device with it (the [Application] class, then the
 // [Activity(MainLauncher = true)] activity), runs the UI loop and prints the screen as text after each
 // command read from stdin:
-//   tap <id> | tap <listId> <position> | type <id> <text> | back | wait <seconds>
+//   tap <id> | tap <listId> <position>... | longtap <id> | longtap <listId> <position>... (held past the
+//   long-press timeout; more positions step into that item: child n, then child m, as the screen shows them)
+//   type <id> <text> | back | wait <seconds>
 //   home | open (the home key, then the app's task brought back) | notification (taps the last one)
 //   push key=value... (a push message: to the app's FirebaseMessagingService and its receiver) | screen | quit
 // Usage: dotnet run --project stubs/Device -- [--data <dir>]   (default $HOME/.deliverymobile-device)
@@ -73,10 +75,11 @@ public static class Program
 		var words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		switch (parts[0])
 		{
-			case "tap" when words.Length == 1:
-				return Device.Invoke(() => ViewActions.Tap(Device.FindView(words[0]))) ? null : $"no view {words[0]} to tap";
-			case "tap" when words.Length == 2 && int.TryParse(words[1], out int position):
-				return Device.Invoke(() => ViewActions.TapItem(Device.FindView(words[0]), position)) ? null : $"no item {position} in {words[0]}";
+			case "tap" or "longtap" when words.Length == 1:
+				return Device.Invoke(() => ViewActions.Tap(Device.FindView(words[0]), parts[0] == "longtap")) ? null : $"no view {words[0]} to tap";
+			case "tap" or "longtap" when words.Length >= 2 && words.Skip(1).All(w => int.TryParse(w, out _)):
+				var path = words.Skip(1).Select(int.Parse).ToArray();
+				return Device.Invoke(() => ViewActions.TapItem(Device.FindView(words[0]), path, parts[0] == "longtap")) ? null : $"no item {string.Join(" ", path)} in {words[0]}";
 			case "type" when words.Length >= 1:
 				string text = rest.Substring(rest.IndexOf(words[0]) + words[0].Length).TrimStart();
 				return Device.Invoke(() => ViewActions.Type(Device.FindView(words[0]), text)) ? null : $"no field {words[0]} to type in";
@@ -102,7 +105,7 @@ public static class Program
 			case "screen":
 				return null;
 			default:
-				return "commands: tap <id> | tap <listId> <position> | type <id> <text> | back | home | open | wait <seconds> | push key=value... | notification | screen | quit";
+				return "commands: tap <id> | tap <listId> <position>... | longtap <id> | longtap <listId> <position>... | type <id> <text> | back | home | open | wait <seconds> | push key=value... | notification | screen | quit";
 		}
 	}
 

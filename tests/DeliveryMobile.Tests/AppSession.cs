@@ -66,7 +66,11 @@ public sealed class AppSession : IDisposable
 	// Each action is followed by the UI thread finishing what it started (as the device does).
 	public void Tap(string id) => Act(() => ViewActions.Tap(Device.FindView(id)), $"no view {id} to tap");
 
-	public void TapItem(string listId, int position) => Act(() => ViewActions.TapItem(Device.FindView(listId), position), $"no item {position} in {listId}");
+	// More positions step into that item as the screen shows it (the device's `tap <id> <n> <m>...`).
+	public void TapItem(string listId, params int[] path) => Act(() => ViewActions.TapItem(Device.FindView(listId), path), $"no item {string.Join(" ", path)} in {listId}");
+
+	// A long press, as the device's `longtap`.
+	public void LongTapItem(string listId, params int[] path) => Act(() => ViewActions.TapItem(Device.FindView(listId), path, true), $"no item {string.Join(" ", path)} in {listId}");
 
 	public void Type(string id, string text) => Act(() => ViewActions.Type(Device.FindView(id), text), $"no field {id}");
 

@@ -27,6 +27,11 @@ public class BasketTests
 
         s.Tap("btnPlus");
         s.WaitFor(() => s.Find<TextView>("lblCount")?.Text == "2");
+        // The list is built anew after each change: the next change takes effect too.
+        s.Tap("btnPlus");
+        s.WaitFor(() => s.Find<TextView>("lblCount")?.Text == "3");
+        s.Tap("btnMinus");
+        s.WaitFor(() => s.Find<TextView>("lblCount")?.Text == "2");
         Assert.Equal("18,00 руб", s.Find<TextView>("lblSumFooter").Text);
         Assert.Equal(18m, Task.Run(DatabaseHelper.GetBasketListAsync).Result.Single().Sum);
 

@@ -6,12 +6,11 @@ namespace DeliveryMobile.Tests;
 /// <summary>Job 12: paying part of an order with bonuses.</summary>
 public class BonusPayTests
 {
-	/// <summary>The bonus row's name (ticks it) or its sum button (the row's views have no ids).</summary>
-	static void TapBonusRow(AppSession s, bool sumButton = false)
-	{
-		Assert.True(Device.Invoke(() => ViewActions.Tap(ViewActions.Shown(Device.FindView("vBonusPayment")).OfType<TextView>().Last(v => v is Button == sumButton))));
-		Device.RunUntilIdle();
-	}
+	/// <summary>
+	/// The bonus row's name (ticks it) or its sum button, as a user finds them on the screen (the row's
+	/// views have no ids): the first row under vBonusPayment holds the tick, the name and the sum.
+	/// </summary>
+	static void TapBonusRow(AppSession s, bool sumButton = false) => s.TapItem("vBonusPayment", 0, sumButton ? 2 : 1);
 
 	static string SumPay(AppSession s) => s.Find<TextView>("lblSumPay").Text;
 

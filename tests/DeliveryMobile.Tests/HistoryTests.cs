@@ -33,6 +33,13 @@ public class HistoryTests
 		s.WaitFor(() => s.Screen.Contains(order.Number.ToString()));
 		s.Tap("btnBack");
 		s.WaitFor(() => s.Top is HistoryListForm);
+
+		// A long press on the order offers to delete it.
+		s.LongTapItem("lvHistory", 0);
+		s.WaitFor(() => s.Screen.Contains("\"Удалить\""));
+		s.TapItem("vContent", 0);
+		s.WaitFor(() => s.Find<ListView>("lvHistory")?.Adapter?.Count == 0);
+		Assert.Empty(DatabaseHelper.GetHistoryListAsync().GetAwaiter().GetResult());
 	}
 
 	/// <summary>The row of the profile menu that opens the given section.</summary>

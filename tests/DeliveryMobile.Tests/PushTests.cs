@@ -87,12 +87,19 @@ public class PushTests
 		s.Push("type=order", "id=" + Guid.NewGuid(), "orderId=" + order.ExternalId, "orderState=4", "orderStatus=Выдан", "title=Заказ_выдан", "body=Приятного_аппетита");
 		var stored = Assert.Single(await DatabaseHelper.GetMessageListAsync());
 		Assert.Equal(ApiDeliveryWorker.State.Completed, stored.OrderState);
+		s.Push("type=order", "id=" + Guid.NewGuid(), "orderId=" + order.ExternalId, "orderState=1", "orderStatus=Принят", "title=Заказ_принят", "body=Готовим");
 
 		s.Tap("lblTitle");
 		s.TapItem("lvMenu", HistoryTests.MenuPosition(s, ProfileItemEnum.Message));
 		s.WaitFor(() => s.Top is MessageListForm);
 		s.Tap("tbMessageNotification");
-		s.WaitFor(() => s.Find<TextView>("lblMessageTitle")?.Text == "Заказ_выдан");
+		s.WaitFor(() => s.Find<ListView>("lvMessage")?.Adapter?.Count == 2);
+		// A long press on the newer message (first in the list) deletes it; the list is built anew and the other still opens.
+		s.LongTapItem("lvMessage", 0);
+		s.WaitFor(() => s.Screen.Contains("\"Удалить\""));
+		s.TapItem("vContent", 1);
+		s.WaitFor(() => s.Find<ListView>("lvMessage")?.Adapter?.Count == 1);
+		Assert.Equal("Заказ_выдан", s.Find<TextView>("lblMessageTitle").Text);
 		s.Tap("vMessageCard");
 		s.WaitFor(() => s.Top is HistoryForm && s.Screen.Contains("Выдан"), 20);
 		Assert.Contains(order.Number.ToString(), s.Screen);

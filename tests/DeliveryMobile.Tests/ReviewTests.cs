@@ -32,21 +32,11 @@ public class ReviewTests
 		return order;
 	}
 
-	/// <summary>The like (0) or dislike (1) face of question n, as ReviewOrderForm builds the survey.</summary>
-	static View Face(AppSession s, int question, int face) => Device.Invoke(() =>
-	{
-		var list = (ViewGroup)Device.FindView("vSurveyList");
-		for (int i = 0; i < list.ChildCount; i++)
-			if (list.GetChildAt(i) is LinearLayout row && row.Tag != null && Convert.ToInt32(row.Tag) == question)
-				return ((ViewGroup)row.GetChildAt(face)).GetChildAt(0);
-		return null;
-	});
-
-	static void TapView(AppSession s, View v)
-	{
-		Assert.True(Device.Invoke(() => ViewActions.Tap(v)), s.Screen);
-		Device.RunUntilIdle();
-	}
+	/// <summary>
+	/// Taps the like (0) or dislike (1) face of question n as a user finds it on the screen (the faces have
+	/// no ids): under the survey's one header, each question's text, then its row of two faces.
+	/// </summary>
+	static void TapFace(AppSession s, int question, int face) => s.TapItem("vSurveyList", 2 + 2 * question, face);
 
 	[Fact]
 	public void ReviewOfOrderFromHistory()
@@ -55,9 +45,9 @@ public class ReviewTests
 		var order = OpenFinishedOrder(s);
 
 		s.Tap("btnFeedback");
-		s.WaitFor(() => s.Top is ReviewOrderForm && Face(s, 0, 0) != null, 20);
-		TapView(s, Face(s, 0, 0));
-		TapView(s, Face(s, 1, 1));
+		s.WaitFor(() => s.Top is ReviewOrderForm && s.Screen.Contains("Вкусно ли было?"), 20);
+		TapFace(s, 0, 0);
+		TapFace(s, 1, 1);
 		s.Tap("imgRate4");
 		s.Type("eComment", "Всё вкусно");
 		s.Tap("btnSend");
@@ -141,7 +131,7 @@ public class ReviewTests
 		using var s = AppSession.Start();
 		OpenFinishedOrder(s);
 		s.Tap("btnFeedback");
-		s.WaitFor(() => s.Top is ReviewOrderForm && Face(s, 0, 0) != null, 20);
+		s.WaitFor(() => s.Top is ReviewOrderForm && s.Screen.Contains("Вкусно ли было?"), 20);
 
 		// Stars and a comment are not enough: one question must be answered.
 		s.Tap("imgRate3");
@@ -149,8 +139,8 @@ public class ReviewTests
 		s.Tap("btnSend");
 		s.WaitFor(() => Device.Toasts.Contains("Необходимо ответить на один из вопросов"));
 		// A like then a dislike of the same question: the dislike replaces the like.
-		TapView(s, Face(s, 0, 0));
-		TapView(s, Face(s, 0, 1));
+		TapFace(s, 0, 0);
+		TapFace(s, 0, 1);
 
 		ConnectivityManager.DeviceOnline = false;
 		try

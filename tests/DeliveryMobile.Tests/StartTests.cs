@@ -1,3 +1,4 @@
+using Android.StandIn;
 using Android.Widget;
 using Newtonsoft.Json.Linq;
 
@@ -36,6 +37,28 @@ public class StartTests
 		Assert.Equal(s.Server.Cities.Count, (await DatabaseHelper.GetCityListAsync()).Count);
 		Assert.Equal(s.Server.PaymentTypes.Count, (await DatabaseHelper.GetPaymentTypeListAsync()).Count);
 		Assert.True(AppSettings.DbIsInit);
+	}
+
+	// The app comes from the store: a newer build in the config is offered before the data loads.
+	[Fact]
+	public void NewerBuild_RecommendedUpdateCanBePutOff_RequiredOneOnlyOpensTheStore()
+	{
+		using (var s = AppSession.Start(pickRegion: false, setup: st => st.Config["updateMinBuildAndroidRecommended"] = 99999))
+		{
+			s.WaitFor(() => s.Find<Button>("btnCancel") != null, 30);
+			Assert.Contains("\"Обновление\"", s.Screen);
+			s.Tap("btnCancel");
+			s.WaitFor(() => s.Find<LinearLayout>("vContent") != null, 30);
+		}
+
+		using (var s = AppSession.Start(pickRegion: false, setup: st => st.Config["updateMinBuildAndroid"] = 99999))
+		{
+			s.WaitFor(() => s.Find<Button>("btnOk") != null, 30);
+			Assert.DoesNotContain("btnCancel", s.Screen);
+			s.Tap("btnOk");
+			s.WaitFor(() => Device.ExternalIntents.Any(i => i.Data?.ToString() == (string)s.Server.Config["updateLinkAndroid"]));
+			Assert.IsType<StartForm>(s.Top);
+		}
 	}
 
 	[Fact]

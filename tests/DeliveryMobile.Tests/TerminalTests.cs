@@ -49,8 +49,8 @@ public class TerminalTests
             s.Tap("btnSelfService");
             s.Tap("btnTerminal");
             s.WaitFor(() => Device.FocusedActivity is TerminalListForm);
-            s.WaitFor(() => Device.FindView("lblName") != null);
-            Assert.Contains("lblDistance \"65 м\"", s.Screen);
+            // The distance comes with the first location fix after the list.
+            s.WaitFor(() => s.Screen.Contains("lblDistance \"65 м\""));
         }
         finally
         {

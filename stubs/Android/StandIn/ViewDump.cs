@@ -1,7 +1,8 @@
 // Stand-in machinery (no Android runs here): what the device prints and does on a screen. ViewDump writes
 // the shown views of a tree as text; ViewActions finds shown views by id name and taps, types and
 // navigates them as a user's finger and keyboard would (touch down/up through the touch listeners,
-// bubbling to the parent that takes it; list item taps; one keystroke per character).
+// bubbling to the parent that takes it, or held past the long-press timeout; list item taps, and
+// views without an id by a path of positions as the screen shows them; one keystroke per character).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,13 +16,14 @@ namespace Android.StandIn
 {
 	public static class ViewDump
 	{
-		// One line per shown view that has an id or a text, indented by nesting; list items as "#n".
+		// One line per shown view that has an id or a text, takes a tap, or groups two or more such views,
+		// indented by nesting; list items as "#n".
 		public static void Describe(View root, StringBuilder sb) => Describe(root, sb, 0, null);
 
 		static void Describe(View v, StringBuilder sb, int depth, string prefix)
 		{
 			if (v.Visibility != ViewStates.Visible) return;
-			var line = Line(v);
+			var line = Label(v);
 			if (prefix != null || line != null)
 			{
 				sb.Append(' ', depth * 2);
@@ -39,7 +41,16 @@ namespace Android.StandIn
 
 		// Whether the view puts anything on the screen text (itself or a shown descendant).
 		internal static bool ShowsAnything(View v) =>
-			v.Visibility == ViewStates.Visible && (Line(v) != null || (v is ViewGroup g && g.ShownChildren.Any(ShowsAnything)));
+			v.Visibility == ViewStates.Visible && (Label(v) != null || (v is ViewGroup g && g.ShownChildren.Any(ShowsAnything)));
+
+		// The children of a group as the screen shows them under it: a group without a line of its own
+		// (it shows one thing) stands for that one thing.
+		internal static IEnumerable<View> Items(ViewGroup g) =>
+			g.ShownChildren.Where(ShowsAnything).SelectMany(c => Label(c) == null && c is ViewGroup cg ? Items(cg) : new[] { c });
+
+		// A view without an id or a text still gets a line (its type) when a tap can reach it only by its
+		// position, or when it groups two or more shown things.
+		static string Label(View v) => Line(v) ?? (v.TakesTouches || (v is ViewGroup g && g.ShownChildren.Count(ShowsAnything) > 1) ? v.GetType().Name : null);
 
 		static string Line(View v)
 		{
@@ -99,40 +110,59 @@ namespace Android.StandIn
 		}
 
 		// A finger down and up on the view: the touch goes to the view, or up to the first parent that takes it.
-		public static bool Tap(View v)
+		// Held (a long press), the finger comes up once the device's clock is past the long-press timeout.
+		public static bool Tap(View v, bool hold = false)
 		{
 			if (v == null || !IsShown(v)) return false;
 			for (var target = v; target != null; target = target.Parent as View)
 			{
-				long now = Environment.TickCount64;
+				long now = Environment.TickCount64, held = hold ? ViewConfiguration.LongPressTimeout + 100 : 50;
 				if (!target.DispatchTouchEvent(MotionEvent.Obtain(now, now, MotionEventActions.Down, target.Width / 2f, target.Height / 2f, 0))) continue;
-				target.DispatchTouchEvent(MotionEvent.Obtain(now, now + 50, MotionEventActions.Up, target.Width / 2f, target.Height / 2f, 0));
+				var touched = target;
+				void Up() => touched.DispatchTouchEvent(MotionEvent.Obtain(now, now + held, MotionEventActions.Up, touched.Width / 2f, touched.Height / 2f, 0));
+				if (hold) Device.PostDelayed(Up, held);
+				else Up();
 				return true;
 			}
 			return false;
 		}
 
-		// A tap on position n of a list (a clickable row takes it itself), a pager (swipes to page n) or any
-		// other group (its n-th child among those the screen text shows, e.g. a tab indicator; blank
-		// dividers don't count).
-		public static bool TapItem(View v, int position)
+		// A tap on position n of a list (a clickable row takes it itself, else the list's item click; a row
+		// without either, or a long press, goes to the outermost view in the row that takes touches, e.g.
+		// its card), a pager (swipes to page n) or any other group (its n-th child as the screen text shows
+		// it, e.g. a tab indicator; blank dividers don't count). With a path, each position but the last
+		// steps into that item: `0 2` is child 2 of item 0.
+		public static bool TapItem(View v, IReadOnlyList<int> path, bool hold = false)
 		{
+			for (int i = 0; i < path.Count - 1 && v != null; i++)
+				v = v is AdapterView<IListAdapter> l ? l.GetChildAt(path[i]) : v is ViewGroup vg ? ViewDump.Items(vg).ElementAtOrDefault(path[i]) : null;
+			int position = path[path.Count - 1];
 			if (v == null || !IsShown(v)) return false;
 			switch (v)
 			{
 				case AdapterView<IListAdapter> list:
 					if (list.Adapter == null || position < 0 || position >= list.Adapter.Count) return false;
 					var row = list.GetChildAt(position);
-					if (row != null && row.Clickable) return Tap(row);
-					return list.PerformItemClick(row, position, list.Adapter.GetItemId(position));
+					if (row != null && row.Clickable) return Tap(row, hold);
+					if (!hold && list.PerformItemClick(row, position, list.Adapter.GetItemId(position))) return true;
+					return Tap(OutermostTakingTouches(row), hold);
 				case ViewPager pager:
 					if (pager.Adapter == null || position < 0 || position >= pager.Adapter.Count) return false;
 					pager.SetCurrentItem(position, true);
 					return true;
 				case ViewGroup g:
-					return Tap(g.ShownChildren.Where(ViewDump.ShowsAnything).ElementAtOrDefault(position));
+					return Tap(ViewDump.Items(g).ElementAtOrDefault(position), hold);
 			}
 			return false;
+		}
+
+		// The shown view that takes touches nearest the top of the tree, level by level.
+		static View OutermostTakingTouches(View root)
+		{
+			for (var level = root == null ? new List<View>() : new List<View> { root }; level.Count > 0;
+				level = level.OfType<ViewGroup>().SelectMany(g => g.ShownChildren).Where(c => c.Visibility == ViewStates.Visible).ToList())
+				if (level.FirstOrDefault(x => x.TakesTouches) is { } found) return found;
+			return null;
 		}
 
 		// Typing into a field: it takes focus, then each character goes in at the cursor (TextChanged each time).

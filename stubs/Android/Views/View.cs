@@ -172,6 +172,7 @@ namespace Android.Views
 		// Touches: the listener sees the event first; an unconsumed Up on a clickable view clicks.
 		IOnTouchListener touchListener;
 		public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
+		internal bool TakesTouches => Clickable || LongClickable || touchListener != null;
 		public virtual bool DispatchTouchEvent(MotionEvent e)
 		{
 			if (Enabled && touchListener != null && touchListener.OnTouch(this, e)) return true;

@@ -84,11 +84,13 @@ namespace Android.Widget
 				if (adapter is BaseAdapter old) old.DataSetChanged -= Rebuild;
 				adapter = value;
 				if (adapter is BaseAdapter now) now.DataSetChanged += Rebuild;
+				// A new adapter never gets another adapter's rows to reuse.
+				RemoveAllViews();
 				Rebuild();
 			}
 		}
 
-		// The item views, one per position, built through the adapter (an old view is handed back to be reused).
+		// The item views, one per position, built through the adapter (on NotifyDataSetChanged the old view is handed back to be reused).
 		void Rebuild()
 		{
 			var old = new List<View>();

@@ -1,5 +1,6 @@
 // Stand-in of Android.Content.PM (no Android runs here): the stand-in device has one package
-// installed, the app itself (name and version from its AndroidManifest.xml), put there by no store.
+// installed, the app itself (name and version from its AndroidManifest.xml), installed by the Play
+// store's installer (com.android.vending), as the app reaches its users.
 using System;
 using System.Collections.Generic;
 using Android.StandIn;
@@ -16,10 +17,12 @@ namespace Android.Content.PM
 		public IList<PackageInfo> GetInstalledPackages(PackageInfoFlags flags) => new List<PackageInfo> { new PackageInfo() };
 
 		public string GetInstallerPackageName(string packageName) =>
-			packageName == Device.PackageName ? null : throw new NameNotFoundException(packageName);
+			packageName == Device.PackageName ? StoreInstaller : throw new NameNotFoundException(packageName);
 
 		public InstallSourceInfo GetInstallSourceInfo(string packageName) =>
 			packageName == Device.PackageName ? new InstallSourceInfo() : throw new NameNotFoundException(packageName);
+
+		internal const string StoreInstaller = "com.android.vending";
 
 		public class NameNotFoundException : Java.Lang.Exception
 		{
@@ -37,7 +40,7 @@ namespace Android.Content.PM
 	public sealed class InstallSourceInfo : Java.Lang.Object
 	{
 		internal InstallSourceInfo() { }
-		public string InstallingPackageName => null;
+		public string InstallingPackageName => PackageManager.StoreInstaller;
 	}
 
 	[Flags]
