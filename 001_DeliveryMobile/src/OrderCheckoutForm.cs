@@ -314,11 +314,11 @@ namespace DeliveryMobile
                         if (txt.IsNotNull() || txt.Contains('+'))
                         {
                             // The text is rewritten with exactly one leading "+", whatever the
-                            // user typed or pasted, and the cursor is moved to just after it.
+                            // user typed or pasted, and the cursor is moved to the end of it.
                             this._isPhoneManualChange = true;
                             ((EditText)sender).Text = "+" + txt.Replace("+", "");
                             this._isPhoneManualChange = false;
-                            ((EditText)sender).SetSelection(1);
+                            ((EditText)sender).SetSelection(((EditText)sender).Text.Length);
                         }
 
                         // Once the number reaches 13 characters the keyboard is hidden. The input

@@ -51,6 +51,7 @@ public class CheckoutTests
 	{
 		s.Tap("btnTimeManual");
 		s.Tap("btnDate");
+		Assert.Equal("OK", s.Find<Button>("ButtonOk").Text);
 		Assert.True(Device.Invoke(() => { ((DatePicker)Device.FindView("datePicker")).DateTime = when.Date; return true; }));
 		s.Tap("ButtonOk");
 		s.Tap("btnTime");
@@ -83,6 +84,9 @@ public class CheckoutTests
 
 		Assert.True(Device.Invoke(() => ViewActions.Clear(Device.FindView("eName"))));
 		s.Type("eName", "Иван");
+		Assert.True(Device.Invoke(() => ViewActions.Clear(Device.FindView("ePhone"))));
+		s.Type("ePhone", "+375447654321");
+		Assert.Equal("1", s.Find<TextView>("lblPerson").Text);
 		s.Tap("btnPlus");
 		s.Type("eComm", "Код домофона 12");
 		s.WaitFor(() => s.Find<Button>("btnSendOrder").Enabled, 20);
@@ -103,6 +107,7 @@ public class CheckoutTests
 		Assert.Equal("7", (string)json["address"]["home"]);
 		Assert.StartsWith(when.ToString("yyyy-MM-dd HH:mm:ss"), (string)json["date"]);
 		Assert.Equal("Иван", (string)order.Request["customer"]["name"]);
+		Assert.Equal("+375447654321", (string)json["phone"]);
 		Assert.Equal(2, (int)json["personsCount"]);
 		Assert.Equal("CASH", (string)json["paymentItems"].Single()["paymentType"]["code"]);
 		Assert.Equal("Код домофона 12. Подготовить сдачу с 50 руб", (string)json["comment"]);
