@@ -173,7 +173,7 @@ namespace DeliveryMobile
         //--------------------------------------------------------------
         void ShowBirthdayDialog()
         {
-            var dialog = new PopupOrderDateDialog(this, "Отмена", null, _birthday ?? DateTime.Today.AddYears(-20));
+            var dialog = new PopupOrderDateDialog(this, "Отмена", "Очистить", _birthday ?? DateTime.Today.AddYears(-20));
             dialog.MaxDate = DateTime.Today;
             dialog.OnOk += date =>
             {

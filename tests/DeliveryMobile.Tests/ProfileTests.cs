@@ -52,10 +52,21 @@ public class ProfileTests
 		s.Tap("vProfile");
 		s.WaitFor(() => s.Top is ProfileForm && s.Find<EditText>("eName")?.Text == "Анна");
 		Assert.Equal(Phone, s.Find<TextView>("lblPhone").Text);
+		s.Tap("btnBirthdayChange");
+		Assert.True(Device.Invoke(() => { ((DatePicker)Device.FindView("datePicker")).DateTime = new DateTime(1990, 5, 17); return true; }));
+		s.Tap("ButtonOk");
 		SetName(s, "Мария");
 		s.WaitFor(() => s.Top is MenuForm, 20);
 		Assert.Equal("Мария", Customer(s).Name);
+		Assert.Equal("1990-05-17", Customer(s).Birthday);
 		s.WaitFor(() => s.Find<TextView>("lblName")?.Text == "Мария");
+
+		// Logged out and in again, the profile shows the birthday the server kept.
+		s.Tap("btnLogout");
+		s.Tap("btnOk");
+		s.WaitFor(() => !AppSettings.BonusSystem.IsActive);
+		EnterCode(s);
+		s.WaitFor(() => s.Find<TextView>("lblBirthday")?.Text == "17.05.1990");
 	}
 
 	[Fact]
