@@ -67,7 +67,8 @@ namespace DeliveryMobile
             _map.AddInputListener(this);
             _map.SetMapLoadedListener(this);
 
-            OnReady?.Invoke(_mapView);
+            // Формы подписываются на OnReady после Init, поэтому готовность сообщается следующим шагом UI-потока
+            _mapView.Post(() => OnReady?.Invoke(_mapView));
         }
 
         public void Start()
