@@ -236,6 +236,9 @@ namespace DeliveryMobile
             var isOnlyPublicMenu = AppConfig.External.PrivateMenuEnabled && !AppSettings.BonusSystem.IsActive;
             var groupList = await DatabaseHelper.GetGroupListByDepartmentAsync(region, departmentId, AppSettings.OrderTypeActive, isOnlyPublicMenu);
             _groupList = groupList.Where(g => g.IsIncludedInMenu).OrderBy(g => g.Order).Select(g => new GroupEx(g, null)).ToList();
+            // Есть группа акций (IsActionList): первая строка «Акции» открывает её в ProductListForm без группы
+            if (AppSettings.IsMenuWithAction)
+                _groupList.Insert(0, new GroupEx(new Group { Name = AppLocalization.SlidingMenu.btnAction }, null));
 
             lvGroup.SetVisible(!AppConfig.External.GroupListHidden && !_isSearch);
             lvGroup.Adapter = new GroupListAdapter(_context, _groupList);
@@ -252,7 +255,9 @@ namespace DeliveryMobile
 
             var group = _groupList[position].Group;
             var intent = new Intent(_context, typeof(ProductListForm));
-            intent.PutExtra("paramGroup", JsonConvert.SerializeObject(group));
+            // Строка «Акции» без Id: форма сама находит группу акций
+            if (group.Id != Guid.Empty)
+                intent.PutExtra("paramGroup", JsonConvert.SerializeObject(group));
             (Parent as GroupListActivityGroup)?.StartChildActivity(nameof(ProductListForm), intent);
         }
 

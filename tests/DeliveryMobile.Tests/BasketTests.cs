@@ -8,8 +8,8 @@ public class BasketTests
     // A quick add from the product list: a salad has no modifiers to choose, so it goes straight in.
     static void AddCaesar(AppSession s)
     {
-        s.WaitFor(() => s.Find<ListView>("lvGroup")?.Adapter?.Count > 1, 30);
-        s.TapItem("lvGroup", 1);
+        s.WaitFor(() => s.Find<ListView>("lvGroup")?.Adapter?.Count > 2, 30);
+        s.TapItem("lvGroup", 2);
         s.WaitFor(() => s.Top is ProductListForm && s.Find<ListView>("iProductLv")?.Adapter?.Count > 0);
         s.Tap("btnPrice");
         s.WaitFor(() => s.Find<TextView>("text_view_badge")?.Text == "1");

@@ -9,10 +9,10 @@ public class MenuTests
     public void BrowseGroupToProductAndAddItWithModifier()
     {
         using var s = AppSession.Start();
-        s.WaitFor(() => s.Find<ListView>("lvGroup")?.Adapter?.Count > 0, 30);
+        s.WaitFor(() => s.Find<ListView>("lvGroup")?.Adapter?.Count > 1, 30);
         Assert.Contains("ПИЦЦА", s.Screen);
 
-        s.TapItem("lvGroup", 0);
+        s.TapItem("lvGroup", 1);
         s.WaitFor(() => s.Top is ProductListForm && s.Find<ListView>("iProductLv")?.Adapter?.Count > 0);
         s.Tap("vCard");
         s.WaitFor(() => s.Top is ProductPageForm);
@@ -26,6 +26,15 @@ public class MenuTests
         Assert.Contains(line.ModifierList, m => m.Name == "Двойной сыр" && m.Amount == 1);
         Assert.Equal(14.5m, line.Sum);
         Assert.Equal("1", s.Find<TextView>("text_view_badge").Text);
+
+        // The first row, "Акции", opens the promotions group (isActionList); its product goes straight in.
+        s.Back();
+        s.WaitFor(() => s.Top is GroupListForm && s.Screen.Contains("АКЦИИ"));
+        s.TapItem("lvGroup", 0);
+        s.WaitFor(() => s.Top is ProductListForm && s.Screen.Contains("ПИЦЦА И МОРС"));
+        s.Tap("btnPrice");
+        s.WaitFor(() => s.Find<TextView>("text_view_badge")?.Text == "2");
+        Assert.Contains(Task.Run(DatabaseHelper.GetBasketListAsync).Result, l => l.Product.Name == "Пицца и морс");
     }
 
     [Fact]

@@ -22,8 +22,8 @@ public class PaymentTests
 	/// <summary>A salad from the menu into the basket, then logged in (the customer of the order).</summary>
 	internal static void FillBasketAndLogIn(AppSession s)
 	{
-		s.WaitFor(() => s.Find<ListView>("lvGroup")?.Adapter?.Count > 1, 30);
-		s.TapItem("lvGroup", 1);
+		s.WaitFor(() => s.Find<ListView>("lvGroup")?.Adapter?.Count > 2, 30);
+		s.TapItem("lvGroup", 2);
 		s.WaitFor(() => s.Top is ProductListForm && s.Find<ListView>("iProductLv")?.Adapter?.Count > 0);
 		s.Tap("btnPrice");
 		s.WaitFor(() => s.Find<TextView>("text_view_badge")?.Text == "1");
