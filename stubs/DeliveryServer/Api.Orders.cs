@@ -187,6 +187,10 @@ public static partial class Api
             if ((Value(orderJson, "items") as JArray)?.Count is null or 0) return Err(1, "В заказе нет блюд");
             var check = Check(st, request);
             if (check.ResultState != Success) return Err(1, check.Problem);
+            // The restaurant's till doesn't answer (its terminal's "isTillOffline"): the order is received, not confirmed;
+            // an error without a message for the customer.
+            if ((bool?)check.Terminal["isTillOffline"] == true)
+                return new JObject { ["errorCode"] = 1, ["errorMessage"] = $"Касса ресторана «{check.Terminal["name"]}» не отвечает", ["state"] = "register", ["status"] = "Не подтверждён" };
 
             // Billing stays in force: an order paid online is taken only after its payment went through.
             var onlineCode = (string)st.Config["onlinePayTypeCode"];

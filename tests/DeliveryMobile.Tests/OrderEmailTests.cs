@@ -1,5 +1,4 @@
 using DeliveryServer;
-using Newtonsoft.Json.Linq;
 
 namespace DeliveryMobile.Tests;
 
@@ -12,31 +11,23 @@ public class OrderEmailTests
 	[Fact]
 	public void FailedCreateSendsOrderEmail()
 	{
-		var createOrder = Api.Handlers["createOrder"];
-		// The restaurant's system doesn't take the order: an error without a message for the customer.
-		Api.Handlers["createOrder"] = (st, c) => new JObject { ["errorCode"] = 1, ["errorMessage"] = "RESTO не отвечает" };
-		try
-		{
-			using var s = PaymentTests.Start(st => { SmtpReceiver.Start(st); st.Config["sendOrderAsync"] = false; });
-			PaymentTests.FillBasketAndLogIn(s);
-			PaymentTests.ToPaymentScreen(s);
-			s.Tap("vCash");
-			s.Tap("btnSendOrder");
-			s.WaitFor(() => s.Top is OrderSendForm, 20);
-			var mails = s.Server.Smtp.Messages;
-			s.WaitFor(() => { lock (mails) return mails.Count == 1; }, 40);
+		// The restaurant's till doesn't answer: createOrder answers an error without a message for the customer.
+		using var s = PaymentTests.Start(st => { SmtpReceiver.Start(st); st.Config["sendOrderAsync"] = false; st.Terminals[0]["isTillOffline"] = true; });
+		PaymentTests.FillBasketAndLogIn(s);
+		PaymentTests.ToPaymentScreen(s);
+		s.Tap("vCash");
+		s.Tap("btnSendOrder");
+		s.WaitFor(() => s.Top is OrderSendForm, 20);
+		var mails = s.Server.Smtp.Messages;
+		s.WaitFor(() => { lock (mails) return mails.Count == 1; }, 40);
 
-			var mail = mails[0];
-			Assert.Equal(SmtpReceiver.Sender, mail.From);
-			Assert.Equal(new[] { "orders@delivery.test", "service@delivery.test" }, mail.To);
-			Assert.Equal("DeliveryMobile. Не удалось создать заказ", mail.Subject);
-			Assert.Contains("Цезарь", mail.Body);
-			Assert.Contains("+375291234567", mail.Body);
-			Assert.Empty(s.Server.Orders);
-		}
-		finally
-		{
-			Api.Handlers["createOrder"] = createOrder;
-		}
+		var mail = mails[0];
+		Assert.Equal(SmtpReceiver.Sender, mail.From);
+		Assert.Equal(new[] { "orders@delivery.test", "service@delivery.test" }, mail.To);
+		Assert.Equal("DeliveryMobile. Не удалось создать заказ", mail.Subject);
+		Assert.Contains("Цезарь", mail.Body);
+		Assert.Contains("+375291234567", mail.Body);
+		Assert.Empty(s.Server.Orders);
+		s.WaitFor(() => s.Screen.Contains("Заказ получен, но не подтверждён"), 20);
 	}
 }
