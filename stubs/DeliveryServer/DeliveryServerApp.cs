@@ -10,7 +10,15 @@ namespace DeliveryServer;
 
 public static class Program
 {
-    public static void Main(string[] args) => DeliveryServerApp.Create(args).Run();
+    public static void Main(string[] args)
+    {
+        var app = DeliveryServerApp.Create(args);
+        // As a restaurant's till would give the guest the code, a waiter's eat-in order is open from the start.
+        var state = app.State();
+        var sum = (decimal)state.Loyalty["checkinOrderSum"];
+        state.Send($"[касса] заказ в зале на {sum:0.##} руб.: код с чека {state.CreateCheckinOrder(sum)}");
+        app.Run();
+    }
 }
 
 public static class DeliveryServerApp

@@ -27,6 +27,7 @@ public class ServerState
         Actions = (JArray)Load("actions.json");
         ReviewQuestions = (JArray)Load("reviewquestions.json");
         News = (JArray)Load("news.json");
+        Loyalty = (JObject)Load("loyalty.json");
         foreach (var p in ((JObject)Config["revisionServer"]).Properties())
             Revisions[p.Name] = (int)p.Value;
     }
@@ -43,6 +44,8 @@ public class ServerState
     public JArray Actions { get; }
     public JArray ReviewQuestions { get; }
     public JArray News { get; }
+    /// <summary>The check-in order's sum at start and the gift rule (data/loyalty.json).</summary>
+    public JObject Loyalty { get; }
 
     /// <summary>Revision of each list (config "revisionServer" names); BumpRevision after changing a list.</summary>
     public Dictionary<string, int> Revisions { get; } = new(StringComparer.OrdinalIgnoreCase);
