@@ -245,11 +245,24 @@ public static partial class Api
         var sum = OrderSum(st, c.Body, out _);
         var maxPayment = Math.Min(customer.Balance, sum);
         var bonusPaid = (c.Get("bonusPaymentList") as JArray)?.Sum(b => (decimal?)b["sum"] ?? 0) ?? 0;
+        // The gift rule (data/loyalty.json): an order from its sum (the gift not counted) may add the gift product, one of it free.
+        var gift = (JObject)st.Loyalty["gift"];
+        var giftProduct = Products(st).First(p => (string)p["code"] == (string)gift["productCode"]);
+        var items = (Value(Field(c.Body, "order"), "items") as JArray)?.OfType<JObject>().ToList() ?? new List<JObject>();
+        var giftLine = items.FirstOrDefault(i => string.Equals((string)Value(i, "id"), (string)giftProduct["id"], StringComparison.OrdinalIgnoreCase));
+        var isGift = OrderSum(st, new JObject { ["order"] = new JObject { ["items"] = new JArray(items.Where(i => i != giftLine)) } }, out _) >= (decimal)gift["fromSum"];
+        var giftItems = new JArray();
+        if (isGift && giftLine != null)
+        {
+            var free = (JObject)giftLine.DeepClone();
+            free["discount"] = giftProduct["price"];
+            giftItems.Add(free);
+        }
         // A known promo code takes its percent off each line of the order; an unknown one comes back as no code.
         var promoCode = c.Str("promoCode")?.Trim();
         var promoItems = new JArray();
         if (promoCode != null && st.PromoCodes.TryGetValue(promoCode, out var percent))
-            foreach (var item in (Value(Field(c.Body, "order"), "items") as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+            foreach (var item in items.Where(i => !isGift || i != giftLine))
             {
                 var line = OrderSum(st, new JObject { ["order"] = new JObject { ["items"] = new JArray { item } } }, out _);
                 var itemDiscount = Math.Round(line * percent / 100m, 2, MidpointRounding.ToZero);
@@ -260,6 +273,7 @@ public static partial class Api
             }
         var promoDiscount = promoItems.Sum(i => (decimal)i["discount"]);
         if (promoDiscount == 0) promoCode = null;
+        var discount = promoDiscount + giftItems.Sum(i => (decimal)i["discount"]);
         var wallet = (JObject)Wallets(customer)[0];
         // The wallet offers what this order can take: the balance, but no more than the order's sum.
         wallet["sum"] = maxPayment;
@@ -282,14 +296,22 @@ public static partial class Api
                         ["name"] = "Промокод " + promoCode,
                         ["discounts"] = new JArray(promoItems.Select(i => new JObject { ["orderItemId"] = Value((JObject)i, "orderItemId"), ["productName"] = Value((JObject)i, "name"), ["discountSum"] = i["discount"] })),
                     },
+                    new JObject
+                    {
+                        ["programId"] = "eeeeeeee-0000-0000-0000-000000000002",
+                        ["name"] = gift["name"],
+                        ["discounts"] = new JArray(giftItems.Select(i => new JObject { ["orderItemId"] = Value((JObject)i, "orderItemId"), ["productCode"] = giftProduct["code"], ["productName"] = giftProduct["name"], ["discountSum"] = i["discount"] })),
+                        ["upsales"] = new JArray(),
+                        ["freeProducts"] = !isGift ? new JArray() : new JArray { new JObject { ["descriptionForUser"] = gift["name"], ["productCodes"] = new JArray(giftProduct["code"]) } },
+                    },
                 },
             },
             ["maxPaymentSum"] = maxPayment,
-            ["discountSum"] = promoDiscount,
+            ["discountSum"] = discount,
             ["discountSumByPromoCode"] = promoDiscount,
-            ["orderItemList"] = promoItems,
+            ["orderItemList"] = new JArray(promoItems.Concat(giftItems)),
             ["promoCode"] = promoCode,
-            ["hintList"] = new JArray { $"За заказ будет начислено {Money(Cashback(st, sum - promoDiscount - bonusPaid))} бонусов" },
+            ["hintList"] = new JArray { $"За заказ будет начислено {Money(Cashback(st, sum - discount - bonusPaid))} бонусов" },
         });
     }
 
