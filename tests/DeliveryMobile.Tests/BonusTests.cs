@@ -30,8 +30,8 @@ public class BonusTests
 		ProfileTests.LogIn(s, "Анна");
 		// Three salads, 27 руб.: over the gift rule's 20 руб.
 		s.TapItem("tabs", 0);
-		s.WaitFor(() => s.Find<ListView>("lvGroup")?.Adapter?.Count > 1, 30);
-		s.TapItem("lvGroup", 1);
+		s.WaitFor(() => s.Find<ListView>("lvGroup")?.Adapter?.Count > 2, 30);
+		s.TapItem("lvGroup", 2);
 		s.WaitFor(() => s.Top is ProductListForm && s.Find<ListView>("iProductLv")?.Adapter?.Count > 0);
 		for (var count = 1; count <= 3; count++)
 		{
