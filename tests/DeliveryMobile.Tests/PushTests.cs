@@ -2,7 +2,6 @@ using Android.StandIn;
 using Android.Views;
 using Android.Widget;
 using DeliveryMobile.Extensions;
-using DeliveryServer;
 
 namespace DeliveryMobile.Tests;
 
@@ -19,25 +18,6 @@ public class PushTests
 	{
 		Shown(title).ContentIntent.Send();
 		Device.RunUntilIdle();
-	}
-
-	/// <summary>An order of the logged-in customer on the server, brought into the app's history by the history list's refresh.</summary>
-	static DeliveryServer.Order OrderInHistory(AppSession s)
-	{
-		DeliveryServer.Order order;
-		lock (s.Server.Sync)
-		{
-			var code = s.Server.CreateCheckinOrder(700m);
-			order = s.Server.Orders.Single(o => o.ShortCode == code);
-			order.CustomerPhone = ServerState.Digits(ProfileTests.Phone);
-			order.Request["isSelfInside"] = false;
-			order.Request["noCall"] = false;
-		}
-		s.TapItem("lvMenu", HistoryTests.MenuPosition(s, ProfileItemEnum.History));
-		s.WaitFor(() => s.Top is HistoryListForm);
-		s.Tap("btnRefresh");
-		s.WaitFor(() => s.Find<ListView>("lvHistory")?.Adapter?.Count == 1, 20);
-		return order;
 	}
 
 	[Fact]
@@ -64,7 +44,7 @@ public class PushTests
 	{
 		using var s = AppSession.Start();
 		ProfileTests.LogIn(s, "Анна");
-		var order = OrderInHistory(s);
+		var order = HistoryTests.OrderInHistory(s);
 		for (int i = 0; i < 6 && Device.TopActivity != null; i++)
 			s.Back();
 		Assert.Null(Device.TopActivity);
@@ -81,7 +61,7 @@ public class PushTests
 	{
 		using var s = AppSession.Start();
 		ProfileTests.LogIn(s, "Анна");
-		var order = OrderInHistory(s);
+		var order = HistoryTests.OrderInHistory(s);
 		s.Server.Clock = () => DateTime.Now.AddHours(1);
 
 		s.Push("type=order", "id=" + Guid.NewGuid(), "orderId=" + order.ExternalId, "orderState=4", "orderStatus=Выдан", "title=Заказ_выдан", "body=Приятного_аппетита");

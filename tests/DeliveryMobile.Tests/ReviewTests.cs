@@ -2,7 +2,6 @@ using Android.Net;
 using Android.StandIn;
 using Android.Views;
 using Android.Widget;
-using DeliveryServer;
 
 namespace DeliveryMobile.Tests;
 
@@ -13,20 +12,7 @@ public class ReviewTests
 	static DeliveryServer.Order OpenFinishedOrder(AppSession s)
 	{
 		ProfileTests.LogIn(s, "Анна");
-		DeliveryServer.Order order;
-		lock (s.Server.Sync)
-		{
-			var code = s.Server.CreateCheckinOrder(700m);
-			order = s.Server.Orders.Single(o => o.ShortCode == code);
-			order.CustomerPhone = ServerState.Digits(ProfileTests.Phone);
-			order.Created = s.Server.Now.AddHours(-2);
-			order.Request["isSelfInside"] = false;
-			order.Request["noCall"] = false;
-		}
-		s.TapItem("lvMenu", HistoryTests.MenuPosition(s, ProfileItemEnum.History));
-		s.WaitFor(() => s.Top is HistoryListForm);
-		s.Tap("btnRefresh");
-		s.WaitFor(() => s.Find<ListView>("lvHistory")?.Adapter?.Count == 1, 20);
+		var order = HistoryTests.OrderInHistory(s, TimeSpan.FromHours(2));
 		s.Tap("vCard");
 		s.WaitFor(() => s.Top is HistoryForm && s.Find<View>("btnFeedback")?.Visibility == ViewStates.Visible, 20);
 		return order;
