@@ -4,7 +4,7 @@
 // command read from stdin:
 //   tap <id> | tap <listId> <position>... | longtap <id> | longtap <listId> <position>... (held past the
 //   long-press timeout; more positions step into that item: child n, then child m, as the screen shows them)
-//   type <id> <text> | back | wait <seconds>
+//   type <id> <text> (a field; a DatePicker takes dd.MM.yyyy, a TimePicker HH:mm) | back | wait <seconds>
 //   home | open (the home key, then the app's task brought back) | notification (taps the last one)
 //   push key=value... (a push message: to the app's FirebaseMessagingService and its receiver) | screen | quit
 // Usage: dotnet run --project stubs/Device -- [--data <dir>]   (default $HOME/.deliverymobile-device)
@@ -82,7 +82,7 @@ public static class Program
 				return Device.Invoke(() => ViewActions.TapItem(Device.FindView(words[0]), path, parts[0] == "longtap")) ? null : $"no item {string.Join(" ", path)} in {words[0]}";
 			case "type" when words.Length >= 1:
 				string text = rest.Substring(rest.IndexOf(words[0]) + words[0].Length).TrimStart();
-				return Device.Invoke(() => ViewActions.Type(Device.FindView(words[0]), text)) ? null : $"no field {words[0]} to type in";
+				return Device.Invoke(() => ViewActions.Type(Device.FindView(words[0]), text)) ? null : $"no field {words[0]} to type in, or no picker that takes {text}";
 			case "back":
 				Device.Back();
 				return null;

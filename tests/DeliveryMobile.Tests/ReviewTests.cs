@@ -19,10 +19,11 @@ public class ReviewTests
 	}
 
 	/// <summary>
-	/// Taps the like (0) or dislike (1) face of question n as a user finds it on the screen (the faces have
-	/// no ids): under the survey's one header, each question's text, then its row of two faces.
+	/// Taps the like (0) or dislike (1) face in the survey's row at this position, as a user finds it on the
+	/// screen (the faces have no ids): each group's header, then each question's text and its row of two faces,
+	/// so the first question's faces are at 2 and the second's, under the next header, at 5.
 	/// </summary>
-	static void TapFace(AppSession s, int question, int face) => s.TapItem("vSurveyList", 2 + 2 * question, face);
+	static void TapFace(AppSession s, int row, int face) => s.TapItem("vSurveyList", row, face);
 
 	[Fact]
 	public void ReviewOfOrderFromHistory()
@@ -32,8 +33,8 @@ public class ReviewTests
 
 		s.Tap("btnFeedback");
 		s.WaitFor(() => s.Top is ReviewOrderForm && s.Screen.Contains("Вкусно ли было?"), 20);
-		TapFace(s, 0, 0);
-		TapFace(s, 1, 1);
+		TapFace(s, 2, 0);
+		TapFace(s, 5, 1);
 		s.Tap("imgRate4");
 		s.Type("eComment", "Всё вкусно");
 		s.Tap("btnSend");
@@ -125,8 +126,8 @@ public class ReviewTests
 		s.Tap("btnSend");
 		s.WaitFor(() => Device.Toasts.Contains("Необходимо ответить на один из вопросов"));
 		// A like then a dislike of the same question: the dislike replaces the like.
-		TapFace(s, 0, 0);
-		TapFace(s, 0, 1);
+		TapFace(s, 2, 0);
+		TapFace(s, 2, 1);
 
 		ConnectivityManager.DeviceOnline = false;
 		try

@@ -39,7 +39,7 @@ namespace Android.StandIn
 		static readonly Dictionary<Type, Service> services = new Dictionary<Type, Service>();
 		static readonly Dictionary<string, Java.Lang.Object> systemServices = new Dictionary<string, Java.Lang.Object>();
 		static readonly HashSet<string> grantedPermissions = new HashSet<string>();
-		static int toastsShownUpTo;
+		static int toastsShownUpTo, externalIntentsShownUpTo;
 
 		public static string DataDir { get; private set; }
 		public static Assembly AppAssembly { get; private set; }
@@ -102,7 +102,7 @@ namespace Android.StandIn
 			systemServices.Clear();
 			grantedPermissions.Clear();
 			preferences.Clear();
-			toastsShownUpTo = 0;
+			toastsShownUpTo = externalIntentsShownUpTo = 0;
 			Application = null;
 		}
 
@@ -199,7 +199,8 @@ namespace Android.StandIn
 		});
 
 		// The screen as text: the top activity (and the activities its groups show), its visible
-		// views, the dialogs over it, and the toasts shown since the last call or still on screen.
+		// views, the dialogs over it, the toasts shown since the last call or still on screen, and the
+		// intents handed to another app since the last call.
 		public static string ScreenText() => Invoke(() =>
 		{
 			var sb = new StringBuilder();
@@ -224,6 +225,9 @@ namespace Android.StandIn
 				if (i >= toastsShownUpTo || now - toasts[i].At <= 3500)
 					sb.AppendLine("[toast] " + toasts[i].Text);
 			toastsShownUpTo = toasts.Count;
+			foreach (var intent in externalIntents.Skip(externalIntentsShownUpTo))
+				sb.AppendLine(("[opened] " + intent.Action + " " + intent.Data).TrimEnd());
+			externalIntentsShownUpTo = externalIntents.Count;
 			return sb.ToString();
 		});
 

@@ -66,6 +66,8 @@ namespace Android.StandIn
 			if (v is ViewPager vp && vp.Adapter != null) parts.Add($"(page {vp.CurrentItem + 1} of {vp.Adapter.Count})");
 			if (v is WebView w && w.Url != null) parts.Add("<" + w.Url + ">");
 			if (v is ImageView iv && iv.ImageUrl != null) parts.Add("<" + iv.ImageUrl + ">");
+			if (v is DatePicker dp) parts.Add(dp.DateTime.ToString("dd.MM.yyyy"));
+			if (v is TimePicker tp) parts.Add($"{tp.Hour:00}:{tp.Minute:00}");
 			if (name == null && parts.Count == 0) return null;
 			if (!v.Enabled) parts.Add("(disabled)");
 			if (v.Selected && !(v is ViewGroup)) parts.Add("(selected)");
@@ -166,8 +168,21 @@ namespace Android.StandIn
 		}
 
 		// Typing into a field: it takes focus, then each character goes in at the cursor (TextChanged each time).
+		// A date picker is turned to a date (dd.MM.yyyy) and a time picker to a time (HH:mm) instead.
 		public static bool Type(View v, string text)
 		{
+			var culture = System.Globalization.CultureInfo.InvariantCulture;
+			if (v is DatePicker dp && IsShown(v) && DateTime.TryParseExact(text, "dd.MM.yyyy", culture, System.Globalization.DateTimeStyles.None, out var date))
+			{
+				dp.UpdateDate(date.Year, date.Month - 1, date.Day);
+				return true;
+			}
+			if (v is TimePicker tp && IsShown(v) && TimeSpan.TryParseExact(text, "h\\:mm", culture, out var time))
+			{
+				tp.Hour = time.Hours;
+				tp.Minute = time.Minutes;
+				return true;
+			}
 			if (!(v is EditText e) || !IsShown(v) || !e.Enabled) return false;
 			e.RequestFocus();
 			foreach (var ch in text) e.TypeAtCursor(ch.ToString());

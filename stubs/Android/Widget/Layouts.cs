@@ -171,9 +171,17 @@ namespace Android.Widget
 	{
 		public DatePicker(Context context) : base(context) { }
 		public DatePicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		static readonly DateTime epoch = new DateTime(1970, 1, 1);
 		public DateTime DateTime { get; set; } = DateTime.Today;
-		public long MinDate { get; set; }
-		public long MaxDate { get; set; } = long.MaxValue;
-		public void UpdateDate(int year, int month, int dayOfMonth) => DateTime = new DateTime(year, month + 1, dayOfMonth);
+		// Milliseconds since 1970-01-01; Android's range is 1900 to 2100 unless the app sets one.
+		public long MinDate { get; set; } = (long)(new DateTime(1900, 1, 1) - epoch).TotalMilliseconds;
+		public long MaxDate { get; set; } = (long)(new DateTime(2100, 12, 31) - epoch).TotalMilliseconds;
+		// As the picker turns: a date outside its limits stops at the nearest one.
+		public void UpdateDate(int year, int month, int dayOfMonth)
+		{
+			var date = new DateTime(year, month + 1, dayOfMonth);
+			DateTime min = epoch.AddMilliseconds(MinDate).Date, max = epoch.AddMilliseconds(MaxDate).Date;
+			DateTime = date < min ? min : date > max ? max : date;
+		}
 	}
 }
