@@ -5,6 +5,7 @@
 // views without an id by a path of positions as the screen shows them; one keystroke per character).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Android.Views;
@@ -171,19 +172,19 @@ namespace Android.StandIn
 		// A date picker is turned to a date (dd.MM.yyyy) and a time picker to a time (HH:mm) instead.
 		public static bool Type(View v, string text)
 		{
-			var culture = System.Globalization.CultureInfo.InvariantCulture;
-			if (v is DatePicker dp && IsShown(v) && DateTime.TryParseExact(text, "dd.MM.yyyy", culture, System.Globalization.DateTimeStyles.None, out var date))
+			if (!IsShown(v)) return false;
+			if (v is DatePicker dp && DateTime.TryParseExact(text, "dd.MM.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
 			{
 				dp.UpdateDate(date.Year, date.Month - 1, date.Day);
 				return true;
 			}
-			if (v is TimePicker tp && IsShown(v) && TimeSpan.TryParseExact(text, "h\\:mm", culture, out var time))
+			if (v is TimePicker tp && TimeSpan.TryParseExact(text, "h\\:mm", CultureInfo.InvariantCulture, out var time))
 			{
 				tp.Hour = time.Hours;
 				tp.Minute = time.Minutes;
 				return true;
 			}
-			if (!(v is EditText e) || !IsShown(v) || !e.Enabled) return false;
+			if (!(v is EditText e) || !e.Enabled) return false;
 			e.RequestFocus();
 			foreach (var ch in text) e.TypeAtCursor(ch.ToString());
 			return true;
