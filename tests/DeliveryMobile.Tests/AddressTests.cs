@@ -49,6 +49,7 @@ public class AddressTests
         s.Tap("btnAddress");
         s.WaitFor(() => Device.FocusedActivity is AddressListForm);
         s.Tap("btnList");
-        Assert.Contains(street + ", 12", s.Screen);
+        // The list is read from the database after the screen opens.
+        s.WaitFor(() => s.Screen.Contains(street + ", 12"));
     }
 }
