@@ -146,6 +146,14 @@ public class ActionListAdapter : BaseAdapter<MarketingAction>
 				}
 				holder.imgPhoto.SetImageResource(ProductImageDefaultId);
 			}
+		} else
+		{
+			Picasso.Get().CancelRequest(holder.imgPhoto);
+			if (AppConfig.ListItemPhotoCenterCrop)
+			{
+				holder.imgPhoto.SetScaleType(ImageView.ScaleType.FitCenter);
+			}
+			holder.imgPhoto.SetImageResource(ProductImageDefaultId);
 		}
 
 		var actionDate = string.Empty;

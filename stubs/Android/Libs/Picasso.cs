@@ -26,6 +26,11 @@ namespace Square.Picasso
         public static Picasso Get() => Singleton;
 
         public RequestCreator Load(Java.IO.File file) => new RequestCreator(file?.Path);
+
+        // The request each ImageView waits for; a newer request or CancelRequest replaces it.
+        internal static Dictionary<ImageView, RequestCreator> Pending { get; } = new Dictionary<ImageView, RequestCreator>();
+
+        public void CancelRequest(ImageView view) => Pending.Remove(view);
     }
 
     public sealed class RequestCreator : Java.Lang.Object
@@ -61,8 +66,12 @@ namespace Square.Picasso
         {
             if (target == null)
                 throw new ArgumentException("Target must not be null.");
+            Picasso.Pending[target] = this;
             new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() =>
             {
+                if (!Picasso.Pending.TryGetValue(target, out var pending) || pending != this)
+                    return;
+                Picasso.Pending.Remove(target);
                 Bitmap bitmap;
                 try
                 {
