@@ -725,7 +725,7 @@ namespace DeliveryMobile
                 });
 
                 if (!(_cityList.Find((c) => c.Alias.Equals(AppSettings.CityAlias, StringComparison.InvariantCultureIgnoreCase))?.Region
-                    .Equals(AppSettings.Region, StringComparison.InvariantCultureIgnoreCase) ?? false))
+                    ?.Equals(AppSettings.Region, StringComparison.InvariantCultureIgnoreCase) ?? false))
                     AppSettings.UpdateCity(_cityList.First().Name, _cityList.First().Alias);
             }
             _newAddress.City = AppSettings.CityName;
@@ -756,11 +756,11 @@ namespace DeliveryMobile
             _addressList = await DatabaseHelper.GetAddressListAsync();
             if (AppSettings.IsRegionMulti)
             {
-                var cityRegionList = _cityList.Where(c => c.Region.Equals(AppSettings.Region)).Select(c => c.Name.ToLower()).ToList();
+                var cityRegionList = _cityList.Where(c => string.Equals(c.Region, AppSettings.Region)).Select(c => c.Name.ToLower()).ToList();
                 _addressList.Sort((x, y) =>
                 {
                     // Приоритет адресов принадлежащих терриитории доставки
-                    var sortBy = cityRegionList.Contains(x.City.ToLower()) ? -1 : cityRegionList.Contains(y.City.ToLower()) ? 1 : 0;
+                    var sortBy = cityRegionList.Contains(y.City.ToLower()).CompareTo(cityRegionList.Contains(x.City.ToLower()));
                     return sortBy == 0 ? string.Compare(x.Name, y.Name, StringComparison.Ordinal) : sortBy;
                 });
             }
@@ -907,6 +907,8 @@ namespace DeliveryMobile
             _streetList = await DatabaseHelper.GetStreetListByCityAsync(city.Name);
             if (_streetList.Count > 1)
             {
+                _newAddress.StreetId = null;
+                _newAddress.Street = null;
                 UpdateStreet();
                 return;
             }
@@ -1031,6 +1033,9 @@ namespace DeliveryMobile
 
             async void OnItemClick(int index)
             {
+                if (index >= menuList.Count - 1)
+                    return;
+
                 _newAddress = address;
                 if (menuList.Count == 3 && index == 0)
                 {
@@ -1235,7 +1240,7 @@ namespace DeliveryMobile
             try
             {
                 if (terminalIdList != null && terminalIdList.Count > 0)
-                    return (await DatabaseHelper.GetTerminalListAsync()).Where(t => terminalIdList.Contains(t.Id)).SelectMany(t => t.RegionList).Distinct().ToList();
+                    return (await DatabaseHelper.GetTerminalListAsync()).Where(t => terminalIdList.Contains(t.Id)).SelectMany(t => t.RegionList ?? new List<string>()).Distinct().ToList();
 
                 var result = await ApiDeliveryWorker.CheckAddressAsync(address);
                 if (result != null && result.ErrorCode == ApiDeliveryWorker.ErrorCode.Success)
