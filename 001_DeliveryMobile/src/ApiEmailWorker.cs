@@ -190,9 +190,10 @@ namespace DeliveryMobile
             /// <param name="e"></param>
             private void SendOrderToEmailComplete(object sender, AsyncCompletedEventArgs e)
             {
-                // A completion that arrives after CancelTimerEmail has cleared the fields is
-                // ignored, so a late callback cannot report for a newer attempt.
-                if (smtp == null || mailMsg == null)
+                // A completion that arrives after CancelTimerEmail has cleared the fields, or that
+                // comes from a client other than the current one, is ignored, so a late callback
+                // cannot report for a newer attempt.
+                if (smtp == null || mailMsg == null || !ReferenceEquals(sender, smtp))
                     return;
                 // Only a send with no error that was not cancelled counts as delivered. Cancelling
                 // the timer wakes RunTimerEmail so it returns true at once.
