@@ -676,7 +676,9 @@ namespace DeliveryMobile
                             {
                                 if (history.OrderInfo.CourierInfo == null)
                                     history.OrderInfo.CourierInfo = new OrderCourierInfo();
-                                if (history.OrderInfo.CourierInfo.Location == null)
+                                if (history.OrderInfo.CourierInfo.Location == null ||
+                                    (history.OrderInfo.CourierInfo.Location.Latitude.Equals(0) &&
+                                     history.OrderInfo.CourierInfo.Location.Longitude.Equals(0)))
                                     history.OrderInfo.CourierInfo.Location = courierLocation;
                             }
                         }
@@ -814,13 +816,16 @@ namespace DeliveryMobile
                                         {
                                             if (historyList[i].OrderInfo.CourierInfo == null)
                                                 historyList[i].OrderInfo.CourierInfo = new OrderCourierInfo();
-                                            if (historyList[i].OrderInfo.CourierInfo.Location == null)
+                                            if (historyList[i].OrderInfo.CourierInfo.Location == null ||
+                                                (historyList[i].OrderInfo.CourierInfo.Location.Latitude.Equals(0) &&
+                                                 historyList[i].OrderInfo.CourierInfo.Location.Longitude.Equals(0)))
                                                 historyList[i].OrderInfo.CourierInfo.Location = courierLocation;
                                         }
                                     }
 
                                     isChange = true;
                                 }
+                            }
 
                                 // Если есть изменения в заказе, то обновить history в БД
 
@@ -832,16 +837,13 @@ namespace DeliveryMobile
                                 var index = originHistoryList.FindIndex(x => x.LocalId == historyList[i].LocalId);
                                 if (index >= 0)
                                 {
-                                    // State and Status are copied from historyList at the stored
-                                    // index, while the order info comes from entry i; the two
-                                    // lists are in the same order only while the history is
-                                    // unchanged.
-                                    originHistoryList[index].State = historyList[index].State;
-                                    originHistoryList[index].Status = historyList[index].Status;
+                                    // State, Status and the order info are all copied from
+                                    // entry i into the stored entry matched by LocalId.
+                                    originHistoryList[index].State = historyList[i].State;
+                                    originHistoryList[index].Status = historyList[i].Status;
                                     originHistoryList[index].UpdateSavedProperties(historyList[i].OrderInfo);
                                     await DatabaseHelper.SaveHistoryListAsync(originHistoryList);
                                 }
-                            }
                         }
                         finally
                         {
@@ -1278,8 +1280,10 @@ namespace DeliveryMobile
 
             private async void RunTimerPaymentFlow()
             {
-                // Unlike RunTimerCreateFlow, this does not cancel an earlier flow source first; it
-                // only overwrites the field.
+                // Stops any earlier flow and poll delay so that only one flow timer runs at a
+                // time.
+                CancelTimerPaymentFlow();
+
                 using (_tokenOnlinePayFlow = new System.Threading.CancellationTokenSource())
                 {
                     try
@@ -1616,6 +1620,7 @@ namespace DeliveryMobile
             // cancelled run throws inside CalculateOrderLoyaltyAsync and exits without raising any
             // further event.
             _tokenOrderLoyalty = new System.Threading.CancellationTokenSource();
+            var tokenOrderLoyalty = _tokenOrderLoyalty;
 
             ApiDeliveryWorker.CheckinAndCheckCreateOrderResult r;
             try
@@ -1624,8 +1629,14 @@ namespace DeliveryMobile
             }
             catch (Exception)
             {
-                // A cancelled or failed calculation leaves the status at Processing and raises
-                // nothing, so the run that superseded it is the one that reports the outcome.
+                // A cancelled calculation leaves the status at Processing and raises nothing, so
+                // the run that superseded it is the one that reports the outcome; a failed one
+                // reports Error.
+                if (!tokenOrderLoyalty.IsCancellationRequested)
+                {
+                    RaiseEventChangeOrderLoyalty(AppProcessStatusType.Error);
+                    _tokenOrderLoyalty = null;
+                }
                 return;
             }
             // Success requires a discount result, and also a bonus result when the bonus system is
