@@ -17,10 +17,9 @@ namespace DeliveryMobile
         /// </summary>
         public static void SharedPreferencesBonusAndOwnerEncrypt()
         {
-            // RequestTimeoutUnEncrypt already returns milliseconds and the setter multiplies by
-            // 1000 again, so after this line the stored value is 1000 times the old one (a plain
-            // 60000 becomes 60000000).
-            Delivery.RequestTimeout = Delivery.RequestTimeoutUnEncrypt;
+            // RequestTimeoutUnEncrypt returns milliseconds and the setter multiplies by 1000, so
+            // the value is passed in seconds (a plain 60000 is stored again as 60000).
+            Delivery.RequestTimeout = Delivery.RequestTimeoutUnEncrypt / 1000;
 
             PushTokenLocal = PushTokenLocalUnEncrypt;
             PushTokenServer = PushTokenServerUnEncrypt;
@@ -1390,10 +1389,13 @@ namespace DeliveryMobile
                 Util.RemoveKey("ArchiveIsload");
 
                 Util.RemoveKey("onlinePayCardHash");
+                Util.RemoveKey("onlinePayCardHashEncrypt");
 
                 Util.RemoveKey("cardOnlineSave");
                 Util.RemoveKey("cardOnlinePanHashLast");
+                Util.RemoveKey("cardOnlinePanEncryptLast");
                 Util.RemoveKey("cardOnlineRebillIdHashLast");
+                Util.RemoveKey("cardOnlineRebillIdEncryptLast");
                 Util.RemoveKey("cardOnlineBankLast");
                 // The key-list removals delete every key starting with the given prefix, which
                 // covers all per-card entries.
