@@ -176,10 +176,10 @@ namespace DeliveryMobile
       {
         AppSettings.RemoveBankCard(id);
 
-        // The local copy is trimmed as well. LoadBankCardList without reload keeps this same list
-        // object, so the current adapter sees the change.
+        // The local copy is trimmed as well. The list is then reloaded with a new adapter, so the
+        // view matches the stored cards.
         _bankCardList?.RemoveAll(x => x.Id == id);
-        LoadBankCardList();
+        LoadBankCardList(true);
 
         // This tells BtnBackOnClick to report the change to the caller instead of just closing.
         _isChangeCardList = true;
@@ -201,7 +201,7 @@ namespace DeliveryMobile
     private async Task ShowOnlinePayFormAsync()
     {
       // Disabling the button blocks repeated taps while the order is prepared. It is enabled again
-      // in ShowOnlinePayFormCall and in OnActivityResult, but not on the early return when
+      // in ShowOnlinePayFormCall, in OnActivityResult and on the early return when
       // preparation fails.
       btnAddCard?.SetEnabled(false);
       
@@ -244,7 +244,10 @@ namespace DeliveryMobile
       }
 
       if (orderRequest == null)
+      {
+        btnAddCard?.SetEnabled(true);
         return;
+      }
 
       // Every binding attempt gets its own external id.
       orderRequest.Order.ExternalId = Guid.NewGuid();
