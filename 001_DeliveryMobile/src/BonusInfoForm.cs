@@ -301,11 +301,14 @@ namespace DeliveryMobile
                 }
                 SetTransactionSource(transactionList);
             }
+            catch (Exception)
+            {
+                transactionList = null;
+            }
             finally
             {
                 HideBusyTransaction();
-                // This runs in finally, so the empty label also shows when the request throws; the
-                // exception still propagates.
+                // This runs in finally, so the empty label also shows when the request throws.
                 lblEmptyTransactionList.SetVisible((transactionList is null) || !transactionList.Any());
             }
         }
