@@ -272,11 +272,9 @@ namespace DeliveryMobile
                     
                     UpdateTerminal(JsonConvert.DeserializeObject<DeliveryTerminal>(paramTerminal));
                     DateTime minDate = GetMinBookDateTimeRound();
-                    // _time always sits on today's date, so for a future _date this check compares
-                    // only the time of day against the new venue's minimum. For example, with the
-                    // minimum at today 18:30, a chosen 12:00 on a later day is still reset to the
-                    // minimum.
-                    if (_time < minDate)
+                    // _time always sits on today's date, so the chosen moment is rebuilt from _date
+                    // and _time before it is compared with the new venue's minimum.
+                    if (_date.Date.AddHours(_time.Hour).AddMinutes(_time.Minute) < minDate)
                     {
                         BtnDateChange(minDate);
                         BtnTimeChange(minDate);
@@ -409,7 +407,7 @@ namespace DeliveryMobile
             }
             // When the whole window is under an hour, the default of one hour ahead would pass the
             // maximum, so the start is taken from the maximum gap instead.
-            if (_terminal.BookTableGapMaxInMinute < 60)
+            if (_terminal.BookTableGapMaxInMinute > 0 && _terminal.BookTableGapMaxInMinute < 60)
             {
                 return DateTime.Now.AddMinutes(_terminal.BookTableGapMaxInMinute).RoundToMinute(-5);
             }
