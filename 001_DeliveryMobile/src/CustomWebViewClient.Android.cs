@@ -105,9 +105,9 @@ namespace DeliveryMobile
                         Util.OpenAppByUrl(url, _activity);
                         view?.StopLoading();
 
-                        // A matched link is handed to another app, and returning false lets the
-                        // WebView carry on with its own handling.
-                        return false;
+                        // A matched link is handed to another app, and returning true stops the
+                        // WebView from loading it itself.
+                        return true;
                     }
                 }
             }
