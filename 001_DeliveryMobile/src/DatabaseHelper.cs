@@ -89,7 +89,7 @@ namespace DeliveryMobile
 			try
 			{
 				// Needs both a passing quick_check and an existing json table. Any failure or
-				// exception deletes the database file and returns false.
+				// exception deletes the database file, creates it again empty and returns false.
 				result = (await DatabaseAsync.ExecuteScalarAsync<string>("PRAGMA quick_check;"))?.ToLower() == "ok";
 				if (result)
 				{
@@ -103,7 +103,15 @@ namespace DeliveryMobile
 
 			if (!result)
 			{
+				_connection?.Close();
+				_connection = null;
+				if (_connectionAsync != null)
+				{
+					await _connectionAsync.CloseAsync();
+					_connectionAsync = null;
+				}
 				File.Delete(GetDatabaseFileName());
+				await CreateDatabaseAsync();
 			}
 			return result;
 		}
@@ -1365,12 +1373,13 @@ namespace DeliveryMobile
 		public static async Task AddRejectFreeProductAsync(Guid productId)
 		{
 			var freeProductIdList = await GetRejectFreeProductAsync();
-			// Appends without checking for duplicates. The save inserts a new row without deleting
-			// the old one, and reads return a single row.
+			// Appends without checking for duplicates. The old row is deleted before the new one
+			// is saved, and reads return a single row.
 			freeProductIdList.Add(productId);
 			var json = freeProductIdList.Serialized();
 			try
 			{
+				await DeleteJsonAsync("rejectFreeProduct", "");
 				await SaveJsonAsync("rejectFreeProduct", json);
 			}
 			catch (Exception e)
@@ -2188,6 +2197,10 @@ namespace DeliveryMobile
 		{
 			var result = false;
 			var filePath = GetPhotoPath();
+			if (!Directory.Exists(filePath))
+			{
+				return false;
+			}
 			// Deletes every zero-length image in the subfolders and reports whether any were
 			// found. Files lying directly in the image root are not checked.
 			foreach (var dir in Directory.GetDirectories(filePath))
