@@ -353,9 +353,8 @@ namespace DeliveryMobile
 				var xDef = x.Distance ?? float.MaxValue;
 				var yDef = y.Distance ?? float.MaxValue;
 
-				// This never returns 0, even for equal distances, so Compare(x, x) is 1 and the
-				// ordering is not symmetric.
-				return xDef < yDef ? -1 : 1;
+				// Equal distances return 0, so the ordering is symmetric.
+				return xDef.CompareTo(yDef);
 			}
 		}
 
@@ -394,9 +393,8 @@ namespace DeliveryMobile
 				return true;
 			}
 
-			// Minutes are counted from today's midnight, not from the date passed in. A dateTime
-			// on another day goes beyond 0..1440.
-			var timeFromMidnight = (dateTime - DateTime.Now.Date).TotalMinutes;
+			// Minutes are counted from midnight of the date passed in.
+			var timeFromMidnight = (dateTime - dateTime.Date).TotalMinutes;
 
 			// The second check adds 24*60 so that To values past 1440 (closing after midnight)
 			// still match, e.g. 01:00 becomes 1500 against To 1560.
