@@ -10,8 +10,8 @@ public abstract class SafeDialog : Android.App.Dialog
     protected abstract void OnBackNotAllowed();
 
     /// <summary>
-    /// Captured by the key listener in OnCreate, so calls to SetCancelable after the dialog is
-    /// created do not change back-key handling.
+    /// Captured by the key listener, which OnCreate and SetCancelable install, so back-key
+    /// handling follows the latest value.
     /// </summary>
     private bool _isSafeCancelable = true;
 
@@ -22,6 +22,7 @@ public abstract class SafeDialog : Android.App.Dialog
     public void SetCancelable(bool flag)
     {
         _isSafeCancelable = flag;
+        SetOnKeyListener(new BackKeyListener(_isSafeCancelable, this, OnBackNotAllowed));
         base.SetCancelable(flag);
         base.SetCanceledOnTouchOutside(flag);
     }
