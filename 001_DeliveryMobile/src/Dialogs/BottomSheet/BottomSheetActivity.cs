@@ -303,7 +303,8 @@ public class BottomSheetActivity : Activity
             Current = null;
 
         // Clears the shared content so a later sheet does not reuse this view.
-        BottomSheetContentHolder.View = null;
+        if (content is not null && ReferenceEquals(content.Parent, _sheetContainer))
+            BottomSheetContentHolder.View = null;
 
         _dimmingView?.Background?.Dispose();
         _sheetContainer?.Background?.Dispose();
