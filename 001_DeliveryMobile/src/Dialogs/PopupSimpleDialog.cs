@@ -148,6 +148,34 @@ namespace DeliveryMobile.Dialogs
             }));
         }
 
+        protected override void OnStart()
+        {
+            base.OnStart();
+
+            // Handlers detached on dismiss are attached again each time the dialog is shown.
+            if (Window == null) return;
+
+            if (_otherText.IsNull())
+            {
+                AttachClick(Resource.Id.btnCancel, OnCancelClick);
+                AttachClick(Resource.Id.btnOk, OnOkClick);
+            }
+            else
+            {
+                AttachClick(Resource.Id.btnCancelMultiple, OnCancelClick);
+                AttachClick(Resource.Id.btnOkMultiple, OnOkClick);
+                AttachClick(Resource.Id.btnOtherMultiple, OnOtherClick);
+            }
+        }
+
+        void AttachClick(int id, EventHandler handler)
+        {
+            var button = FindViewById<Button>(id);
+            if (button == null) return;
+            button.Click -= handler;
+            button.Click += handler;
+        }
+
         /// <summary>
         /// The callback runs before Dismiss, so it still sees the dialog open.
         /// </summary>

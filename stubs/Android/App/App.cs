@@ -69,6 +69,7 @@ namespace Android.App
 		public void SetContentView(View view) => Window.SetContentView(view);
 
 		protected virtual void OnCreate(Bundle savedInstanceState) { }
+		protected virtual void OnStart() { }
 
 		public void Show()
 		{
@@ -81,6 +82,7 @@ namespace Android.App
 				created = true;
 				OnCreate(null);
 			}
+			OnStart();
 			IsShowing = true;
 			Device.DialogShown(this);
 		}
