@@ -27,9 +27,9 @@ namespace DeliveryMobile.Dialogs.PopupWait
         {
             _title = title;
             _message = message;
-            // The isCancelButton argument is not stored, so the button starts hidden;
-            // SetCancelButtonVisible can show it after OnCreate.
-            _isCancelButton = false;
+            // The isCancelButton argument sets the initial button visibility;
+            // SetCancelButtonVisible can change it after OnCreate.
+            _isCancelButton = isCancelButton;
 
             SetCancelable(false);
         }
