@@ -24,13 +24,13 @@ public static class BitmapExtensions
     {
         if (bitmap == null) return false;
 
-        // The area size is clamped to the bitmap size. Left and Top are used as given, so the area
+        // The area size is clamped to fit within the bitmap. Left and Top are used as given, so the area
         // must start inside the bitmap.
         var areaWidth  = area.Width();
         var areaHigh   = area.Height();
 
-        if (bitmap.Width  < areaWidth)  areaWidth  = bitmap.Width;
-        if (bitmap.Height < areaHigh)   areaHigh   = bitmap.Height;
+        if (bitmap.Width  - area.Left < areaWidth)  areaWidth  = bitmap.Width  - area.Left;
+        if (bitmap.Height - area.Top  < areaHigh)   areaHigh   = bitmap.Height - area.Top;
 
         var cropBmp = Bitmap.CreateBitmap(bitmap, area.Left, area.Top, areaWidth, areaHigh);
 
