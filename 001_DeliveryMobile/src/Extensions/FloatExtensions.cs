@@ -20,7 +20,7 @@ public static class FloatExtensions
 
         float km_f = m / 1000f;
         var km_i = Convert.ToInt32(Math.Floor(km_f));
-        var km_i1 = km_i < 10 ? Convert.ToInt32(Math.Floor((km_f - km_i) * 100)) : 0;
-        return km_i + (km_i1 > 0 ? "," + km_i1 : "") + " км";
+        var km_i1 = km_i < 10 ? m % 1000 / 10 : 0;
+        return km_i + (km_i1 > 0 ? "," + km_i1.ToString("D2") : "") + " км";
     }
 }
