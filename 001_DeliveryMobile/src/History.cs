@@ -520,7 +520,7 @@ namespace DeliveryMobile
                                 ?? OrderIdSaved;
 
         [JsonProperty("orderId")]
-        public Guid OrderIdSaved { get; }
+        public Guid OrderIdSaved { get; private set; }
 
 
         /// <summary>
