@@ -454,12 +454,18 @@ namespace DeliveryMobile
             }
 
             if (_isChangeHistoryUpdatingComplete)
+            {
                 OnHistoryUpdatingComplete();
+                _isChangeHistoryUpdatingStart = false;
+            }
             else if (_isChangeHistoryUpdatingStart)
                 OnHistoryUpdatingStart();
 
             if (_isChangeArchiveLoadingComplete)
+            {
                 OnArchiveLoadingComplete();
+                _isChangeArchiveLoadingStart = false;
+            }
             else if (_isChangeArchiveLoadingStart)
                 OnArchiveLoadingStart();
         }
