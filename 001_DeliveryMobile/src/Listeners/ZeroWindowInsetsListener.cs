@@ -13,6 +13,7 @@ public class ZeroWindowInsetsListener(Action<Insets> onUpdate) : Java.Lang.Objec
     {
         var systemBars = insets?.GetInsets(WindowInsetsCompat.Type.SystemBars());
         if (systemBars != null) onUpdate?.Invoke(systemBars);
-        return new WindowInsetsCompat.Builder().SetInsets(WindowInsetsCompat.Type.SystemBars(), Insets.Of(0, 0, 0, 0)).Build();
+        var builder = insets != null ? new WindowInsetsCompat.Builder(insets) : new WindowInsetsCompat.Builder();
+        return builder.SetInsets(WindowInsetsCompat.Type.SystemBars(), Insets.Of(0, 0, 0, 0)).Build();
     }
 }

@@ -29,6 +29,7 @@ namespace AndroidX.Core.View
 		{
 			readonly Dictionary<int, Insets> byType = new Dictionary<int, Insets>();
 			public Builder() { }
+			public Builder(WindowInsetsCompat insets) { foreach (var pair in insets.byType) byType[pair.Key] = pair.Value; }
 			public Builder SetInsets(int typeMask, Insets insets)
 			{
 				for (int bit = 1; bit <= 8; bit <<= 1) if ((typeMask & bit) != 0) byType[bit] = insets;
