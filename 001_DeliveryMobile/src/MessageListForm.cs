@@ -395,7 +395,7 @@ namespace DeliveryMobile
 
       try
       {
-        message = JsonConvert.DeserializeObject<Message>(Intent?.GetStringExtra("paramMessage") ?? string.Empty);
+        message = JsonConvert.DeserializeObject<Message>(intent?.GetStringExtra("paramMessage") ?? string.Empty);
       }
       catch
       {
