@@ -210,6 +210,7 @@ namespace DeliveryMobile
                 viewHolder.llChk.Visibility = ViewStates.Gone;
                 viewHolder.lblUnavailable.Visibility = ViewStates.Gone;
                 viewHolder.lblCount.Visibility = ViewStates.Visible;
+                viewHolder.llCount.Visibility = ViewStates.Visible;
 
                 viewHolder.lblCount.Text = modifierEx.Count.ToString("0");
                 Button butLessProductModifier = convertView.FindViewById<Button>(Resource.Id.butLessProductModifier);
