@@ -53,6 +53,7 @@ namespace DeliveryMobile
         private string _onlinePayMessage;
         private string _onlinePayId;
         private double? _onlinePayTimeStamp;
+        private double? _pendingOnlinePayTimeStamp;
         private ApiOnlinePayWorker.InfoType _onlinePayInfo;
         private ApiOnlinePayWorker.ConfigType _onlinePayConfig;
 
@@ -227,7 +228,7 @@ namespace DeliveryMobile
             if (_mPaymentsClient == null)
             {
                 var walletOptions = new Android.Gms.Wallet.WalletClass.WalletOptions.Builder()
-                    .SetEnvironment(WalletConstants.EnvironmentProduction)
+                    .SetEnvironment(Intent.GetBooleanExtra("paramOnlinePayTest", false) ? WalletConstants.EnvironmentTest : WalletConstants.EnvironmentProduction)
                     .Build();
 
                 _mPaymentsClient = Android.Gms.Wallet.WalletClass.GetPaymentsClient(this, walletOptions);
@@ -517,7 +518,7 @@ namespace DeliveryMobile
                 _onlinePayStatus = status;
                 _onlinePayMessage = message;
                 _onlinePayId = paymentId;
-                _onlinePayTimeStamp = tStamp;
+                _pendingOnlinePayTimeStamp = tStamp;
                 _onlinePayInfo = info;
                 _onlinePayConfig = config;
             }
@@ -541,7 +542,7 @@ namespace DeliveryMobile
             if (_isUpdateOnlinePayStatus)
             {
                 UpdateOnlinePayStatusIfNeeded(_onlinePayStatus, _onlinePayMessage, _onlinePayId,
-                    _onlinePayTimeStamp, _onlinePayInfo, _onlinePayConfig);
+                    _pendingOnlinePayTimeStamp, _onlinePayInfo, _onlinePayConfig);
             }
         }
 

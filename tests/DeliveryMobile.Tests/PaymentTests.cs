@@ -87,6 +87,48 @@ public class PaymentTests
 		Assert.Empty(s.Server.Orders);
 	}
 
+	// The payment page that comes while the app is in the background is shown when the user comes back.
+	[Fact]
+	public void PaymentPageThatCameWhileAwayShowsOnReturn()
+	{
+		using var s = Start();
+		FillBasketAndLogIn(s);
+		ToPaymentScreen(s);
+		var pageCame = false;
+		AppDelegate.Sender.OnlinePay.OnOnlinePayStatusChanged += (status, _, _, _, _, _) => pageCame |= status == ApiOnlinePayWorker.State.WebView;
+		// Once the payment is registered, the server holds its answers until the app is away.
+		var held = new ManualResetEventSlim();
+		var release = new ManualResetEventSlim();
+		new Thread(() =>
+		{
+			while (!release.IsSet)
+			{
+				lock (s.Server.Sync)
+					if (s.Server.Payments.Count > 0)
+					{
+						held.Set();
+						release.Wait();
+					}
+				Thread.Sleep(1);
+			}
+		}).Start();
+		try
+		{
+			s.Tap("vCard");
+			s.Tap("btnSendOrder");
+			s.WaitFor(() => held.IsSet && s.Top is OnlinePayForm, 20);
+			Device.Home();
+			Device.RunUntilIdle();
+		}
+		finally
+		{
+			release.Set();
+		}
+		s.WaitFor(() => pageCame, 20);
+		Device.Reopen();
+		s.WaitFor(() => s.Find<WebView>("wvPay")?.Url != null, 20);
+	}
+
 	[Fact]
 	public void PaidOrderGoesOnToTheOrder()
 	{
