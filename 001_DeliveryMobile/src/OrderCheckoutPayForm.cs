@@ -576,7 +576,7 @@ namespace DeliveryMobile
                                 imgCard.SetImage(_configExternal.OnlinePayType == OnlinePayType.Payme ? Resource.Drawable.icon_payme : Resource.Drawable.icon_payment_card);
                                 break;
 
-                            case OnlinePaySubtypeEnum.ApplePay:
+                            case OnlinePaySubtypeEnum.GooglePay:
                                 // The Google Pay row needs both the gateway and the merchant id.
                                 // If either is missing, nothing is added for this subtype.
                                 if (_googlePayGateway.IsNotNull() && _googlePayMerchantId.IsNotNull())
@@ -809,6 +809,7 @@ namespace DeliveryMobile
         {
             // Определение типа сдачи
             var cashDepositType = string.Empty;
+            _comment = Intent.GetStringExtra("paramComment");
             if (_isCash && _isDeposit)
             {
                 // 20000 / 1000 is integer division, so the note shows 20. The 1000 and 2000
@@ -835,8 +836,8 @@ namespace DeliveryMobile
             if (cashDepositType.IsNotNull())
             {
                 // The change note is appended to the customer's comment. Example: the comment
-                // "Ring twice" becomes "Ring twice. Подготовить сдачу с 20 руб". Each call appends
-                // again to _comment.
+                // "Ring twice" becomes "Ring twice. Подготовить сдачу с 20 руб". Each call starts
+                // again from the comment passed to this screen.
                 _comment = _comment + (_comment.IsNotNull() ? ". " : "") + cashDepositType;
             }
 
