@@ -1620,6 +1620,7 @@ namespace DeliveryMobile
         {
             // The pause is read in seconds from the config.
             await Task.Delay(TimeSpan.FromSeconds(configExternal.FeedbackAfterOrderSendPause));
+            if (IsFinishing || IsDestroyed) return;
             var form = new PopupSimpleDialog(this, "Оценить приложение", "Оцените наше приложение. Нам важно ваше мнение", "Оценить", "Нет, спасибо", "Напомнить позже");
             form.OkClick -= ShowFeedbackForm; form.OkClick += ShowFeedbackForm;
             form.CancelClick -= ResetFeedbackAfterOrderSend; form.CancelClick += ResetFeedbackAfterOrderSend;

@@ -759,8 +759,9 @@ namespace DeliveryMobile
         private async void ShowFeedback()
         {
             // Async void: the pause comes from the external config in seconds. If the activity has
-            // finished by then, the dialog is still built with this context.
+            // finished by then, no dialog is shown.
             await Task.Delay(TimeSpan.FromSeconds(_configExternal.FeedbackAfterOrderSendPause));
+            if (IsFinishing || IsDestroyed) return;
 
             var dialog = new PopupSimpleDialog(this, "Оценить приложение", "Оцените наше приложение. Нам важно ваше мнение", "Оценить", "Нет, спасибо", "Напомнить позже");
             dialog.OkClick -= ShowFeedbackForm;
