@@ -62,7 +62,7 @@ namespace DeliveryMobile
 
             Util.SetTextFont(buttonOk, buttonCancel, buttonClear);
             buttonCancel.Text = cancelText.ToUpper();
-            buttonClear.Text = clearText.ToUpper();
+            buttonClear.Text = clearText?.ToUpper();
 
             // The picker opens on the rounded time, but the confirmed value is read back from the
             // picker, not from dateTime.
