@@ -53,7 +53,7 @@ namespace DeliveryMobile
 
             Util.SetTextFont(buttonOk, buttonCancel, buttonClear);
             buttonCancel.Text = cancelText.ToUpper();
-            buttonClear.Text = clearText.ToUpper();
+            buttonClear.Text = clearText?.ToUpper();
 
             // The initial date is set before the limits are applied.
             datePicker.DateTime = dateTime;
