@@ -885,16 +885,15 @@ namespace DeliveryMobile
             do
             {
                 var currentModifierEx = modifierExList[index];
-                // Counts from single items are added as well and take part in the group check at
-                // the next boundary.
-                sum += currentModifierEx.Count;
+                // Only group entries add to the running sum; single items are checked on their own.
+                sum += currentModifierEx.IsGroup ? currentModifierEx.Count : 0;
 
                 var nextModifierEx = index == modifierExList.Count - 1 ? null : modifierExList[index + 1];
                 var message = String.Empty;
 
                 // A group ends at the last element or where the next entry's GroupId differs. The
                 // running sum then holds the total count of that group.
-                if (nextModifierEx == null || currentModifierEx.IsGroup && currentModifierEx.GroupId != nextModifierEx.GroupId)
+                if (currentModifierEx.IsGroup && (nextModifierEx == null || !nextModifierEx.IsGroup || currentModifierEx.GroupId != nextModifierEx.GroupId))
                 {
                     // Если радиокнопка или переключатель, то делаем min =1
                     var minAmountInGoup = currentModifierEx.Type == ModifierType.Radio || currentModifierEx.Type == ModifierType.Switcher ? 1 : currentModifierEx.MinAmountInGroup;
