@@ -103,9 +103,7 @@ namespace DeliveryMobile
         	_tabWidgetHeight = 0;
 
 		    // Walks up the activity parents to the TabHostForm so the last row can be padded by
-		    // the tab bar height. If no such parent exists, the constructor returns here.
-		    // _selfServiceInsideText, _orderTimeTagMaxWidth and _orderType then stay at their
-		    // defaults.
+		    // the tab bar height. If no such parent exists, the padding stays 0.
 		    var parent = context.Parent;
 		    if (parent != null)
 		    {
@@ -114,11 +112,11 @@ namespace DeliveryMobile
 		            parent = parent.Parent;
 				    if(parent == null)
 				    { 
-		            return;
+		            break;
                     }
                 }
 
-		        var tabHost = (TabHost) parent.FindViewById(Android.Resource.Id.TabHost);
+		        var tabHost = (TabHost) parent?.FindViewById(Android.Resource.Id.TabHost);
                 // MeasuredHeight is 0 until the tab widget has been measured, so the padding can
                 // be 0 when the adapter is built early.
                 _tabWidgetHeight = tabHost?.TabWidget?.MeasuredHeight ?? 0;
@@ -418,11 +416,11 @@ namespace DeliveryMobile
                     holder.lblOrderTypeTag.SetHidden(true);
 
 				// The weight appears only when no order-type tag is shown and the text does not
-				// start with "0 ". A one-character weight would index [1] out of range.
+				// start with "0 ".
 				if (!holder.lblOrderTypeTag.IsVisible() &&
 				    !string.IsNullOrEmpty(item.Product.WeightWithModifier) &&
 				    item.Product.WeightWithModifier.Length >= 1 &&
-					!(item.Product.WeightWithModifier[0] == '0' && item.Product.WeightWithModifier[1] == ' '))
+					!(item.Product.WeightWithModifier[0] == '0' && item.Product.WeightWithModifier.Length > 1 && item.Product.WeightWithModifier[1] == ' '))
 				{
 					holder.lblWeight.SetVisible(AppConfig.WeightVisible && !item.Product.WeightHidden, true);
 					holder.lblWeight.Text = item.Product.WeightWithModifier;
@@ -442,6 +440,11 @@ namespace DeliveryMobile
                 }
 
                 holder.separator.SetVisible(AppConfig.ListItemSeparatorShow && !item.IsFirstInGroup && position > 0);
+            }
+            else
+            {
+				holder.vCard.Visibility = ViewStates.Gone;
+				holder.vCardFooterByCategory.Visibility = ViewStates.Visible;
             }
 
 			// Extra bottom padding is shown only on the last row, for every row kind.
