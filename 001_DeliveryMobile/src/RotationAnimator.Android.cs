@@ -45,7 +45,7 @@ namespace DeliveryMobile
         /// </summary>
         public async Task StopAnimationAsync()
         {
-            if (_cycleCompletionSource != null)
+            if (_cycleCompletionSource != null && _view.Animation != null && _view.IsShown)
             {
                 await _cycleCompletionSource.Task;
             }

@@ -219,6 +219,7 @@ namespace Android.Views
 		public Android.Views.Animations.Animation Animation { get; private set; }
 		public void StartAnimation(Android.Views.Animations.Animation animation) { Animation?.Cancel(); Animation = animation; animation?.Run(this); }
 		public void ClearAnimation() { var a = Animation; Animation = null; a?.Cancel(); }
+		public bool IsShown => Android.StandIn.ViewActions.IsShown(this);
 		ViewPropertyAnimator animator;
 		public ViewPropertyAnimator Animate() => animator ??= new ViewPropertyAnimator(this);
 
