@@ -83,9 +83,9 @@ namespace DeliveryMobile
         public string Key
         {
 
-            // The cache key holds only the radius, so transforms that differ only in round type
-            // share the same cache entry.
-            get { return "rounded(radius=" + _radius + ")"; }
+            // The cache key holds the radius and the round type, so transforms that differ only in
+            // round type get separate cache entries.
+            get { return "rounded(radius=" + _radius + ", type=" + _roundType + ")"; }
         }
 
         public struct Type
