@@ -276,6 +276,9 @@ namespace DeliveryMobile
             {
                 await DatabaseHelper.ClearBasketAsync();
                 await AppSettings.UpdateRegion(null);
+                await ShowRegionListAsync();
+                _regionSelected = true;
+                return;
             }
 
             // ClearTop with SingleTop reuses an existing main screen instead of stacking a new
@@ -795,7 +798,7 @@ namespace DeliveryMobile
                 return false;
 
             if (AppSettings.Region.IsNotNull())
-                if (regionList.Exists(x => x == AppSettings.Region))
+                if (!regionList.Exists(x => x == AppSettings.Region))
                     await AppSettings.UpdateRegion(string.Empty);
 
             // A single region is picked automatically. With several regions the user is asked
@@ -881,6 +884,7 @@ namespace DeliveryMobile
             catch (Exception e)
             {
                 System.Console.WriteLine(e.ToString());
+                return false;
             }
 
             AppSettings.IsRefreshImage = true;

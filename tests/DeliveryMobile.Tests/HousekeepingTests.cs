@@ -72,7 +72,7 @@ public class HousekeepingTests
 	}
 
 	// The app's process starts again (same data folder).
-	static void Relaunch()
+	internal static void Relaunch()
 	{
 		Device.Start(typeof(StartForm).Assembly, Device.DataDir);
 		Device.Launch();

@@ -61,6 +61,21 @@ public class StartTests
 		}
 	}
 
+	// A newer city list that still holds the chosen region keeps it: the next start goes on to the tabs.
+	[Fact]
+	public void NewerCityList_KeepsTheChosenRegion()
+	{
+		using var s = AppSession.Start(setup: st => st.Config["configDownloadGap"] = 0);
+		var region = AppSettings.Region;
+		var tabHost = Device.TopActivity;
+		s.Server.BumpRevision("cityList");
+
+		HousekeepingTests.Relaunch();
+		s.WaitFor(() => Device.TopActivity is TabHostForm && Device.TopActivity != tabHost || s.Find<LinearLayout>("vContent") != null, 30);
+		Assert.IsType<TabHostForm>(Device.TopActivity);
+		Assert.Equal(region, AppSettings.Region);
+	}
+
 	[Fact]
 	public void ServerDown_ShowsRetry_RetryAfterServerUp_ReachesConfiguredTabs()
 	{
