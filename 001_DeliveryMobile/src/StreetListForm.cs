@@ -127,7 +127,7 @@ namespace DeliveryMobile
             btnClear.Visibility = ViewStates.Gone;
 
             // Setting the text raises TextChanged. On a reload this rebuilds searchList from the
-            // previous streetList, so searchList stays non-null after the first load.
+            // previous streetList, so searchList is reset once the new list is shown.
             eSearch.Text = string.Empty;
 
             if (isDownload)
@@ -162,6 +162,7 @@ namespace DeliveryMobile
                 return;
             }
 
+            searchList = null;
             lvStreet.Adapter = new StreetListAdapter(this, streetList!);
             lvStreet.ItemClick -= listView_ItemClick;
             lvStreet.ItemClick += listView_ItemClick;

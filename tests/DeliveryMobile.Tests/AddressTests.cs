@@ -52,4 +52,21 @@ public class AddressTests
         // The list is read from the database after the screen opens.
         s.WaitFor(() => s.Screen.Contains(street + ", 12"));
     }
+
+    // With no streets stored yet, StreetListForm downloads them; a street tapped at once is taken.
+    [Fact]
+    public void StreetsTheListDownloadsCanBePicked()
+    {
+        using var s = AppSession.Start();
+        s.WaitFor(() => DatabaseHelper.GetStreetListByCityAsync(AppSettings.CityName).GetAwaiter().GetResult().Count > 1, 30);
+        Assert.True(DatabaseHelper.SaveStreetListAsync(new List<CityStreet>()).GetAwaiter().GetResult());
+        CheckoutPath.Open(s);
+        s.Tap("btnAddress");
+        s.WaitFor(() => Device.FocusedActivity is AddressListForm);
+        s.Tap("btnNew");
+        s.Tap("btnStreet");
+        s.WaitFor(() => Device.FocusedActivity is StreetListForm && s.Find<ListView>("StreetListFormListView")?.Adapter?.Count > 1, 20);
+        s.TapItem("StreetListFormListView", 1);
+        s.WaitFor(() => Device.FocusedActivity is AddressListForm);
+    }
 }

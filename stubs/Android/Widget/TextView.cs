@@ -98,11 +98,14 @@ namespace Android.Widget
 		IInputFilter[] filters = Array.Empty<IInputFilter>();
 		public void SetFilters(IInputFilter[] filters) => this.filters = filters ?? Array.Empty<IInputFilter>();
 
-		internal override void Replace(int start, int before, string inserted)
+		// Setting the text tells the listeners even when nothing changes, as on Android; a keystroke that changes nothing does not.
+		public override string Text { get => base.Text; set => Replace(0, base.Text.Length, value ?? "", true); }
+		internal override void Replace(int start, int before, string inserted) => Replace(start, before, inserted, false);
+		void Replace(int start, int before, string inserted, bool isSetText)
 		{
 			var rest = Text.Remove(start, before);
 			foreach (var f in filters) inserted = f.Filter(inserted, rest);
-			if (before == 0 && inserted.Length == 0) return;
+			if (!isSetText && before == 0 && inserted.Length == 0) return;
 			base.Replace(start, before, inserted);
 		}
 		internal override void OnTextChanged(int start, int before, int after) => SelectionStart = SelectionEnd = Math.Min(start + after, Text.Length);
