@@ -424,6 +424,7 @@ namespace DeliveryMobile
 
 			if (_isChangeHistory)
 			{
+				_isChangeHistory = false;
 				RefreshOrderInfo();
 			}
 		}

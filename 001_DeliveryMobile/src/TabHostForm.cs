@@ -1268,11 +1268,13 @@ namespace DeliveryMobile
 
             if (_isAppInitStart)
             {
+                _isAppInitStart = false;
                 AppInitStart();
             }
 
             if (_isAppInitFinish)
             {
+                _isAppInitFinish = false;
                 await AppInitFinishAsync();
             }
 
