@@ -697,12 +697,12 @@ namespace DeliveryMobile
             // Loading the list may finish after the map is ready, so marker and camera setup are
             // retried here.
             if (_isMapsAvailable
-                && !_isMapsMarkerInit)
+                && (!_isMapsMarkerInit || isReload))
             {
                 MapsMarkerInit();
             }
             if (_isMapsAvailable
-                && !_isMapsCamInit)
+                && (!_isMapsCamInit || isReload))
             {
                 MapsCameraInit();
             }
@@ -1094,6 +1094,7 @@ namespace DeliveryMobile
                     Longitude = minLong
                 };
                 // With one terminal the box collapses to a point, so only _camPosition1 is set.
+                _camPosition2 = null;
                 if (_terminalList.Count > 1)
                 {
                     _camPosition2 = new LocationInfo
