@@ -326,7 +326,8 @@ namespace DeliveryMobile
                 // allocating the image.
                 options.InJustDecodeBounds = true;
                 options.InPurgeable = true;
-                BitmapFactory.DecodeStream(new FileStream(file.Path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite), null, options);
+                using (var boundsStream = new FileStream(file.Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    BitmapFactory.DecodeStream(boundsStream, null, options);
                 int width = options.OutWidth;
                 int height = options.OutHeight;
                 int scale = 1;
@@ -346,7 +347,8 @@ namespace DeliveryMobile
                 options2.InSampleSize = scale;
                 // The file is opened a second time because the first stream has already been read
                 // past the header.
-                bitmap = BitmapFactory.DecodeStream(new FileStream(file.Path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite), null, options2);
+                using (var imageStream = new FileStream(file.Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    bitmap = BitmapFactory.DecodeStream(imageStream, null, options2);
                 return bitmap;
             }
             catch
