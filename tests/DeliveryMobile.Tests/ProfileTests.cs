@@ -53,6 +53,7 @@ public class ProfileTests
 		s.WaitFor(() => s.Top is ProfileForm && s.Find<EditText>("eName")?.Text == "Анна");
 		Assert.Equal(Phone, s.Find<TextView>("lblPhone").Text);
 		s.Tap("btnBirthdayChange");
+		s.WaitFor(() => s.Find<DatePicker>("datePicker") != null);
 		Assert.True(Device.Invoke(() => { ((DatePicker)Device.FindView("datePicker")).DateTime = new DateTime(1990, 5, 17); return true; }));
 		s.Tap("ButtonOk");
 		SetName(s, "Мария");
