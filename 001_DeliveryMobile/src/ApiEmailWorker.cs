@@ -80,7 +80,7 @@ namespace DeliveryMobile
         public static void Send(string to, string subject, string body, string cc = null, string bcc = null)
         {
             // Асинхронный вызов
-            SendA(to, subject, body, cc, bcc);
+            SendInBackgroundAsync(to, subject, body, cc, bcc);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace DeliveryMobile
         /// <param name="body">Сообщение</param>
         /// <param name="cc">Копия</param>
         /// <param name="bcc">Скрытая копия</param>
-        private static async Task SendA(string to, string subject, string body, string cc = null, string bcc = null)
+        private static async Task SendInBackgroundAsync(string to, string subject, string body, string cc = null, string bcc = null)
         {
             // A fresh worker per call means concurrent sends never share an EmailSender.
             ApiEmailWorker emailWorker = new ApiEmailWorker();

@@ -350,11 +350,11 @@ namespace DeliveryMobile
 				}
 
 				// A missing distance counts as farthest, so those terminals go last.
-				var xDef = x.Distance ?? float.MaxValue;
-				var yDef = y.Distance ?? float.MaxValue;
+				var xDistance = x.Distance ?? float.MaxValue;
+				var yDistance = y.Distance ?? float.MaxValue;
 
 				// Equal distances return 0, so the ordering is symmetric.
-				return xDef.CompareTo(yDef);
+				return xDistance.CompareTo(yDistance);
 			}
 		}
 

@@ -795,17 +795,17 @@ namespace DeliveryMobile
             if (AppSettings.StartAppWithoutInternet)
             {
                 var dialog = new PopupSimpleDialog(this, "Оформление", "В случае изменения заказа с вами свяжется оператор колл-центра", "OK");
-                dialog.OkClick -= att;
-                dialog.OkClick += att;
+                dialog.OkClick -= ProceedSendOrder;
+                dialog.OkClick += ProceedSendOrder;
                 dialog.Show();
             }
             else
             {
-                att();
+                ProceedSendOrder();
             }
         }
 
-        private async void att()
+        private async void ProceedSendOrder()
         {
             // Определение типа сдачи
             var cashDepositType = string.Empty;

@@ -28,7 +28,7 @@ namespace DeliveryMobile
         /// InitViewAsync stops before inflating any views.
         /// </summary>
         private readonly CancellationTokenSource _ctsTerminalList = new CancellationTokenSource();
-        private Activity ave;
+        private Activity _activity;
         private readonly ConfigExternal _configExternal;
         
         private RelativeLayout vBase;
@@ -77,7 +77,7 @@ namespace DeliveryMobile
 
         public OrderTypeForm(Activity context) : base(context)
         {
-            ave = context;
+            _activity = context;
             _configExternal = AppConfig.External;
         }
         
@@ -92,7 +92,7 @@ namespace DeliveryMobile
             // half-built popup is added.
             if (_ctsTerminalList.Token.IsCancellationRequested) return;
             
-            var layoutInflater = LayoutInflater.From(ave);
+            var layoutInflater = LayoutInflater.From(_activity);
             var view = layoutInflater?.Inflate(Resource.Layout.layout_order_type_form, null);
             AddView(view);
             
@@ -164,7 +164,7 @@ namespace DeliveryMobile
         
         private async void ShowAddressListForm()
         {
-            var intent = new Intent(ave, typeof(AddressListForm));
+            var intent = new Intent(_activity, typeof(AddressListForm));
             // Passes the stored address only when one has been chosen. An empty Guid means no
             // address, so the address list opens without a preselection.
             if (AppSettings.AddressId != Guid.Empty) intent.PutExtra("paramInAddress", (await DatabaseHelper.GetAddressAsync(AppSettings.AddressId)).Serialized());
@@ -172,7 +172,7 @@ namespace DeliveryMobile
             intent.PutExtra("paramInIsConfirmNeed", true);
             intent.PutExtra("paramOwnerName", "OrderTypeForm");
 
-            ave.StartActivityForResult(intent, (int)Util.FormType.AddressList, ActivityOptions.MakeCustomAnimation(ave, Resource.Animation.push_left_in, Resource.Animation.push_left_out)?.ToBundle());
+            _activity.StartActivityForResult(intent, (int)Util.FormType.AddressList, ActivityOptions.MakeCustomAnimation(_activity, Resource.Animation.push_left_in, Resource.Animation.push_left_out)?.ToBundle());
         }
         
         /// <summary>
@@ -186,7 +186,7 @@ namespace DeliveryMobile
         
         private void ShowTerminalListForm(bool isSelfInside)
         {
-            var intent = new Intent(ave, typeof(TerminalListForm));
+            var intent = new Intent(_activity, typeof(TerminalListForm));
             // Self-service is set for both takeaway and eat-in. The two are told apart only by
             // paramOrderType.
             intent.PutExtra("paramIsSelfService", true);
@@ -196,7 +196,7 @@ namespace DeliveryMobile
             
             intent.PutExtra("paramOwnerName", "OrderTypeForm");
 
-            ave.StartActivityForResult(intent, (int)Util.FormType.TerminalList, ActivityOptions.MakeCustomAnimation(ave, Resource.Animation.push_left_in, Resource.Animation.push_left_out)?.ToBundle());
+            _activity.StartActivityForResult(intent, (int)Util.FormType.TerminalList, ActivityOptions.MakeCustomAnimation(_activity, Resource.Animation.push_left_in, Resource.Animation.push_left_out)?.ToBundle());
         }
         
         public void TerminalListFormCallback(DeliveryTerminal terminal, OrderTypeEnum orderType)
@@ -213,7 +213,7 @@ namespace DeliveryMobile
         
         private void ViewInitAnimate()
         {
-            vBase?.StartAnimation(AnimationUtils.LoadAnimation(ave, Resource.Animation.form_bg_init));
+            vBase?.StartAnimation(AnimationUtils.LoadAnimation(_activity, Resource.Animation.form_bg_init));
         }
         
         private void CloseForm()

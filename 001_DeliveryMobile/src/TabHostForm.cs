@@ -727,14 +727,14 @@ namespace DeliveryMobile
             }
 
             var dialogRegionList = new PopupMenuListDialog(this, "Выберите регион", regionList, -1) { ShowCancel = false };
-            dialogRegionList.OnItemClick += async index => await Foo(index);
+            dialogRegionList.OnItemClick += async index => await OnRegionSelectedAsync(index);
 
             // The dialog is shown on the UI thread because this method can run from the
             // thread-pool task in AppInitStart.
             this.RunOnUiThread(dialogRegionList.Show);
             return;
 
-            async Task Foo(int index)
+            async Task OnRegionSelectedAsync(int index)
             {
                 // Choosing the current region again does nothing.
                 if (regionList[index] == AppSettings.Region)
