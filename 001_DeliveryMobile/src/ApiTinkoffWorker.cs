@@ -37,12 +37,12 @@ namespace DeliveryMobile
 
             var content = new StringContent(postDataString, Encoding.UTF8, "application/json");
             RegisterResponse result = null;
-            using (var client = new HttpClientCustom(40000))
+            using (var client = new HttpClientCustom(AppConstant.Tinkoff.RequestTimeout))
             {
                 client.DefaultRequestHeaders.Add("Signature", signature);
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
-                using (var timeout = new CancellationTokenSource(40000))
+                using (var timeout = new CancellationTokenSource(AppConstant.Tinkoff.RequestTimeout))
                 {
                     try
                     {
@@ -122,12 +122,12 @@ namespace DeliveryMobile
 
             var content = new StringContent(postDataString, Encoding.UTF8, "application/json");
             FinishAuthorizeResponse result = null;
-            using (var client = new HttpClientCustom(40000))
+            using (var client = new HttpClientCustom(AppConstant.Tinkoff.RequestTimeout))
             {
                 client.DefaultRequestHeaders.Add("Signature", signature);
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
-                using (var timeout = new CancellationTokenSource(40000))
+                using (var timeout = new CancellationTokenSource(AppConstant.Tinkoff.RequestTimeout))
                 {
                     try
                     {
@@ -208,12 +208,12 @@ namespace DeliveryMobile
 
             var content = new StringContent(postDataString, Encoding.UTF8, "application/json");
             OrderStatusResponse result = null;
-            using (var client = new HttpClientCustom(40000))
+            using (var client = new HttpClientCustom(AppConstant.Tinkoff.RequestTimeout))
             {
                 client.DefaultRequestHeaders.Add("Signature", signature);
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
-                using (var timeout = new CancellationTokenSource(40000))
+                using (var timeout = new CancellationTokenSource(AppConstant.Tinkoff.RequestTimeout))
                 {
                     try
                     {

@@ -281,9 +281,9 @@ namespace DeliveryMobile
                 {
                     _config = new ApiDeliveryWorker.ConfigType
                     {
-                        TimeoutOrderCreateFlow = 600,
-                        TimeoutRequest = 40,
-                        DelayGetOrderInfo = 5,
+                        TimeoutOrderCreateFlow = AppConstant.OrderCreate.TimeoutOrderCreateFlow,
+                        TimeoutRequest = AppConstant.OrderCreate.TimeoutRequest,
+                        DelayGetOrderInfo = AppConstant.OrderCreate.DelayGetOrderInfo,
                     };
                 }
 
@@ -1147,9 +1147,9 @@ namespace DeliveryMobile
                 {
                     _config = new ApiOnlinePayWorker.ConfigType
                     {
-                        TimeoutOnlinePayFlow = 600,
-                        TimeoutRequest = 40,
-                        DelayGetPaymentInfo = 5,
+                        TimeoutOnlinePayFlow = AppConstant.OnlinePay.TimeoutOnlinePayFlow,
+                        TimeoutRequest = AppConstant.OnlinePay.TimeoutRequest,
+                        DelayGetPaymentInfo = AppConstant.OnlinePay.DelayGetPaymentInfo,
                     };
                 }
 

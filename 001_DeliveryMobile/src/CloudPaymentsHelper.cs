@@ -252,7 +252,7 @@ namespace DeliveryMobile
 				{
 					// TimeoutPaymentFlow is in seconds; 0 means the default of 300000 ms, i.e. 5
 					// minutes.
-					await Task.Delay(this.config.TimeoutPaymentFlow == 0 ? 300000 : this.config.TimeoutPaymentFlow * 1000, tPaymentFlow.Token);
+					await Task.Delay(this.config.TimeoutPaymentFlow == 0 ? AppConstant.CloudPayments.TimeoutPaymentFlow : this.config.TimeoutPaymentFlow * 1000, tPaymentFlow.Token);
 				}
 				catch
 				{

@@ -332,11 +332,11 @@ namespace DeliveryMobile
         /// </summary>
         private static async Task CheckDatabaseRebuild(int prevVersionCode)
         {
-            if (prevVersionCode < 1711)
+            if (prevVersionCode < AppConstant.VersionCodeOrganizationInfoToPref)
             {
-                if (prevVersionCode < 1600)
+                if (prevVersionCode < AppConstant.VersionCodePrefixAndPhoneRequired)
                 {
-                    if (prevVersionCode < 1229)
+                    if (prevVersionCode < AppConstant.VersionCodeAddressAndHistoryEncryptUpdateRequired)
                     {
                         switch (prevVersionCode)
                         {
@@ -351,7 +351,7 @@ namespace DeliveryMobile
                         if (AppSettings.DbIsInit)
                             await DatabaseHelper.AddressAndHistoryEncryptAsync();
                     }
-                    else if (prevVersionCode >= 1470)
+                    else if (prevVersionCode >= AppConstant.VersionCodeHistoryAddStateRequired)
                         AppSettings.OwnerPhone = "+375" + AppSettings.OwnerPhone;
                     else
                     {
@@ -381,7 +381,7 @@ namespace DeliveryMobile
                         await DatabaseHelper.SaveHistoryListAsync(history);
                     }
                 }
-                else if (prevVersionCode >= 1620)
+                else if (prevVersionCode >= AppConstant.VersionCodeBankCardListSaving)
                     AppSettings.OrganizationInfo = await DatabaseHelper.GetOrganizationAsync();
                 else if (AppSettings.CardOnlineRebillIdLast.IsNotNull())
                 {
@@ -405,16 +405,16 @@ namespace DeliveryMobile
                     AppSettings.SetBankCardDefault(bankCard.Id);
                 }
             }
-            else if (prevVersionCode < 1941)
+            else if (prevVersionCode < AppConstant.VersionCodeNomenclatureUpdateRequired)
             {
                 // Forcing the revision to 0 makes IsNeedUpdate true, so the stop list or the menu
                 // is downloaded again on this start.
-                if (prevVersionCode < 1911)
+                if (prevVersionCode < AppConstant.VersionCodeStopListSplit)
                     AppSettings.Update(AppSettings.RevisionClient, RevisionType.StopList, 0);
                 else
                     AppSettings.Update(AppSettings.RevisionClient, RevisionType.Nomenclature, 0);
             }
-            else if (prevVersionCode < 1971)
+            else if (prevVersionCode < AppConstant.VersionCodeAddressCityCleanRequired)
             {
                 var addressList = await DatabaseHelper.GetAddressListAsync();
                 if (addressList == null || addressList.Count <= 0)

@@ -323,7 +323,7 @@ namespace DeliveryMobile
             {
                 try
                 {
-                    await Task.Delay(config.TimeoutPaymentFlow == 0 ? 5 * 60 * 1000 : config.TimeoutPaymentFlow * 1000, tPaymentFlow.Token);
+                    await Task.Delay(config.TimeoutPaymentFlow == 0 ? AppConstant.Tinkoff.TimeoutPaymentFlow : config.TimeoutPaymentFlow * 1000, tPaymentFlow.Token);
                 }
                 catch
                 {
