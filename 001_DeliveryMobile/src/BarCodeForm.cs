@@ -541,13 +541,13 @@ namespace DeliveryMobile
             if (shortCodeIsCamera)
                 return;
 
-            btnClear.SetVisible(((TextView)e1).Text.IsNotNull() || ((TextView)e2).Text.IsNotNull(), false);
+            btnClear.SetVisible(e1.Text.IsNotNull() || e2.Text.IsNotNull(), false);
 
             // Once one half holds 4 characters, focus moves to the other half; when both hold 4,
             // the code is submitted automatically.
-            if (((TextView)e1).Text.Length == 4)
+            if (e1.Text.Length == 4)
             {
-                if (((TextView)e2).Text.Length == 4)
+                if (e2.Text.Length == 4)
                 {
                     Util.HideKeyboard(this);
                     btnCheckinOrder_Click(btnCheckinOrder, null);
@@ -555,7 +555,7 @@ namespace DeliveryMobile
                 else
                 {
                     e2.SetFocus();
-                    e2.SetSelection(((TextView)e2).Text.Length);
+                    e2.SetSelection(e2.Text.Length);
                 }
             }
         }
@@ -565,11 +565,11 @@ namespace DeliveryMobile
             if (shortCodeIsCamera)
                 return;
 
-            btnClear.SetVisible(((TextView)e1).Text.IsNotNull() || ((TextView)e2).Text.IsNotNull(), false);
+            btnClear.SetVisible(e1.Text.IsNotNull() || e2.Text.IsNotNull(), false);
 
-            if (((TextView)e2).Text.Length == 4)
+            if (e2.Text.Length == 4)
             {
-                if (((TextView)e1).Text.Length == 4)
+                if (e1.Text.Length == 4)
                 {
                     Util.HideKeyboard(this);
                     btnCheckinOrder_Click(btnCheckinOrder, null);
@@ -577,7 +577,7 @@ namespace DeliveryMobile
                 else
                 {
                     e1.SetFocus();
-                    e1.SetSelection(((TextView)e1).Text.Length);
+                    e1.SetSelection(e1.Text.Length);
                 }
             }
         }
@@ -635,7 +635,7 @@ namespace DeliveryMobile
             e2.SetText(code.Substring(5, 4));
             shortCodeIsCamera = false;
 
-            btnClear.SetVisible(((TextView)e1).Text.IsNotNull() || ((TextView)e2).Text.IsNotNull(), false);
+            btnClear.SetVisible(e1.Text.IsNotNull() || e2.Text.IsNotNull(), false);
 
             btnCheckinOrder_Click(btnCheckinOrder, null);
         }

@@ -12,8 +12,7 @@ namespace DeliveryMobile
             try
             {
                 // Awaits the Play Services task and returns the token as a string.
-                string value = (await FirebaseMessaging.Instance.GetToken()).ToString();
-                return value;
+                return (await FirebaseMessaging.Instance.GetToken()).ToString();
             }
             catch
             {

@@ -208,7 +208,7 @@ namespace DeliveryMobile
                                 // Child views are indexed from the first visible row. For example,
                                 // item 7 with first visible row 5 is child 2. Rows that are off
                                 // screen give null and are not redrawn here.
-                                View? view = ((ViewGroup)lvNews)!.GetChildAt(i - lvNews.FirstVisiblePosition);
+                                View? view = lvNews.GetChildAt(i - lvNews.FirstVisiblePosition);
                                 if (view != null)
                                 {
                                     string? imagePath = DatabaseHelper.GetPhotoFileName("news", newsList[i].ImageId!.Value, AppSettings.ImageSizeFull);

@@ -916,7 +916,7 @@ namespace DeliveryMobile
 
             // The order comment is built from the typed text plus each enabled option, joined by
             // ". ". An empty comment gets no leading separator.
-            _comm = ((TextView)eComm).Text?.Trim() ?? "";
+            _comm = eComm.Text?.Trim() ?? "";
 
             if (this._isNoCall)
                 this._comm += (_comm.IsNotNull() ? ". " : "") + this.lblNoCall.GetText();
@@ -959,13 +959,13 @@ namespace DeliveryMobile
                 this.eName.SetFocus();
                 return false;
             }
-            else if (String.IsNullOrEmpty(((TextView)ePhone).Text))
+            else if (String.IsNullOrEmpty(ePhone.Text))
             {
                 Util.ToastShow("Необходимо ввести телефон получателя", ToastLength.Short, this);
                 ePhone.SetFocus();
                 return false;
             }
-            else if (((TextView)ePhone).Text.Length < Convert.ToInt16("12") || ((TextView)ePhone).Text.Length > Convert.ToInt16("16"))
+            else if (ePhone.Text.Length < Convert.ToInt16("12") || ePhone.Text.Length > Convert.ToInt16("16"))
             {
                 Util.ToastShow("Неверно введен номер телефона получателя", ToastLength.Short, this);
                 ePhone.SetFocus();

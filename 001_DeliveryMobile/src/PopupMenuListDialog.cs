@@ -127,7 +127,7 @@ namespace DeliveryMobile {
             // throw.
             short id = Convert.ToInt16((sender as Button).GetIdentity());
             if (id >= 0) {
-                this.OnItemClick?.Invoke((int)id);
+                this.OnItemClick?.Invoke(id);
             }
         }
 

@@ -525,8 +525,8 @@ namespace DeliveryMobile
                 return;
             
             // Stickers are always decoded at 60x60 px, whatever the screen density.
-            var width = (int)(60);
-            var height = (int)(60); 
+            var width = 60;
+            var height = 60; 
             
             Picasso.Get().Load(new Java.IO.File(fileName))
                 .CenterCrop()

@@ -83,7 +83,7 @@ namespace DeliveryMobile
             SetContentView(Resource.Layout.activity_review_order_form);
             if (AppColor.StatusBarBG.IsLight())
             {
-                var flags = (StatusBarVisibility)Window.DecorView.SystemUiVisibility;
+                var flags = Window.DecorView.SystemUiVisibility;
                 flags |= StatusBarVisibility.LightStatusBar;
                 Window.DecorView.SystemUiVisibility = flags;
             }
@@ -91,7 +91,7 @@ namespace DeliveryMobile
             // platform supports it.
             if (OperatingSystem.IsAndroidVersionAtLeast(27) && AppColor.ListItemBottomPanelBG.IsLight())
             {
-                var flags = (StatusBarVisibility)Window.DecorView.SystemUiVisibility;
+                var flags = Window.DecorView.SystemUiVisibility;
                 flags |= StatusBarVisibility.LightNavigationBar;
                 Window.DecorView.SystemUiVisibility = flags;
             }

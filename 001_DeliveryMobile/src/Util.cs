@@ -393,9 +393,7 @@ namespace DeliveryMobile
             {
                 // JPEG at quality 80, so any transparency is lost in the Base64 text.
                 bitmap.Compress(Bitmap.CompressFormat.Jpeg, 80, stream);
-                var bytes = stream.ToArray();
-                var base64String = Convert.ToBase64String(bytes);
-                return base64String;
+                return Convert.ToBase64String(stream.ToArray());
             }
         }
 
