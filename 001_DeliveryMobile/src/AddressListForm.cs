@@ -79,7 +79,7 @@ namespace DeliveryMobile
         int _pageMap = 1;
         int _pageNew = 2;
         int _currentPage;
-        float _repairZoom;
+        float _restoredZoom;
         bool _isMapsAvailable;
         bool _isMapsReady;
         bool _isMapsCamInit;
@@ -234,9 +234,9 @@ namespace DeliveryMobile
             {
                 if (!CheckMyLocationPermission())
                     RequestMyLocationPermission();
-                _repairZoom = (float)Util.GetSharedDouble("addressListMapsCameraPositionZoom", -1);
-                if (_repairZoom < 3)
-                    _repairZoom = DefaultMapStreetZoom; // default zoom
+                _restoredZoom = (float)Util.GetSharedDouble("addressListMapsCameraPositionZoom", -1);
+                if (_restoredZoom < 3)
+                    _restoredZoom = DefaultMapStreetZoom; // default zoom
 
                 _locationManager = new CustomLocationManager(this);
                 _locationManager?.StartListener();
@@ -848,12 +848,12 @@ namespace DeliveryMobile
                 return;
 
             if (_locationManager?.GetLastKnownLocation != null)
-                MoveLocation(_locationManager.GetLastKnownLocation.Latitude, _locationManager.GetLastKnownLocation.Longitude, _repairZoom, false);
+                MoveLocation(_locationManager.GetLastKnownLocation.Latitude, _locationManager.GetLastKnownLocation.Longitude, _restoredZoom, false);
             else
             {
                 var location = AppSettings.OrganizationInfo;
                 if (location.LocationMain != null)
-                    MoveLocation(location.LocationMain.Latitude, location.LocationMain.Longitude, _repairZoom, false);
+                    MoveLocation(location.LocationMain.Latitude, location.LocationMain.Longitude, _restoredZoom, false);
             }
 
             _isMapsCamInit = true;

@@ -561,7 +561,7 @@ namespace DeliveryMobile
 							var cntGroupInit = modifierExList.Count;
 							var isFirstInGroup = false;
 
-							var regSum = 0m;
+							var selectedCount = 0m;
 							// With sorting on, Intersect keeps the name order of productModList
 							// and drops ids that repeat. With sorting off, the order of
 							// ChildModifiers is kept as sent.
@@ -604,7 +604,7 @@ namespace DeliveryMobile
 											el.Required = true;
 											el.FreeQuantity = groupMod.FreeQuantity;
 											el.Count = 1;
-											regSum += 1;
+											selectedCount += 1;
 										}
 										product.WithModifierSwitcher |= productMod.IsModifierSwitcher;
 									}
@@ -618,7 +618,7 @@ namespace DeliveryMobile
 											el.IsChecked = true;
 											el.FreeQuantity = groupMod.FreeQuantity;
 											el.Count = 1;
-											regSum += 1;
+											selectedCount += 1;
 										}
 									}
 									else
@@ -635,7 +635,7 @@ namespace DeliveryMobile
 												// For count-type options the start count is the
 												// larger of default and minimum. For example,
 												// default 1 and min 2 give Count 2, which is added
-												// to regSum.
+												// to selectedCount.
 												if (d.DefaultAmount is > 0)
 												{
 													el.IsChecked = true;
@@ -651,7 +651,7 @@ namespace DeliveryMobile
 													}
 												}
 												el.MaxAmount = d.MaxAmount == 0 ? 99 : d.MaxAmount;
-												regSum += el.Count;
+												selectedCount += el.Count;
 											}
 										}
 										el.MinAmountInGroup = groupMod.MinAmount;
@@ -667,9 +667,9 @@ namespace DeliveryMobile
 							}
 							// If a required single-choice group ends up with fewer selected than
 							// its MinAmount, the first option added for this group is selected.
-							// For example, MinAmount 1 with no defaults gives regSum 0, so the
+							// For example, MinAmount 1 with no defaults gives selectedCount 0, so the
 							// first radio becomes checked with Count 1.
-							if (groupMod.MaxAmount == 1 && groupMod.Required && regSum < groupMod.MinAmount) // для группы обязательной к выбору с типом radio если нет выбранных - то выберем первую по умолчанию
+							if (groupMod.MaxAmount == 1 && groupMod.Required && selectedCount < groupMod.MinAmount) // для группы обязательной к выбору с типом radio если нет выбранных - то выберем первую по умолчанию
 							{
 								// Guards the case where the group added no options at all.
 								if (modifierExList.Count > cntGroupInit)
@@ -682,7 +682,7 @@ namespace DeliveryMobile
 						}
 					}
 					// другие модификаторы
-					var dop = false;
+					var freeModifierAdded = false;
 					if (product.Modifiers is { Count: > 0 })
 					{
 						// Free modifiers are looked up in the whole product list, not restricted
@@ -704,7 +704,7 @@ namespace DeliveryMobile
 									continue;
 								}
 								var el = new ModifierEx();
-								if (!dop)
+								if (!freeModifierAdded)
 								{
 									el.IsFirstInGroup = true;
 								}
@@ -739,9 +739,9 @@ namespace DeliveryMobile
 								el.IsChecked = el.Count > 0;
 
 								modifierExList.Add(el);
-								if (!dop)
+								if (!freeModifierAdded)
 								{
-									dop = true;
+									freeModifierAdded = true;
 								}
 							}
 						}
@@ -1022,21 +1022,21 @@ namespace DeliveryMobile
 			var productExList = new List<ProductEx>();
 			// OrderTypeEnum.None, or a product with no OrderTypeList, passes the order-type
 			// filter.
-			var modList = (await GetProductListByGroupAsync(groupId))?.Where(p => (orderType == OrderTypeEnum.None || p.OrderTypeList == null || p.OrderTypeList.Any(x => x == orderType))).ToList();
-			if (modList is { Count: > 0 })
+			var productList = (await GetProductListByGroupAsync(groupId))?.Where(p => (orderType == OrderTypeEnum.None || p.OrderTypeList == null || p.OrderTypeList.Any(x => x == orderType))).ToList();
+			if (productList is { Count: > 0 })
 			{
 				Guid? tempId = null;
 				var j = 0;
 
-				for (var i = 0; i < modList.Count; i++)
+				for (var i = 0; i < productList.Count; i++)
 				{
 					// Products not included in the menu are skipped and do not affect section
 					// headings.
-					if (!modList[i].IsIncludedInMenu)
+					if (!productList[i].IsIncludedInMenu)
 					{
 						continue;
 					}
-					var prod = modList[i];
+					var prod = productList[i];
 					var prodEx = new ProductEx(prod);
 					if (!string.IsNullOrEmpty(prod.ParentGroupName))
 					{

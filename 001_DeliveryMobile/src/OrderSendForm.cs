@@ -485,7 +485,7 @@ namespace DeliveryMobile
         private void eCardNumber_TextChange(object sender, Android.Text.TextChangedEventArgs e)
         {
             var lengthChanged = e.AfterCount - e.BeforeCount;
-            var num01 = e.Start;
+            var editStart = e.Start;
 
             if (!cardNumberIsManual)
             {
@@ -496,7 +496,7 @@ namespace DeliveryMobile
                 // With a space after every four digits, the caret position e.Start minus e.Start/5
                 // is the number of digits before the change. Example: Start 6 in "1234 56" gives 6
                 // − 1 = 5.
-                var index_firstblock = num01 - num01 / 5;
+                var digitsBeforeEdit = editStart - editStart / 5;
 
                 var eCardNumberTextRes = eCardNumberText;
                 // The spaces are inserted at 4, 9, 14 and 19, which makes groups of four. Each
@@ -523,7 +523,7 @@ namespace DeliveryMobile
                 // reformatted text can be shorter than the old position.
                 if (lengthChanged < 1) //удаление
                 {
-                    var selectionEnd = num01;
+                    var selectionEnd = editStart;
 
                     if (eCardNumber.Text.Length < selectionEnd)
                     {
@@ -533,14 +533,14 @@ namespace DeliveryMobile
                 }
                 else if (lengthChanged == 1) //добавление символов
                 {
-                    // index_firstblock2 is the number of spaces before the edit, and num02 is the
+                    // spacesBeforeEdit is the number of spaces before the edit, and spacesUpToNewChar is the
                     // number of spaces up to the new character. Example: typing the 5th digit at
                     // Start 4 gives 0 and 1, so the caret goes to 4 + 1 + 1 − 0 = 6, the end of
                     // "1234 5".
-                    var index_firstblock2 = num01 - index_firstblock;
-                    var num02 = (num01 + lengthChanged) / 5;
-                    var num03 = (num01 + lengthChanged) + num02 - index_firstblock2;
-                    eCardNumber.SetSelection(num03 > eCardNumber.Text.Length ? eCardNumber.Text.Length : num03);
+                    var spacesBeforeEdit = editStart - digitsBeforeEdit;
+                    var spacesUpToNewChar = (editStart + lengthChanged) / 5;
+                    var newCaretPosition = (editStart + lengthChanged) + spacesUpToNewChar - spacesBeforeEdit;
+                    eCardNumber.SetSelection(newCaretPosition > eCardNumber.Text.Length ? eCardNumber.Text.Length : newCaretPosition);
                 }
                 else //добавляем из буфера обмена
                 {

@@ -71,9 +71,9 @@ namespace DeliveryMobile
         /// Camera state read back from shared preferences. -1 means nothing was saved. A saved zoom
         /// of -1 becomes DefaultMapZoom.
         /// </summary>
-        private float               _repairZoom;
-        private double              _repairCameraLongitude;
-        private double              _repairCameraLatitude;
+        private float               _restoredZoom;
+        private double              _restoredCameraLongitude;
+        private double              _restoredCameraLatitude;
         private Guid?               _departmentId;
         private string              _region;
         private string              _ownerName;
@@ -85,7 +85,7 @@ namespace DeliveryMobile
         /// <summary>
         /// Corners of the bounding box of all terminal coordinates, from MapsCamPositionCalc.
         /// _camPosition2 stays null when there is only one terminal, and then the camera centres on
-        /// _camPosition1 at _repairZoom.
+        /// _camPosition1 at _restoredZoom.
         /// </summary>
         private LocationInfo        _camPosition1; 
         private LocationInfo        _camPosition2;
@@ -269,14 +269,14 @@ namespace DeliveryMobile
             if (_isMapsAvailable)
             {
                 // Востановим предыдущее состояние карты
-                _repairCameraLongitude = Util.GetSharedDouble("terminalListMapsCameraPositionLongitude", -1);
-                _repairCameraLatitude  = Util.GetSharedDouble("terminalListMapsCameraPositionLatitude", -1);
-                _repairZoom            = (float)Util.GetSharedDouble("terminalListMapsCameraPositionZoom", -1);
+                _restoredCameraLongitude = Util.GetSharedDouble("terminalListMapsCameraPositionLongitude", -1);
+                _restoredCameraLatitude  = Util.GetSharedDouble("terminalListMapsCameraPositionLatitude", -1);
+                _restoredZoom            = (float)Util.GetSharedDouble("terminalListMapsCameraPositionZoom", -1);
                 // Exact comparison with -1 is safe here because -1 is the stored default and
                 // converts to float without loss.
-                if (_repairZoom.Equals(-1))
+                if (_restoredZoom.Equals(-1))
                 {
-                    _repairZoom = DefaultMapZoom; 
+                    _restoredZoom = DefaultMapZoom; 
                 }
                 var mapLayout = FindViewById<LinearLayout>(Resource.Id.mapLayout);
                 // Only the non-Yandex map needs the layout measured and placed before Init. Yandex
@@ -527,7 +527,7 @@ namespace DeliveryMobile
             }
             else
             {
-                _mapHelper?.MoveCamera(_camPosition1.Latitude, _camPosition1.Longitude, _repairZoom, false);
+                _mapHelper?.MoveCamera(_camPosition1.Latitude, _camPosition1.Longitude, _restoredZoom, false);
             }
         }
 
