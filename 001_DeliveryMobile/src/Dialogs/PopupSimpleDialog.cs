@@ -153,8 +153,6 @@ namespace DeliveryMobile.Dialogs
             base.OnStart();
 
             // Handlers detached on dismiss are attached again each time the dialog is shown.
-            if (Window == null) return;
-
             if (_otherText.IsNull())
             {
                 AttachClick(Resource.Id.btnCancel, OnCancelClick);
@@ -171,7 +169,6 @@ namespace DeliveryMobile.Dialogs
         void AttachClick(int id, EventHandler handler)
         {
             var button = FindViewById<Button>(id);
-            if (button == null) return;
             button.Click -= handler;
             button.Click += handler;
         }
