@@ -27,4 +27,13 @@ public class TabsTests
 		s.WaitFor(() => s.Top is AboutWebForm && s.Find<WebView>("wvAbout")?.Url != null);
 		Assert.Equal(Environment.GetEnvironmentVariable("DELIVERY_API_URL") + "/pages/about", s.Find<WebView>("wvAbout").Url);
 	}
+
+	// The status bar text over a see-through wallpaper strip: its transparent pixels count as the light
+	// background they show, so the strip is not dark.
+	[Fact]
+	public void TransparentWallpaperStripIsNotDark()
+	{
+		var strip = Android.Graphics.Bitmap.CreateBitmap(4, 2, Android.Graphics.Bitmap.Config.Argb8888);
+		Assert.False(DeliveryMobile.Extensions.BitmapExtensions.IsDarkArea(strip, new Android.Graphics.Rect(0, 0, 4, 2)));
+	}
 }

@@ -47,7 +47,7 @@ public static class BitmapExtensions
                 var a = Color.GetAlphaComponent(pixel);
 
                 //      Учитываем прозрачность
-                var luminance = (0.299 * r + 0.587 * g + 0.114 * b) * (a / 255.0) + (1.0 - a / 255.0);
+                var luminance = (0.299 * r + 0.587 * g + 0.114 * b) * (a / 255.0) + 255 * (1.0 - a / 255.0);
                 totalLuminance += luminance;
                 pixelCount++;
             }
