@@ -1042,10 +1042,11 @@ namespace DeliveryMobile
 
         protected override async void OnDestroy()
         {
-            // The payment helper is asked to finish before the activity is torn down.
-            await OnlinePayFinished();
-
+            // Android needs base.OnDestroy before the first await; the payment helper is then
+            // asked to finish.
             base.OnDestroy();
+
+            await OnlinePayFinished();
         }
         #endregion
 
@@ -1301,8 +1302,9 @@ namespace DeliveryMobile
                 if (IsCardSaveChecked())
                 {
                     // The copy kept for later has only four fields and never the CVC. StateToCard
-                    // therefore accepts both 4 and 5 parts when it reads it back.
-                    cardStored = AesCrypt.EncryptString($"{card}{CardMaskSeparator}{month}{CardMaskSeparator}{year}{CardMaskSeparator}{holder}");
+                    // therefore accepts both 4 and 5 parts when it reads it back. AppSettings
+                    // encrypts it when it is stored.
+                    cardStored = $"{card}{CardMaskSeparator}{month}{CardMaskSeparator}{year}{CardMaskSeparator}{holder}";
                 }
             }
             catch
