@@ -493,16 +493,15 @@ namespace DeliveryMobile
 			        if (list[i].AddSeconds(Convert.ToInt32("60")) < dt)
 				        list.RemoveAt(i);
 
-                // On the 10th request inside the window the list is replaced by 10 stamps set 540
-                // seconds ahead, so they only expire after 540 + 60 = 600 seconds, matching the
-                // 5-minute wait... in fact a 10-minute lockout from now, since each stamp is kept
-                // until it is 60 seconds in the past.
+                // On the 10th request inside the window the list is replaced by 10 stamps set 240
+                // seconds ahead, so they only expire after 240 + 60 = 300 seconds, matching the
+                // 5-minute wait, since each stamp is kept until it is 60 seconds in the past.
                 if (list.Count >= Convert.ToInt32("10"))
                 {
 	                list.Clear();
 
                      for (var i = 0; i < Convert.ToInt32("10"); i++)
-	                     list.Add(dt.AddSeconds(Convert.ToInt32("540")));
+	                     list.Add(dt.AddSeconds(Convert.ToInt32("240")));
                    
                     return false;
                 }
