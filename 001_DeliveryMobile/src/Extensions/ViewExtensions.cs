@@ -211,14 +211,21 @@ public static class ViewExtensions
     /// <param name="color">Цвет заливки</param>
     public static void SetBgColor(this View view, Color color)
     {
-        // Only acts when a background exists. The background must be a GradientDrawable, or the
-        // cast throws.
+        // Only acts when a background exists. A shape or a plain colour gets the new fill; any
+        // other drawable is left as it is.
         if (view?.Background is not { } background)
         {
             return;
         }
 
-        ((GradientDrawable)background).SetColor(color);
+        if (background is ColorDrawable colorDrawable)
+        {
+            colorDrawable.Color = color;
+        }
+        else
+        {
+            (background as GradientDrawable)?.SetColor(color);
+        }
     }
 
     public static void SetBackgroundColorWithAnimation(this View view, Color newColor, int durationMillis)
