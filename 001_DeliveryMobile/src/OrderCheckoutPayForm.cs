@@ -1206,6 +1206,11 @@ namespace DeliveryMobile
                     intent.PutExtra("paramGooglePayMerchantId", _googlePayMerchantId);
                     intent.PutExtra("paramOnlinePayTest", _onlinePayTest);
                 }
+                else if (_isCardSbp)
+                {
+                    intent.PutExtra("paramPaymentType", _configExternal.OnlinePayTypeCode);
+                    intent.PutExtra("paramPaymentName", "Система быстрых платежей");
+                }
                 else
                 {
                     if (_isCardCourier)

@@ -170,7 +170,7 @@ public static partial class Api
                 ["serviceFeeProductInfo"] = null,
                 ["customer"] = null,
                 ["orderTypeId"] = null,
-                ["onlinePaySubtypeAvailableList"] = new JArray { 0 },
+                ["onlinePaySubtypeAvailableList"] = st.OnlinePaySubtypes,
                 ["onlinePayTest"] = true,
             },
         });

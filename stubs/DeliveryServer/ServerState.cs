@@ -68,6 +68,8 @@ public class ServerState
     public int CodeTriesMax { get; set; } = 5;
     public decimal WelcomeBonus { get; set; } = 100m;
     public decimal CashbackPercent { get; set; } = 5m;
+    // The online-pay subtypes the order check offers (0 bank card, 2 Google Pay, 3 SBP).
+    public JArray OnlinePaySubtypes { get; set; } = new JArray { 0 };
     /// <summary>Promo codes the loyalty calculation knows: code → percent off the order.</summary>
     public Dictionary<string, decimal> PromoCodes { get; } = new(StringComparer.OrdinalIgnoreCase) { ["START10"] = 10m };
 

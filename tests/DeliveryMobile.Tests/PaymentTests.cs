@@ -2,6 +2,7 @@ using Android.StandIn;
 using Android.Webkit;
 using Android.Widget;
 using DeliveryServer;
+using Newtonsoft.Json.Linq;
 
 namespace DeliveryMobile.Tests;
 
@@ -183,6 +184,18 @@ public class PaymentTests
 		Device.Invoke(() => ViewActions.Navigate(Device.FindView("wvPay"), DeliveryServerUrl(s) + "/pay/" + payment.Key + "/success"));
 		s.WaitFor(() => s.Server.Orders.Count == 1, 30);
 		Assert.Contains("Онлайн-платеж", (string)s.Server.Orders[0].Request["order"]["comment"]);
+	}
+
+	[Fact]
+	public void LegacyPayseraSbpIsPaidOnline()
+	{
+		using var s = Start(st => { st.Config["onlinePayType"] = "paysera"; st.Config["sendOrderAsync"] = false; st.OnlinePaySubtypes = new JArray { 0, 3 }; });
+		FillBasketAndLogIn(s);
+		ToPaymentScreen(s);
+		s.Tap("vCardSbp");
+		s.Tap("btnSendOrder");
+		s.WaitFor(() => s.Find<WebView>("wvPay")?.Url?.Contains("/pay/") == true, 20);
+		Assert.Empty(s.Server.Orders);
 	}
 
 	[Fact]
