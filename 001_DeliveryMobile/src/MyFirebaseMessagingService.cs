@@ -132,16 +132,17 @@ namespace DeliveryMobile
                 intent.PutExtra("url", url);
 
                 PendingIntent pendingIntent = null;
+                // The request code follows the tag, as the notification slot below does, so with
+                // UpdateCurrent a new alert overwrites only the extras of the alert it replaces.
+                int requestCode = tag?.GetHashCode() ?? 0;
                 // API 31 and above require an explicit mutability flag on a PendingIntent.
                 if ((int)Build.VERSION.SdkInt >= 31)
                 {
-                    // Request code 0 with UpdateCurrent means each new alert overwrites the extras
-                    // of the previous pending intent.
-                    pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.Immutable | PendingIntentFlags.UpdateCurrent);
+                    pendingIntent = PendingIntent.GetActivity(this, requestCode, intent, PendingIntentFlags.Immutable | PendingIntentFlags.UpdateCurrent);
                 }
                 else
                 {
-                    pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.UpdateCurrent);
+                    pendingIntent = PendingIntent.GetActivity(this, requestCode, intent, PendingIntentFlags.UpdateCurrent);
                 }
 
                 var notificationManager = NotificationManager.FromContext(this);

@@ -110,7 +110,7 @@ public static class Program
 	}
 
 	// A push message as Firebase delivers it: to the app's messaging service (data keys plus a
-	// notification part from title/body) and, as the C2DM broadcast, to the app's receiver (data keys as
+	// notification part from title/body/tag) and, as the C2DM broadcast, to the app's receiver (data keys as
 	// extras). Values may not hold spaces.
 	static string Push(string[] pairs)
 	{
@@ -128,7 +128,7 @@ public static class Program
 		if (serviceType != null)
 		{
 			var service = (FirebaseMessagingService)Device.GetService(serviceType);
-			var notification = new RemoteMessage.Notification(data.GetValueOrDefault("title"), data.GetValueOrDefault("body"));
+			var notification = new RemoteMessage.Notification(data.GetValueOrDefault("title"), data.GetValueOrDefault("body"), data.GetValueOrDefault("tag"));
 			// Firebase calls the service on a worker thread.
 			Task.Run(() => service.OnMessageReceived(new RemoteMessage(data, notification))).Wait();
 		}

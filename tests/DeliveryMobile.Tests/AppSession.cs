@@ -77,13 +77,13 @@ public sealed class AppSession : IDisposable
 	public void Back() => Act(() => { Device.Back(); return true; }, null);
 
 	// A push message as the device's `push key=value...` command delivers it: to the app's messaging
-	// service (data keys plus a notification part from title/body), then as the C2DM broadcast (data
+	// service (data keys plus a notification part from title/body/tag), then as the C2DM broadcast (data
 	// keys as extras) to its receiver.
 	public void Push(params string[] pairs)
 	{
 		var data = pairs.Select(p => p.Split('=', 2)).ToDictionary(p => p[0], p => p[1]);
 		var service = (Firebase.Messaging.FirebaseMessagingService)Device.GetService(typeof(MyFirebaseMessagingService));
-		var notification = new Firebase.Messaging.RemoteMessage.Notification(data.GetValueOrDefault("title"), data.GetValueOrDefault("body"));
+		var notification = new Firebase.Messaging.RemoteMessage.Notification(data.GetValueOrDefault("title"), data.GetValueOrDefault("body"), data.GetValueOrDefault("tag"));
 		Task.Run(() => service.OnMessageReceived(new Firebase.Messaging.RemoteMessage(data, notification))).Wait();
 		var intent = new Android.Content.Intent("com.google.android.c2dm.intent.RECEIVE");
 		foreach (var kv in data)

@@ -40,6 +40,18 @@ public class PushTests
 	}
 
 	[Fact]
+	public void TwoTaggedPushes_TheOlderTapOpensItsOwnLink()
+	{
+		using var s = AppSession.Start();
+		s.Push("type=news", "id=" + Guid.NewGuid(), "tag=first", "title=Первая", "body=Текст_1", "url=https://example.com/1");
+		s.Push("type=news", "id=" + Guid.NewGuid(), "tag=second", "title=Вторая", "body=Текст_2", "url=https://example.com/2");
+
+		TapNotification("Первая");
+		s.WaitFor(() => s.Top is MessageListForm && s.Screen.Contains("Открыть ссылку?"));
+		Assert.Equal("Текст_1", s.Find<TextView>("lblMessage").Text);
+	}
+
+	[Fact]
 	public void OrderPush_AppClosed_TapStartsTheAppAndOpensThatOrder()
 	{
 		using var s = AppSession.Start();

@@ -183,11 +183,27 @@ namespace Android.App
 
 	public sealed class PendingIntent : Java.Lang.Object
 	{
-		readonly Context context;
-		PendingIntent(Context context, Intent intent) { this.context = context; Intent = intent; }
-		internal Intent Intent { get; }
+		// As the system keeps them: one pending intent per request code and intent (its action, data
+		// and component; extras aside). Asked for again, it is the same one; UpdateCurrent puts the new
+		// intent's extras in it.
+		internal static readonly List<PendingIntent> Issued = new List<PendingIntent>();
+		Context context;
+		readonly int requestCode;
+		PendingIntent(Context context, int requestCode, Intent intent) { this.context = context; this.requestCode = requestCode; Intent = intent; }
+		internal Intent Intent { get; private set; }
 
-		public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, [GeneratedEnum] PendingIntentFlags flags) => new PendingIntent(context, intent);
+		public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, [GeneratedEnum] PendingIntentFlags flags)
+		{
+			lock (Issued)
+			{
+				var same = Issued.Find(p => p.requestCode == requestCode && p.Intent.Action == intent.Action && Equals(p.Intent.Data, intent.Data) && p.Intent.ComponentType == intent.ComponentType);
+				if (same == null)
+					Issued.Add(same = new PendingIntent(context, requestCode, intent));
+				else if (flags.HasFlag(PendingIntentFlags.UpdateCurrent))
+					(same.context, same.Intent) = (context, intent);
+				return same;
+			}
+		}
 
 		// What tapping the notification does: starts the intent as a new task.
 		public void Send() => Device.Invoke(() => context.StartActivity(Intent.AddFlags(ActivityFlags.NewTask)));

@@ -97,6 +97,8 @@ namespace Android.StandIn
 			pendingResults.Clear();
 			toasts.Clear();
 			notifications.Clear();
+			lock (PendingIntent.Issued)
+				PendingIntent.Issued.Clear();
 			externalIntents.Clear();
 			services.Clear();
 			systemServices.Clear();
