@@ -894,6 +894,12 @@ namespace DeliveryMobile
                 AppSettings.OrderComment = Extensions.ViewExtensions.GetText(this.eComm);
             }
         }
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+
+            this.UnSubscribeEvent();
+        }
         public override void OnBackPressed()
         {
             this.Finish();
@@ -1087,15 +1093,15 @@ namespace DeliveryMobile
             // Only product lines that have order-time windows are kept. They are sorted by reject
             // message so that products sharing a message sit next to each other and can be grouped
             // under one heading below.
-            this._basketList = this._basketList?.Where(b => b.ItemType == BasketItemType.Product && 
+            var orderTimeBasketList = this._basketList?.Where(b => b.ItemType == BasketItemType.Product && 
                                                             (b.Product?.OrderTimeAvailable?.Count ?? 0) > 0)
                                                .OrderBy(b => b.Product.OrderTimeRejectMessage).ToList();
-            if (this._basketList?.Count > 0)
+            if (orderTimeBasketList?.Count > 0)
             {
                 string result = string.Empty;
                 string prevTimeRejectMessage = string.Empty;
 
-                foreach (Basket b in this._basketList)
+                foreach (Basket b in orderTimeBasketList)
                 {
                     if (b.ItemType == BasketItemType.Product)
                     {

@@ -12,18 +12,22 @@ public class CheckoutTests
 	/// Logged in, a pizza (12,50, above the delivery minimum) in the basket as the product card puts
 	/// it there (the menu's product list is still being mended), then the basket's order button.
 	/// </summary>
-	internal static void ToCheckout(AppSession s)
+	internal static void ToCheckout(AppSession s, params string[] moreCodes)
 	{
 		ProfileTests.LogIn(s, "Анна");
-		var product = DatabaseHelper.GetProductAsync("001").GetAwaiter().GetResult();
-		Device.Invoke(() =>
+		var codes = moreCodes.Prepend("001").ToList();
+		for (int i = 0; i < codes.Count; i++)
 		{
-			_ = BasketForm.AddBasketAsync(null, product).ContinueWith(_ => AppDelegate.Sender.RaiseEventChangeBasket(), TaskScheduler.FromCurrentSynchronizationContext());
-			return true;
-		});
-		s.WaitFor(() => s.Find<TextView>("text_view_badge")?.Text == "1");
+			var product = DatabaseHelper.GetProductAsync(codes[i]).GetAwaiter().GetResult();
+			Device.Invoke(() =>
+			{
+				_ = BasketForm.AddBasketAsync(null, product).ContinueWith(_ => AppDelegate.Sender.RaiseEventChangeBasket(), TaskScheduler.FromCurrentSynchronizationContext());
+				return true;
+			});
+			s.WaitFor(() => s.Find<TextView>("text_view_badge")?.Text == (i + 1).ToString());
+		}
 		s.TapItem("tabs", 2);
-		s.WaitFor(() => s.Top is BasketForm && s.Find<ListView>("lvBasket")?.Adapter?.Count == 1);
+		s.WaitFor(() => s.Top is BasketForm && s.Find<ListView>("lvBasket")?.Adapter?.Count == codes.Count);
 		s.Tap("btnOrder");
 		s.WaitFor(() => s.Top is OrderCheckoutForm);
 	}

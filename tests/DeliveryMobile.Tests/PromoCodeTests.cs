@@ -1,4 +1,5 @@
 using Android.Widget;
+using Newtonsoft.Json.Linq;
 
 namespace DeliveryMobile.Tests;
 
@@ -41,6 +42,28 @@ public class PromoCodeTests
 		Assert.Equal("start10", (string)order.Request["promoCode"]);
 		Assert.Equal(1.25m, order.Discount);
 		Assert.Equal(11.25m, (decimal)order.Request["order"]["paymentItems"].Single()["sum"]);
+	}
+
+	// The salad can't be ordered now, which stops the send; the basket stays whole, so the promo code
+	// entered after that takes 10% off both the pizza (12,50) and the salad (9,00).
+	[Fact]
+	public void PromoCodeAfterAnOrderTimeRefusalDiscountsTheWholeBasket()
+	{
+		// Day 0 is no day of the week (1 is Monday, 7 Sunday).
+		using var s = AppSession.Start(setup: st =>
+		{
+			st.Config["promoCodeAvailable"] = true;
+			((JArray)st.Nomenclature["productList"]).First(p => (string)p["code"] == "003")["orderTimeAvailable"] = new JArray(new JObject { ["dayOfWeek"] = 0, ["from"] = 0, ["to"] = 1439 });
+		});
+		CheckoutTests.ToCheckout(s, "003");
+		CheckoutTests.NewAddress(s, "3");
+		s.WaitFor(() => s.Find<Button>("btnSendOrder").Enabled && s.Find<TextView>("lblSumPay").Text == "21,50 руб", 20);
+		s.Tap("btnSendOrder");
+		s.WaitFor(() => s.Screen.Contains("Недоступно на данный момент"));
+		s.Back();
+		EnterPromoCode(s, "start10");
+		s.WaitFor(() => s.Find<TextView>("lblSumDiscount")?.Text is "-2,15 руб" or "-0,90 руб", 20);
+		Assert.Equal("-2,15 руб", s.Find<TextView>("lblSumDiscount").Text);
 	}
 
 	[Fact]
