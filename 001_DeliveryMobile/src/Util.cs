@@ -553,9 +553,8 @@ namespace DeliveryMobile
 
         public static int GetSharedInt(string key, int value)
         {
-            // The stored decimal goes through Int16, so a value outside −32768..32767 throws an
-            // OverflowException, and a fractional value is rounded to the nearest even integer.
-            return Convert.ToInt16(GetSharedDecimal(key, Convert.ToDecimal(value)));
+            // A fractional stored value is rounded to the nearest even integer.
+            return Convert.ToInt32(GetSharedDecimal(key, Convert.ToDecimal(value)));
         }
 
         public static double GetSharedDouble(string key, double value)
