@@ -10,7 +10,8 @@ public class CheckoutTests
 {
 	/// <summary>
 	/// Logged in, a pizza (12,50, above the delivery minimum) in the basket as the product card puts
-	/// it there (the menu's product list is still being mended), then the basket's order button.
+	/// it there (the menu's product list is still being mended), and after it the products of
+	/// moreCodes, then the basket's order button.
 	/// </summary>
 	internal static void ToCheckout(AppSession s, params string[] moreCodes)
 	{
